@@ -4,18 +4,6 @@ using System.Drawing;
 namespace com.taldaza.Common
 {
 	/// <summary>
-	/// Available RGB Color Space
-    /// Only sRGB supported in DORTEBEX .NET libraries
-	/// </summary>
-	public enum RGBSpace
-	{
-		sRGB,
-		AppleRGB,
-		CIERGB,
-		PALSECAMRGB,
-	};
-	
-	/// <summary>
 	/// Class for offering some useful color space converter functionality
 	/// </summary>
 	public class ColorConverter

@@ -160,6 +160,33 @@ namespace com.taldaza.Common
 			return screenpoints;
 		}
 
+		/// <summary>
+		/// Converts the 30 digitized control points into screen
+		/// view coordinates given a screen size
+		/// </summary>
+		/// <param name="size">Screen size</param>
+		public PointF[] GetControlPointsDigitizedCoordinates(Size size)
+		{
+			PointF[] screenpoints = new PointF[ControlPoints.Length];
+			for(int i = 0; i < ControlPoints.Length; i++)
+				screenpoints[i] = ControlPoints[i].ToScreenUnits(size);
+			return screenpoints;
+		}
+
+		/// <summary>
+		/// Converts the digitized coordinates of a tracked point
+		/// (all frames) into screen view coordinates given a screen size
+		/// </summary>
+		/// <param name="pointindex">Index of the tracked point</param>
+		/// <param name="size">Screen size</param>
+		public PointF[] GetPointDigitizedCoordinates(int pointindex, Size size)
+		{
+			PointF[] screenpoints = new PointF[FrameCount];
+			for(int f = 0; f < FrameCount; f++)
+				screenpoints[f] = Points[pointindex][f].ToScreenUnits(size);
+			return screenpoints;
+		}
+
 		public override string ToString()
 		{
 			return _filename;

@@ -7,7 +7,6 @@ using System.Reflection;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Diagnostics;
-using WMPLib;
 
 using com.taldaza.Wizard;
 using com.taldaza.Wizard.Forms;

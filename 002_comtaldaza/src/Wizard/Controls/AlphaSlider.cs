@@ -11,7 +11,7 @@ namespace com.taldaza.Wizard.Controls {
     /// <summary>
     /// Slider control that drives the animation and edits its events.
     /// </summary>
-    public class AlphaSlider : BaseControl, com.taldaza.Common.IControlXml {
+    public class AlphaSlider : BaseControl, com.taldaza.Wizard.Controls.IControlXml {
         #region Variables ...
         private Alpha alpha = Global.Alpha;
         private EventCollection _eventCollection = new EventCollection();
@@ -96,7 +96,7 @@ namespace com.taldaza.Wizard.Controls {
                 this.alpha = value;
                 // Each assignment adds new handlers, so assigning the same Alpha twice makes each
                 // event reach this control twice.
-                this.alpha.PlayStateChanged += new com.taldaza.Common.PlayStateChangedEventHandler(this.OnPlayStateChanged);
+                this.alpha.PlayStateChanged += new com.taldaza.Wizard.PlayStateChangedEventHandler(this.OnPlayStateChanged);
                 this.alpha.AlphaChanged += new com.taldaza.Wizard.AlphaChangedEventHandler(this.OnAlphaChanged);
                 // Setting the box raises numSpeed_ValueChanged, which writes the same speed back
                 // to the new Alpha. NumericUpDown rejects values outside its range, which is 0 to
@@ -123,7 +123,7 @@ namespace com.taldaza.Wizard.Controls {
             set {
                 if (value == null) return;
                 this._eventCollection = value;
-                this._eventCollection.CollectionChanged += new com.taldaza.Common.CollectionChangedEventHandler(this.OnCollectionChanged);
+                this._eventCollection.CollectionChanged += new com.taldaza.Wizard.CollectionChangedEventHandler(this.OnCollectionChanged);
                 // The slider counts frames from zero, so 100 frames give a maximum of 99.
                 this.slider.Maximum = value.FrameCount - 1;
                 this.editEventsTimeline.EventCollection = value;

@@ -3,8 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.ComponentModel;
 
-using Chart;
-using OpenGL;
 
 using com.taldaza;
 using com.taldaza.Common;

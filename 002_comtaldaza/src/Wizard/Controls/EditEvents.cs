@@ -11,9 +11,6 @@ using com.taldaza.Wizard.Forms;
 
 namespace com.taldaza.Wizard.Controls
 {
-	public delegate void EventsChangedEventHandler(object sender,EventArgs e);
-	public delegate void EventSelectedEventHandler(object sender,EventEventArgs e);
-
 	/// <summary>
 	/// Lists every p:event under the kinematics element, with a thumbnail per event. A frame slider
 	/// and a timeline picker sit below the list.
@@ -28,7 +25,7 @@ namespace com.taldaza.Wizard.Controls
 		private System.Windows.Forms.MenuItem mnuEventRemove;
 		private System.Windows.Forms.MenuItem menuItem4;
 		private System.Windows.Forms.Splitter splitter1;
-		private com.taldaza.Common.ListViewIcons lviEvents;
+		private com.taldaza.Wizard.Controls.ListViewIcons lviEvents;
 		private System.Windows.Forms.ToolBarButton toolBarButton1;
 		private com.taldaza.Wizard.Controls.DropDownList ddlTimeline;
 		private Button cmdPreviewtimeline;
@@ -265,7 +262,7 @@ namespace com.taldaza.Wizard.Controls
 		private void InitializeComponent()
 		{
 			this.grpEvents = new GroupBox();
-			this.lviEvents = new com.taldaza.Common.ListViewIcons();
+			this.lviEvents = new com.taldaza.Wizard.Controls.ListViewIcons();
 			this.splitter1 = new System.Windows.Forms.Splitter();
 			this.panelBottom = new Panel();
 			this.cmdPreviewtimeline = new Button();

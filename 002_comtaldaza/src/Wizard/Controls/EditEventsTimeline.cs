@@ -4,8 +4,6 @@ using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using System.ComponentModel;
 
-using Chart;
-using OpenGL;
 
 using com.taldaza;
 using com.taldaza.Common;

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Xml;
-using com.taldaza.Windows.Forms;
 
 namespace com.taldaza.Wizard.Controls { 
 	public class EditInterpretation : BaseControl, IControlXml {
@@ -11,12 +10,12 @@ namespace com.taldaza.Wizard.Controls {
 			private Wizard.Interpretation interpretation;
 			private com.taldaza.Drawing.ChartSimple chartSimple1;
 			private System.Windows.Forms.TrackBar trackBar1;
-			private com.taldaza.Windows.Forms.Label label1;
-			private com.taldaza.Windows.Forms.Label label2;
-			private com.taldaza.Windows.Forms.ListView lvTests;
-			private com.taldaza.Windows.Forms.CheckBox chkOverride;
-			private com.taldaza.Windows.Forms.TextBoxMemo txtInterpretation;
-			private com.taldaza.Windows.Forms.Button cmdModel;
+			private com.taldaza.Wizard.Controls.Label label1;
+			private com.taldaza.Wizard.Controls.Label label2;
+			private com.taldaza.Wizard.Controls.ListView lvTests;
+			private com.taldaza.Wizard.Controls.CheckBox chkOverride;
+			private com.taldaza.Wizard.Controls.TextBoxMemo txtInterpretation;
+			private com.taldaza.Wizard.Controls.Button cmdModel;
 			private System.Windows.Forms.PropertyGrid propertygrid1;
 			private System.ComponentModel.IContainer components = null;
 		#endregion
@@ -63,7 +62,7 @@ namespace com.taldaza.Wizard.Controls {
 				// Each item's Tag holds its Test, because lvTests_SelectedIndexChanged casts Tag
 				// back to Wizard.Test.
 				foreach (Wizard.Test test in interpretation.TestCollection) {
-					com.taldaza.Windows.Forms.ListViewItem item = new com.taldaza.Windows.Forms.ListViewItem(test.ToString());
+					com.taldaza.Wizard.Controls.ListViewItem item = new com.taldaza.Wizard.Controls.ListViewItem(test.ToString());
 						item.Tag = test;
 						item.ImageIndex = Global.IconFactory.GetGeneralImageIndex("test");
 					lvTests.Items.Add(item);
@@ -90,14 +89,14 @@ namespace com.taldaza.Wizard.Controls {
 			/// </summary>
 			private void InitializeComponent() {
 				this.interpretation = new com.taldaza.Wizard.Interpretation();
-				this.lvTests = new com.taldaza.Windows.Forms.ListView();
+				this.lvTests = new com.taldaza.Wizard.Controls.ListView();
 				this.chartSimple1 = new com.taldaza.Drawing.ChartSimple();
 				this.trackBar1 = new System.Windows.Forms.TrackBar();
-				this.chkOverride = new com.taldaza.Windows.Forms.CheckBox();
-				this.txtInterpretation = new com.taldaza.Windows.Forms.TextBoxMemo();
-				this.label1 = new com.taldaza.Windows.Forms.Label();
-				this.label2 = new com.taldaza.Windows.Forms.Label();
-				this.cmdModel = new com.taldaza.Windows.Forms.Button();
+				this.chkOverride = new com.taldaza.Wizard.Controls.CheckBox();
+				this.txtInterpretation = new com.taldaza.Wizard.Controls.TextBoxMemo();
+				this.label1 = new com.taldaza.Wizard.Controls.Label();
+				this.label2 = new com.taldaza.Wizard.Controls.Label();
+				this.cmdModel = new com.taldaza.Wizard.Controls.Button();
 				this.propertygrid1 = new System.Windows.Forms.PropertyGrid();
 				((System.ComponentModel.ISupportInitialize)(this.trackBar1)).BeginInit();
 				this.SuspendLayout();

@@ -10,8 +10,8 @@ namespace com.taldaza.Wizard.Controls {
 	public class EditPoint : BaseControl, IControlXml {
 		#region Fields
 			private XmlElement xmlPoint;
-			private com.taldaza.Windows.Forms.GroupBox groupBox1;
-			private com.taldaza.Windows.Forms.TextBoxMemo txtDescription;
+			private com.taldaza.Wizard.Controls.GroupBox groupBox1;
+			private com.taldaza.Wizard.Controls.TextBoxMemo txtDescription;
 			private com.taldaza.Wizard.Controls.EditPoint3f ePoint3d;
 			private com.taldaza.Wizard.Controls.EditText etxtName;
 			private System.ComponentModel.IContainer components = null;
@@ -85,8 +85,8 @@ namespace com.taldaza.Wizard.Controls {
 			/// the contents of this method with the code editor.
 			/// </summary>
 			private void InitializeComponent() {
-				this.groupBox1 = new com.taldaza.Windows.Forms.GroupBox();
-				this.txtDescription = new com.taldaza.Windows.Forms.TextBoxMemo();
+				this.groupBox1 = new com.taldaza.Wizard.Controls.GroupBox();
+				this.txtDescription = new com.taldaza.Wizard.Controls.TextBoxMemo();
 				this.ePoint3d = new com.taldaza.Wizard.Controls.EditPoint3f();
 				this.etxtName = new com.taldaza.Wizard.Controls.EditText();
 				this.groupBox1.SuspendLayout();

@@ -6,12 +6,12 @@ using System.ComponentModel;
 namespace com.taldaza.Wizard.Controls { 
 	public class EditPoint3f : BaseControl {
 		
-		private com.taldaza.Windows.Forms.NumericUpDown numX;
-		private com.taldaza.Windows.Forms.NumericUpDown numY;
-		private com.taldaza.Windows.Forms.NumericUpDown numZ;
-		private com.taldaza.Windows.Forms.Label lblX;
-		private com.taldaza.Windows.Forms.Label lblY;
-		private com.taldaza.Windows.Forms.Label lblZ;
+		private com.taldaza.Wizard.Controls.NumericUpDown numX;
+		private com.taldaza.Wizard.Controls.NumericUpDown numY;
+		private com.taldaza.Wizard.Controls.NumericUpDown numZ;
+		private com.taldaza.Wizard.Controls.Label lblX;
+		private com.taldaza.Wizard.Controls.Label lblY;
+		private com.taldaza.Wizard.Controls.Label lblZ;
 		private System.ComponentModel.IContainer components = null;
 
 		private com.taldaza.Common.Point3f _value = new com.taldaza.Common.Point3f();
@@ -115,12 +115,12 @@ namespace com.taldaza.Wizard.Controls {
 			/// the contents of this method with the code editor.
 			/// </summary>
 			private void InitializeComponent() {
-				this.lblZ = new com.taldaza.Windows.Forms.Label();
-				this.lblY = new com.taldaza.Windows.Forms.Label();
-				this.lblX = new com.taldaza.Windows.Forms.Label();
-				this.numZ = new com.taldaza.Windows.Forms.NumericUpDown();
-				this.numY = new com.taldaza.Windows.Forms.NumericUpDown();
-				this.numX = new com.taldaza.Windows.Forms.NumericUpDown();
+				this.lblZ = new com.taldaza.Wizard.Controls.Label();
+				this.lblY = new com.taldaza.Wizard.Controls.Label();
+				this.lblX = new com.taldaza.Wizard.Controls.Label();
+				this.numZ = new com.taldaza.Wizard.Controls.NumericUpDown();
+				this.numY = new com.taldaza.Wizard.Controls.NumericUpDown();
+				this.numX = new com.taldaza.Wizard.Controls.NumericUpDown();
 				((System.ComponentModel.ISupportInitialize)(this.numZ)).BeginInit();
 				((System.ComponentModel.ISupportInitialize)(this.numY)).BeginInit();
 				((System.ComponentModel.ISupportInitialize)(this.numX)).BeginInit();

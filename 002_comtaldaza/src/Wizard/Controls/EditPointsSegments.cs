@@ -12,7 +12,7 @@ namespace com.taldaza.Wizard.Controls
 	/// <summary>
 	/// Summary description for EditPointsSegments.
 	/// </summary>
-	public class EditPointsSegments : com.taldaza.Wizard.Controls.BaseControl, com.taldaza.Wizard.IControlXml, com.taldaza.Wizard.IControlRenderer
+	public class EditPointsSegments : com.taldaza.Wizard.Controls.BaseControl, com.taldaza.Wizard.Controls.IControlXml, com.taldaza.Wizard.Controls.IControlRenderer
 	{
 		private XmlElement xmlDortebex3d;
 		private Panel panelRight;

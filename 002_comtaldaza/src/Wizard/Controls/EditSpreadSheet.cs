@@ -21,7 +21,7 @@ namespace com.taldaza.Wizard.Controls
 	public class EditSpreadSheet : BaseControl, IControlXml
 	{
 		private System.Windows.Forms.Panel panel1;
-		private com.taldaza.Wizard.Controls.SpreadSheet spreadsheet;
+		private com.taldaza.Wizard.SpreadSheet spreadsheet;
 		private string _filter="";
 		private XmlElement _xmlElement;
 		private SourceGrid2.VisualModels.Header _visualmodelColumnHeader = new SourceGrid2.VisualModels.Header(false);
@@ -67,7 +67,7 @@ namespace com.taldaza.Wizard.Controls
 		{
 			this.panel1 = new System.Windows.Forms.Panel();
 			this.txtCurrentCell = new com.taldaza.Wizard.Controls.TextBox();
-			this.spreadsheet = new com.taldaza.Wizard.Controls.SpreadSheet();
+			this.spreadsheet = new com.taldaza.Wizard.SpreadSheet();
 			this.grid = new SourceGrid2.Grid();
 			this.panel1.SuspendLayout();
 			this.SuspendLayout();

@@ -144,7 +144,7 @@ namespace com.taldaza.Wizard.Controls
 			if(IsValid(FileName))
 			{
 				// run it!
-				AudioVideoPlayer player = new AudioVideoPlayer();
+				MediaPlayer player = new MediaPlayer();
 				player.Dock = DockStyle.Fill;
 				tabEvents.Controls.Add(player);
 

@@ -207,7 +207,7 @@ namespace com.taldaza.Wizard.Controls
 		private void InitializeComponent()
 		{
 			this.helpProvider1 = new System.Windows.Forms.HelpProvider();
-			this.txtXml = new com.taldaza.Common.TextBoxMemo();
+			this.txtXml = new com.taldaza.Wizard.Controls.TextBoxMemo();
 			this.listViewAttributes = new ListView();
 			this.mnuAttribute = new System.Windows.Forms.ContextMenu();
 			this.menuItemAttributeEdit = new System.Windows.Forms.MenuItem();

@@ -7,7 +7,6 @@ using System.IO;
 using System.Windows.Forms;
 using System.Xml;
 
-using com.taldaza.DirectShow;
 
 using com.taldaza.Common;
 using com.taldaza.Drawing;
@@ -19,7 +18,7 @@ namespace com.taldaza.Wizard.Controls
 	/// EditView contains all editing facilities for a single view.
 	/// It provides a preview pane as well as a collection of controls to alter the view's display parameters.
 	/// </summary>
-    public class EditView : com.taldaza.Common.BaseControl, IControlXml
+    public class EditView : com.taldaza.Wizard.Controls.BaseControl, IControlXml
     {
         #region Members
         View		        currentView		= new View();			// current view

@@ -3,16 +3,15 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Xml;
-using com.taldaza.Forms;
 
 namespace com.taldaza.Wizard.Controls{
 	/// <summary>
 	/// Summary description for EditXmlInnerText.
 	/// </summary>
-	public class EditXmlInnerText : com.taldaza.Wizard.BaseControl{
+	public class EditXmlInnerText : com.taldaza.Wizard.Controls.BaseControl{
 
-		private com.taldaza.Forms.Label lblValue;
-		private com.taldaza.Forms.TextBoxMemo txtInnerText;
+		private com.taldaza.Wizard.Controls.Label lblValue;
+		private com.taldaza.Wizard.Controls.TextBoxMemo txtInnerText;
 
 		private System.ComponentModel.IContainer components = null;
 
@@ -49,7 +48,7 @@ namespace com.taldaza.Wizard.Controls{
 				private void InitializeComponent()
 				{
 					this.txtInnerText = new TextBoxMemo();
-					this.lblValue = new com.taldaza.Forms.Label();
+					this.lblValue = new com.taldaza.Wizard.Controls.Label();
 					this.SuspendLayout();
 					// 
 					// txtInnerText

@@ -8,10 +8,6 @@ using System.IO;
 namespace com.taldaza.Wizard.Controls
 {
 	/// <summary>
-	/// Delegate for <see cref="FileSelector"/> file change events
-	/// </summary>
-	public delegate void FileChangedEventHandler(object sebder, EventArgs e);
-	/// <summary>
 	/// Lets the user select a file by dialog or drag and drop.
 	/// </summary>
 	public class FileSelector : com.taldaza.Wizard.Controls.BaseControl

@@ -18,7 +18,7 @@ namespace com.taldaza.Wizard.Controls
 		private System.Windows.Forms.HelpProvider helpProvider1;
 		private com.taldaza.Drawing.Chart plot;
 		private float[] time;
-		private com.taldaza.Wizard.Controls.Analog analog;
+		private com.taldaza.Wizard.Analog analog;
 		private Label lblTrial;
 		private DropDownList ddlTrials;
 		private System.Windows.Forms.ToolBar toolbar;
@@ -198,7 +198,7 @@ namespace com.taldaza.Wizard.Controls
 		{
 			this.helpProvider1 = new System.Windows.Forms.HelpProvider();
 			this.dortebexFileSelector = new com.taldaza.Wizard.Controls.FileSelector();
-			this.analog = new com.taldaza.Wizard.Controls.Analog();
+			this.analog = new com.taldaza.Wizard.Analog();
 			this.checkBox1 = new CheckBox();
 			this.ddlTriggerChannel = new com.taldaza.Wizard.Controls.DropDownList();
 			this.label4 = new Label();

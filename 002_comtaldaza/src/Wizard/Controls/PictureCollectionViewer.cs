@@ -55,7 +55,7 @@ namespace com.taldaza.Wizard.Controls
 		#region Private Methods
 		#region InitializeControl()
 		private void InitializeControl() {
-			toolbar.ImageList = com.taldaza.Common.Global.IconFactory.GetGeneralImageList();
+			toolbar.ImageList = com.taldaza.Wizard.Global.IconFactory.GetGeneralImageList();
 			cmdPrevious.ImageIndex = Global.IconFactory.GetGeneralImageIndex("previous");
 			cmdNext.ImageIndex = Global.IconFactory.GetGeneralImageIndex("next");
 			cmdShow.ImageIndex = Global.IconFactory.GetGeneralImageIndex("preview");

@@ -14,8 +14,8 @@ namespace com.taldaza.Wizard.Controls
 	public class PictureViewer : BaseControl, IDropFileTarget
 	{
 		private DragDropManager _dragdropmanager;
-		private Panel panelTop;
-		private Panel panelBottom;
+		private System.Windows.Forms.Panel panelTop;
+		private System.Windows.Forms.Panel panelBottom;
 		private DropDownList ddlZoom;
 		private System.Windows.Forms.SaveFileDialog saveFileDialog;
 		private System.Windows.Forms.ToolBar toolbar;
@@ -44,23 +44,23 @@ namespace com.taldaza.Wizard.Controls
 		private System.Windows.Forms.MenuItem mnuDelete;
 		private System.Windows.Forms.MenuItem mnuDeleteAll;
 		private System.Windows.Forms.MenuItem mnuProperties;
-		private Panel panelProperties;
+		private System.Windows.Forms.Panel panelProperties;
 		private System.Windows.Forms.Splitter splitter1;
 		private System.Windows.Forms.ToolBarButton s3;
 		private System.Windows.Forms.ToolBarButton cmdShowProperties;
 		private System.ComponentModel.IContainer components = null;
-		private Label lblZoom;
+		private System.Windows.Forms.Label lblZoom;
 		private EditGraphicsProperties editProperties;
 		private DropDownListEnum ddlPart;
-		private Label lblPart;
+		private System.Windows.Forms.Label lblPart;
 		private System.Windows.Forms.OpenFileDialog openFileDialog;
 		private com.taldaza.Drawing.EditGraphicsList editGraphicsList;
 		private Button cmdEditReference;
-		private Label lblUnits;
+		private System.Windows.Forms.Label lblUnits;
 		private DropDownListEnum ddlUnits;
 		private DropDownList ddlReferenceObject;
-		private Label label1;
-		private Label label2;
+		private System.Windows.Forms.Label label1;
+		private System.Windows.Forms.Label label2;
 		private LinkLabel urlResetPerspective;
 		private NumericUpDown numGridHeight;
 		private NumericUpDown numGridWidth;
@@ -71,7 +71,7 @@ namespace com.taldaza.Wizard.Controls
 		private CollapsiblePanel panelBackground;
 		private System.Windows.Forms.TrackBar sliderGamma;
 		private System.Windows.Forms.ToolBarButton cmdToolText;
-		private Label lblGamma;
+		private System.Windows.Forms.Label lblGamma;
 		private System.Windows.Forms.ToolBarButton cmdOpen;
 		private DrawingCanvas drawingCanvas;
 		
@@ -415,7 +415,7 @@ namespace com.taldaza.Wizard.Controls
 			this.mnuProperties = new System.Windows.Forms.MenuItem();
 			this.saveFileDialog = new System.Windows.Forms.SaveFileDialog();
 			this.openFileDialog = new System.Windows.Forms.OpenFileDialog();
-			this.drawingCanvas = new com.taldaza.Wizard.Controls.DrawingCanvas();
+			this.drawingCanvas = new com.taldaza.Wizard.DrawingCanvas();
 			this.panelTop.SuspendLayout();
 			this.panelBottom.SuspendLayout();
 			this.panelProperties.SuspendLayout();

@@ -11,17 +11,17 @@ namespace com.taldaza.Wizard.Controls{
 	/// <summary>
 	/// Lists the search folders held in the settings element.
 	/// </summary>
-	public class SearchFolders : com.taldaza.Wizard.BaseControl, IControlXml{
-		private com.taldaza.Forms.ListView listview;
-		private com.taldaza.Forms.Button cmdAdd;
-		private com.taldaza.Forms.Button cmdRemove;
+	public class SearchFolders : com.taldaza.Wizard.Controls.BaseControl, IControlXml{
+		private com.taldaza.Wizard.Controls.ListView listview;
+		private com.taldaza.Wizard.Controls.Button cmdAdd;
+		private com.taldaza.Wizard.Controls.Button cmdRemove;
 		private System.Windows.Forms.FolderBrowserDialog folderBrowserDialog;
 
 		private System.ComponentModel.IContainer components = null;
 
 		private XmlElement xmlElement;
 		private System.Windows.Forms.ProgressBar progressBar1;
-		private com.taldaza.Forms.Button cmdRefresh;
+		private com.taldaza.Wizard.Controls.Button cmdRefresh;
 		private string filter = "";
 		
 		public SearchFolders(){
@@ -50,12 +50,12 @@ namespace com.taldaza.Wizard.Controls{
 				/// </summary>
 				private void InitializeComponent()
 				{
-					this.listview = new com.taldaza.Forms.ListView();
-					this.cmdAdd = new com.taldaza.Forms.Button();
-					this.cmdRemove = new com.taldaza.Forms.Button();
+					this.listview = new com.taldaza.Wizard.Controls.ListView();
+					this.cmdAdd = new com.taldaza.Wizard.Controls.Button();
+					this.cmdRemove = new com.taldaza.Wizard.Controls.Button();
 					this.folderBrowserDialog = new System.Windows.Forms.FolderBrowserDialog();
 					this.progressBar1 = new System.Windows.Forms.ProgressBar();
-					this.cmdRefresh = new com.taldaza.Forms.Button();
+					this.cmdRefresh = new com.taldaza.Wizard.Controls.Button();
 					this.SuspendLayout();
 					// 
 					// listview
@@ -179,7 +179,7 @@ namespace com.taldaza.Wizard.Controls{
 			}
 			string sFolder = elem.GetAttribute("value");
 
-			com.taldaza.Forms.ListViewItem lvitem = new com.taldaza.Forms.ListViewItem( sFolder );
+			com.taldaza.Wizard.Controls.ListViewItem lvitem = new com.taldaza.Wizard.Controls.ListViewItem( sFolder );
 			lvitem.ImageIndex = Global.IconFactory.GetGeneralImageIndex( "setting" );
 			listview.Items.Add(lvitem);
 

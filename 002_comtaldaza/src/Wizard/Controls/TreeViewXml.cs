@@ -9,8 +9,6 @@ using System.Xml.Schema;
 using System.Xml.XPath; 
 
 using com.taldaza.Common;
-using com.taldaza.DirectShow;
-using com.taldaza.Wizard.Dialogs;
 using com.taldaza.Wizard.Forms;
 
 namespace com.taldaza.Wizard.Controls

@@ -12,10 +12,10 @@ namespace com.taldaza.Wizard.Forms
 	/// Hosts an AudioVideoPlayer that fills the client area. It plays either a URL or the file and
 	/// marked events described by an XML element.
 	/// </summary>
-	public class FormAudioVideoPlayer : System.Windows.Forms.Form
+	public class FormAudioVideoPlayer : Form
 	{
 		private System.Xml.XmlElement _xmlElement;
-		private com.taldaza.Wizard.Controls.AudioVideoPlayer audioVideoPlayer;
+		private com.taldaza.Wizard.Controls.MediaPlayer audioVideoPlayer;
 		private System.ComponentModel.IContainer components = null;
 
 		public FormAudioVideoPlayer() {
@@ -102,7 +102,7 @@ namespace com.taldaza.Wizard.Forms
 		private void InitializeComponent()
 		{
 			System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(FormAudioVideoPlayer));
-			this.audioVideoPlayer = new com.taldaza.Wizard.Controls.AudioVideoPlayer();
+			this.audioVideoPlayer = new com.taldaza.Wizard.Controls.MediaPlayer();
 			this.SuspendLayout();
 			// 
 			// audioVideoPlayer

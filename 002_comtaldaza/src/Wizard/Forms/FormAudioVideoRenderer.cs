@@ -7,7 +7,7 @@ namespace com.taldaza.Wizard.Forms {
 	/// <summary>
 	/// Fills its client area with an AudioVideoRenderer.
 	/// </summary>
-	public class FormAudioVideoRenderer : System.Windows.Forms.Form {
+	public class FormAudioVideoRenderer : Form {
 		private com.taldaza.Wizard.Controls.AudioVideoRenderer audiovideorenderer;
 		private System.ComponentModel.IContainer components = null;
 

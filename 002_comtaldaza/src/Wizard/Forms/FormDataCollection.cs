@@ -9,7 +9,6 @@ using System.Windows.Forms;
 using System.IO;
 
 using com.taldaza.Common;
-using com.taldaza.DirectShow;
 using com.taldaza.Wizard.Controls;
 
 namespace com.taldaza.Wizard.Forms

@@ -5,14 +5,9 @@ using System.Windows.Forms;
 using System.Xml;
 
 using com.taldaza.Common;
-using com.taldaza.Common.Controls;
-using com.taldaza.Debugging;
 using com.taldaza.Drawing;
-using com.taldaza.Filters;
 using com.taldaza.Wizard.Controls;
 
-using com.taldaza.Wizard.Controls.Clues;
-using com.taldaza.Wizard.Controls.Dialogs;
 
 namespace com.taldaza.Wizard.Forms
 {

@@ -18,7 +18,7 @@ namespace com.taldaza.Wizard.Forms {
 	/// <summary>
 	/// Dialog for editing the application settings.
 	/// </summary>
-	public class FormSettings : com.taldaza.Wizard.Controls.FormStandard {
+	public class FormSettings : com.taldaza.Wizard.Forms.FormStandard {
 
 		#region Instance Variables
 

@@ -13,9 +13,8 @@ namespace com.taldaza.Wizard.Forms
 	/// Base form for the wizard windows. It paints a gradient background and places Close, Help,
 	/// the product title and the home link along the bottom edge, anchored so they follow resizing.
 	/// </summary>
-	public class FormStandard : System.Windows.Forms.Form
+	public class FormStandard : Form
 	{
-		public delegate void StatusChangedEventHandler(object sender, StatusArgs e);
 		public StatusChangedEventHandler StatusChanged;
 		private bool dirty = false;
 

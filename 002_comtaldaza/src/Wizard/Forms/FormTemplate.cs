@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.Xml;
 
 using com.taldaza.Wizard.Controls;
-using com.taldaza.Wizard.Editors;
 
 namespace com.taldaza.Wizard.Forms
 {

@@ -12,7 +12,7 @@ namespace com.taldaza.Wizard.Forms
 	/// Window that plays a TimeLine. The track bar counts in units of Duration * 100, and
 	/// trackBar1_Scroll divides by 100 to get back to a position.
 	/// </summary>
-	public class FormTimeline : com.taldaza.Wizard.Controls.Form
+	public class FormTimeline : com.taldaza.Wizard.Forms.Form
 	{
 		private com.taldaza.Common.TimeLine timeline = null;
 

@@ -11,7 +11,7 @@ namespace com.taldaza.Wizard.Forms
 	/// Tool window that shows the contents of a template file as a tree, reloaded whenever the
 	/// selected file changes.
 	/// </summary>
-	public class FormTree : com.taldaza.Wizard.Controls.FormToolBox
+	public class FormTree : com.taldaza.Wizard.Forms.FormToolBox
 	{
 		private com.taldaza.Wizard.Controls.FileSelector fileSelector;
 		private com.taldaza.Wizard.Controls.TreeViewXml tree;

@@ -13,7 +13,7 @@ namespace com.taldaza.Wizard.Forms
 	/// Checks one file against two schemas when the form loads. It lists every finding and the
 	/// nodes where findings were reported, then ends with a summary row.
 	/// </summary>
-	public class FormValidateXml : com.taldaza.Wizard.Controls.FormStandard
+	public class FormValidateXml : com.taldaza.Wizard.Forms.FormStandard
 	{	
 		/// <summary>
 		/// Set by ValidationCallBack and cleared after each Read, so only the node just read is

@@ -4,14 +4,13 @@ using System.Windows.Forms;
 using System.Xml;
 
 using com.taldaza.Common;
-using com.taldaza.Chart;
 
 namespace com.taldaza.Wizard.Forms
 {
 	/// <summary>
 	/// Standard form holding a VideoTimelinePlayer. The title names the file being shown.
 	/// </summary>
-	public class FormVideoTimelinePlayer : com.taldaza.Wizard.Controls.FormStandard
+	public class FormVideoTimelinePlayer : com.taldaza.Wizard.Forms.FormStandard
 	{
 		private com.taldaza.Wizard.Controls.Panel panel;
 		private com.taldaza.Wizard.Controls.VideoTimelinePlayer videoplayer;

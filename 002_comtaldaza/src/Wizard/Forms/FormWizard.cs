@@ -1,7 +1,6 @@
 namespace com.taldaza.Wizard.Forms
 {
     using com.taldaza.Common;
-    using com.taldaza.Stimulator.Forms;
     using com.taldaza.Wizard.Controls;
     using System;
     using System.ComponentModel;
