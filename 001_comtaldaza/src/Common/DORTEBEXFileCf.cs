@@ -193,7 +193,7 @@ namespace com.taldaza.Common
 				case 5: this._scalingFactor = 0.0254f;
 					this._unitName = "in";
 					break;
-				case 6: this._scalingFactor = 0.03048f;
+				case 6: this._scalingFactor = 0.3048f;
 					this._unitName = "ft";
 					break;
 				case 7: this._scalingFactor = 1609.344f;

@@ -309,7 +309,7 @@ namespace com.taldaza.Common
 			_framecount = 0;
 			
 			fs.Seek(_offset*2,0);
-			while (a != -99 && b != 99)
+			while (a != -99 && b != -99)
 			{
 				a = r.ReadInt16();
 				b = r.ReadInt16();
