@@ -108,8 +108,8 @@ namespace com.taldaza.Wizard.Controls {
         /// Gets or sets PlayState.
         /// </summary>
         public com.taldaza.Common.PlayState PlayState {
-            // With no Alpha, this reports NotPlaying.
-            get { return this.Alpha == null ? com.taldaza.Common.PlayState.NotPlaying : this.Alpha.PlayState; }
+            // With no Alpha, this reports Stopped.
+            get { return this.Alpha == null ? com.taldaza.Common.PlayState.Stopped : this.Alpha.PlayState; }
             set {
                 if (this.Alpha == null) return;
                 this.Alpha.PlayState = value;

@@ -92,7 +92,7 @@ public class EditEventSource : BaseControl
     #region State
 
     /// <summary>
-    /// Hides the creation panel, which holds the count and the toolbar, for Infinate and Concrete
+    /// Hides the creation panel, which holds the count and the toolbar, for Manual and Clue
     /// sources. If the cast throws, for example when nothing is selected, the panel stays visible.
     /// </summary>
     private void SetState()
@@ -101,10 +101,10 @@ public class EditEventSource : BaseControl
 
         try 
         {
-            if ((EventSource)ddlEventSource.SelectedValue == EventSource.Infinate)
+            if ((EventSource)ddlEventSource.SelectedValue == EventSource.Manual)
                 visible = false;
 
-            if ((EventSource)ddlEventSource.SelectedValue == EventSource.Concrete)
+            if ((EventSource)ddlEventSource.SelectedValue == EventSource.Clue)
                 visible = false;
         } 
         catch
@@ -119,7 +119,7 @@ public class EditEventSource : BaseControl
 
     /// <summary>
     /// Throws if no collection has been assigned. The count comes from numCount, whose minimum is 1
-    /// and default is 5. At most one branch matches. Concrete ignores the count, and Infinate adds
+    /// and default is 5. At most one branch matches. Clue ignores the count, and Manual adds
     /// nothing.
     /// </summary>
     private void AddEvents()
@@ -129,7 +129,7 @@ public class EditEventSource : BaseControl
 
         int count = numCount.ValueInt32;
 
-        if ((EventSource)ddlEventSource.SelectedValue == EventSource.RandomSpread)
+        if ((EventSource)ddlEventSource.SelectedValue == EventSource.Random)
             EventCollection.AddEventsRandom(count);
 
         if ((EventSource)ddlEventSource.SelectedValue == EventSource.Repeat)
@@ -138,7 +138,7 @@ public class EditEventSource : BaseControl
         if ((EventSource)ddlEventSource.SelectedValue == EventSource.Spread)
             EventCollection.AddEventsSpread(count);
 
-        if ((EventSource)ddlEventSource.SelectedValue == EventSource.Concrete)
+        if ((EventSource)ddlEventSource.SelectedValue == EventSource.Clue)
             EventCollection.AddEventsClue(null);
     }
 

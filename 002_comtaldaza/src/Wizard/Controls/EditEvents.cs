@@ -90,7 +90,7 @@ namespace com.taldaza.Wizard.Controls
 			try
 			{
 				DirectoryInfo di;
-				di=new DirectoryInfo(Global.FileManager.GetFullPath(UriBase.Timeline));
+				di=new DirectoryInfo(Global.FileManager.GetFullPath(UriBase.Timelines));
 				foreach(FileInfo fi in di.GetFiles("*.xslt"))
 				{
 					ddlTimeline.Items.Add(fi.Name);
@@ -496,7 +496,7 @@ namespace com.taldaza.Wizard.Controls
 
 			// The stored file name is combined with the timeline folder, the same folder the list
 			// was filled from.
-			string fileName=Global.FileManager.GetFullPath(UriBase.Timeline,this.ddlTimeline.SelectedItem.ToString());
+			string fileName=Global.FileManager.GetFullPath(UriBase.Timelines,this.ddlTimeline.SelectedItem.ToString());
 			fTimeline.Play(xmlKinematics,fileName);
 		}
 		private void ddlTimeline_SelectedIndexChanged(object sender, System.EventArgs e)

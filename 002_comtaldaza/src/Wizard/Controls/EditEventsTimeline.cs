@@ -130,7 +130,7 @@ public partial class EditEventsTimeline : BaseControl
     }
 
     private int _margin = 4;
-    public int Margin
+    public new int Margin
     {
         get
         {

@@ -159,31 +159,31 @@ namespace com.taldaza.Wizard.Controls
 			}
 
 			// One button both starts and cancels. A click while Idle starts a run, a click while
-			// Processing asks for cancellation, and a click while Cancelling does nothing because
+			// Running asks for cancellation, and a click while Canceled does nothing because
 			// SetState disables the button.
 			switch (state)
 			{
 				case ProcessingState.Idle:
-					SetState(ProcessingState.Processing);
+					SetState(ProcessingState.Running);
 					DelegateGeneral asyncdown = new DelegateGeneral(GenerateSlow);
 					// The delegate runs on a thread-pool thread. When it finishes,
 					// ReportFinishedCallback is called on that same thread, so ShowReports has to
 					// marshal back to the UI.
 					asyncdown.BeginInvoke(new AsyncCallback(ReportFinishedCallback), asyncdown);
 				break;
-				case ProcessingState.Processing:
-					SetState(ProcessingState.Cancelling);
+				case ProcessingState.Running:
+					SetState(ProcessingState.Canceled);
 				break;
 			}
 		}
 		private void SetState(ProcessingState state)
 		{
 			this.state = state;
-			this.Cursor = (state == ProcessingState.Processing ? Cursors.AppStarting : Cursors.Default);
+			this.Cursor = (state == ProcessingState.Running ? Cursors.AppStarting : Cursors.Default);
 			this.cmdCreate.Text = (state == ProcessingState.Idle ? "Create" : "Cancel");
-			// While Cancelling the button stays disabled until the worker ends, so a second run
+			// While Canceled the button stays disabled until the worker ends, so a second run
 			// can't start before the first has stopped.
-			this.cmdCreate.Enabled = (state != ProcessingState.Cancelling);
+			this.cmdCreate.Enabled = (state != ProcessingState.Canceled);
 		}
 		private void GenerateSlow()
 		{
@@ -239,9 +239,9 @@ namespace com.taldaza.Wizard.Controls
 			}
 			else
 			{
-				// Only a run that ends still in Processing opens its output; a run that ends in
-				// Cancelling shows nothing. Either way the panel goes back to Idle.
-				if (state == ProcessingState.Processing)
+				// Only a run that ends still in Running opens its output; a run that ends in
+				// Canceled shows nothing. Either way the panel goes back to Idle.
+				if (state == ProcessingState.Running)
 				{
 					ShowIntermediateReport();
 					ShowReport();

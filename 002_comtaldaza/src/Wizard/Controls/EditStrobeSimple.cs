@@ -62,7 +62,7 @@ namespace com.taldaza.Wizard.Controls
 		private Bitmap _bitmap = null;
 
 		private ErrorViewer					_errorviewer;
-		private ProcessingState				_state = ProcessingState.None;
+		private ProcessingState				_state = ProcessingState.Idle;
 
         private System.Windows.Forms.ProgressBar progressbar;
         private Button              cmdProcess;
@@ -108,17 +108,17 @@ namespace com.taldaza.Wizard.Controls
 		{
 			switch(_state)
 			{
-				case ProcessingState.None:
-					SetState(ProcessingState.Analyzing);
+				case ProcessingState.Idle:
+					SetState(ProcessingState.Running);
 					DelegateGeneral d = new DelegateGeneral(ProcessSlow);
 					// The delegate is passed as state so the callback can call EndInvoke on it and
 					// surface any exception.
 					d.BeginInvoke(new AsyncCallback(this.ProcessFinishedCallback), d);
 					break;
-				case ProcessingState.Analyzing:
-					// Only changes state; the running job sees Cancelling through the State
+				case ProcessingState.Running:
+					// Only changes state; the running job sees Canceled through the State
 					// written back in OnStatusChanged.
-					SetState(ProcessingState.Cancelling);
+					SetState(ProcessingState.Canceled);
 					break;
 			}
 		}
@@ -144,7 +144,7 @@ namespace com.taldaza.Wizard.Controls
 				d.EndInvoke(iar);
 				
 				// A cancelled run does not show its image.
-				if(_state==ProcessingState.Analyzing)
+				if(_state==ProcessingState.Running)
 				{
 					pictureviewer.Visible = true;
 					pictureviewer.Image	= Bitmap;
@@ -160,20 +160,20 @@ namespace com.taldaza.Wizard.Controls
 			finally
 			{
 				// Runs on success, failure and cancel, so the button always returns to Process.
-				SetState(ProcessingState.None);
+				SetState(ProcessingState.Idle);
 			}
 		}
 
 		private void SetState(ProcessingState state)
 		{
 			_state				= state;
-			this.Cursor			= _state==ProcessingState.Analyzing ? Cursors.AppStarting		: Cursors.Default;
-			cmdProcess.Text 	= _state==ProcessingState.None ? "Process"			: "Cancel";
+			this.Cursor			= _state==ProcessingState.Running ? Cursors.AppStarting		: Cursors.Default;
+			cmdProcess.Text 	= _state==ProcessingState.Idle ? "Process"			: "Cancel";
             // Disabled while cancelling so a second click cannot start a new run before the first
             // finishes.
-            cmdProcess.Enabled  = (_state!=ProcessingState.Cancelling);
-   			grpOutput.Enabled	= _state==ProcessingState.None;
-  			grpAdvancedOptions.Enabled	= _state==ProcessingState.None;
+            cmdProcess.Enabled  = (_state!=ProcessingState.Canceled);
+   			grpOutput.Enabled	= _state==ProcessingState.Idle;
+  			grpAdvancedOptions.Enabled	= _state==ProcessingState.Idle;
 		}
 
 		private void OnStatusChanged(object sender, StatusArgs e)

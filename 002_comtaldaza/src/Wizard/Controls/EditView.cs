@@ -325,22 +325,22 @@ namespace com.taldaza.Wizard.Controls
         /// <summary>
         /// Three-state toggle: the same Process button starts a background build when idle,
         /// requests cancellation while working, and does nothing while a cancellation is already
-        /// pending. The state is set to Working before BeginInvoke so a second click cannot start a
+        /// pending. The state is set to Running before BeginInvoke so a second click cannot start a
         /// second build.
         /// </summary>
         private void CreateBackground()
         {
             switch (_state)
             {
-                case ProcessingState.Idle:  SetState(ProcessingState.Working);
+                case ProcessingState.Idle:  SetState(ProcessingState.Running);
                     DelegateGeneral del = new DelegateGeneral(CreateBackgroundSlow);
                     del.BeginInvoke(new AsyncCallback(CreateBackgroundFinishedCallback), del);
                     break;
 
-                case ProcessingState.Working: SetState(ProcessingState.Cancelling);
+                case ProcessingState.Running: SetState(ProcessingState.Canceled);
                     break;
 
-                case ProcessingState.Cancelling: break;
+                case ProcessingState.Canceled: break;
             }
         }
 
@@ -355,9 +355,9 @@ namespace com.taldaza.Wizard.Controls
             // the UI thread before any control is touched.
             if (InvokeRequired) { DelegateGeneral del = new DelegateGeneral(CreateBackgroundFinished); Invoke(del); return; }
 
-            // Only a run that ended in Working shows its result; a run that was cancelled (state
-            // Cancelling) skips the image and overlay but still returns to Idle below.
-            if (_state == ProcessingState.Working)
+            // Only a run that ended in Running shows its result; a run that was cancelled (state
+            // Canceled) skips the image and overlay but still returns to Idle below.
+            if (_state == ProcessingState.Running)
             {
                 pictureviewer.Image = currentView.Layer1;
                 pictureviewer.Refresh();
@@ -386,12 +386,12 @@ namespace com.taldaza.Wizard.Controls
         {
             _state = state;
             
-            Cursor = (_state == ProcessingState.Working) ? Cursors.AppStarting : Cursors.Default;
+            Cursor = (_state == ProcessingState.Running) ? Cursors.AppStarting : Cursors.Default;
             cmdProcess.Text = (_state == ProcessingState.Idle) ? "Process" : "Cancel";
 
-            cmdProcess.Enabled = (_state != ProcessingState.Cancelling);
-            cmdClear.Enabled = (_state != ProcessingState.Working);
-            tabStrobe.Enabled = (_state != ProcessingState.Working);
+            cmdProcess.Enabled = (_state != ProcessingState.Canceled);
+            cmdClear.Enabled = (_state != ProcessingState.Running);
+            tabStrobe.Enabled = (_state != ProcessingState.Running);
         }
 
         private void OnStatusChanged(object sender, StatusArgs e)

@@ -214,15 +214,15 @@ namespace com.taldaza.Wizard.Controls
 			// Play states not listed here are ignored.
 			switch (e.PlayState)
 			{
-				case PlayState.Play:
+				case PlayState.Playing:
 					Play();
 					break;
 
-				case PlayState.Stop:
+				case PlayState.Stopped:
 					Stop();
 					break;
 
-				case PlayState.Pause:
+				case PlayState.Paused:
 					Pause();
 					break;
 			}

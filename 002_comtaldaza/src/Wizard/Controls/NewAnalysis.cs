@@ -99,10 +99,10 @@ namespace com.taldaza.Wizard.Controls
 		/// </summary>
 		private void SetState()
 		{
-			cmdLargeIcons.Pushed = (lvTemplates.View == View.LargeIcon);
-			cmdDetails.Pushed = (lvTemplates.View == View.Details);
-			cmdSmallIcons.Pushed = (lvTemplates.View == View.SmallIcon);
-			cmdList.Pushed = (lvTemplates.View == View.List);
+			cmdLargeIcons.Pushed = (lvTemplates.View == System.Windows.Forms.View.LargeIcon);
+			cmdDetails.Pushed = (lvTemplates.View == System.Windows.Forms.View.Details);
+			cmdSmallIcons.Pushed = (lvTemplates.View == System.Windows.Forms.View.SmallIcon);
+			cmdList.Pushed = (lvTemplates.View == System.Windows.Forms.View.List);
 			cmdDelete.Enabled = (lvTemplates.SelectedItems.Count > 0);
 			if (lvTemplates.SelectedItems.Count > 0) { // item is selected
 				// MultiSelect is off, so index 0 is the only selected item.
@@ -315,16 +315,16 @@ namespace com.taldaza.Wizard.Controls
 		/// </summary>
 		private void tbView_ButtonClick(object sender, ToolBarButtonClickEventArgs e) {
 			if(e.Button == cmdLargeIcons) {
-				lvTemplates.View = View.LargeIcon;
+				lvTemplates.View = System.Windows.Forms.View.LargeIcon;
 			}
 			if(e.Button == cmdDetails) {
-				lvTemplates.View = View.Details;
+				lvTemplates.View = System.Windows.Forms.View.Details;
 			}
 			if(e.Button == cmdSmallIcons) {
-				lvTemplates.View = View.SmallIcon;
+				lvTemplates.View = System.Windows.Forms.View.SmallIcon;
 			}
 			if(e.Button == cmdList) {
-				lvTemplates.View = View.List;
+				lvTemplates.View = System.Windows.Forms.View.List;
 			}
 			if(e.Button == cmdDelete) {
 				DeleteSelectedItem();

@@ -95,9 +95,9 @@ namespace com.taldaza.Wizard.Controls
 				// ratio; other sizes leave the current choice unchanged. Setting the dropdown
 				// raises OnAspectRatioChanged, which passes the ratio on to the canvas.
 				if (value.Width == 720 & value.Height == 480)
-					ddlPart.SelectedValue = PixelAspectRatioType.NTSC_Widescreen;
+					ddlPart.SelectedValue = PixelAspectRatioType.NTSCW;
 				if (value.Width == 720 & value.Height == 576)
-					ddlPart.SelectedValue = PixelAspectRatioType.PAL_Widescreen;
+					ddlPart.SelectedValue = PixelAspectRatioType.PALW;
 			}
 		}
 
@@ -136,7 +136,7 @@ namespace com.taldaza.Wizard.Controls
 
 			ddlPart.Type = typeof(PixelAspectRatioType);
 			ddlUnits.Type = typeof(DistanceUnits);
-			ddlUnits.SelectedValue = DistanceUnits.Metric;
+			ddlUnits.SelectedValue = DistanceUnits.m;
 
 			ddlZoom.Items.Add("25%");
 			ddlZoom.Items.Add("50%");

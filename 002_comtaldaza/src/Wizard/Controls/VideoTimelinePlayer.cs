@@ -65,7 +65,7 @@ namespace com.taldaza.Wizard.Controls
 		public void Play(XmlElement elem)
 		{
 			if(elem==null)return;
-			string xslt = Global.FileManager.GetFullPath(UriBase.UriLocal,"Timeline-VideoOnly.xslt");
+			string xslt = Global.FileManager.GetFullPath(UriBase.Timelines,"Timeline-VideoOnly.xslt");
 			Play(elem,xslt);
 		}
 

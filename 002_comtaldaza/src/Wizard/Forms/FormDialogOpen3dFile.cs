@@ -27,7 +27,7 @@ namespace com.taldaza.Wizard.Forms
 		/// Matches optNewAnalysis being checked at start, so a dialog closed untouched yields
 		/// NewAnalysis.
 		/// </summary>
-		private Open3dFile _of = Open3dFile.NewAnalysis;
+		private Open3dFile _of = Open3dFile.Analysis;
 
 		private System.ComponentModel.IContainer components = null;
 
@@ -133,7 +133,7 @@ namespace com.taldaza.Wizard.Forms
 		private void CheckedChanged(object sender, System.EventArgs e)
 		{
 			if (optNewAnalysis.Checked)
-				_of = Open3dFile.NewAnalysis;
+				_of = Open3dFile.Analysis;
 			if (optChart.Checked)
 				_of = Open3dFile.Chart;
 			if (optRender.Checked)

@@ -33,7 +33,7 @@ namespace com.taldaza.Wizard.Forms
 		private void InitializeControls()
 		{
 			fileSelector.Filter	= Global.GetAppSetting("TemplateFilter");
-			fileSelector.InitialDirectory	= Global.FileManager.GetFullPath(com.taldaza.Common.UriBase.Template);
+			fileSelector.InitialDirectory	= Global.FileManager.GetFullPath(com.taldaza.Common.UriBase.Templates);
 			// The handler is attached here in the constructor, before OnLoad assigns the starting
 			// file.
 			fileSelector.FileChanged		+=new FileChangedEventHandler(OnFileChanged);

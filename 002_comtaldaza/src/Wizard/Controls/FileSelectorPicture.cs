@@ -1,0 +1,195 @@
+using System;
+using System.Xml;
+using System.Windows.Forms;
+using com.taldaza.Common;
+
+namespace com.taldaza.Wizard.Controls
+{
+	/// <summary>
+	/// Wizard page for a p:picture element: a file selector for the picture, whose path is kept in
+	/// the element's value attribute, and a viewer showing the selected picture.
+	/// </summary>
+	public class FileSelectorPicture : BaseControl, IControlXml
+	{
+		private XmlElement _xmlElement = null;
+		private string _filter = "";
+		/// <summary>
+		/// Set while the element is loaded, so showing its file does not write it back.
+		/// </summary>
+		private bool _loading = false;
+
+		private com.taldaza.Wizard.Controls.Panel panelTop;
+		private com.taldaza.Wizard.Controls.GroupBox grpFileSelector;
+		private com.taldaza.Wizard.Controls.FileSelector fileSelector;
+		private com.taldaza.Wizard.Controls.PictureViewer pictureViewer;
+		private System.ComponentModel.IContainer components = null;
+
+		public FileSelectorPicture()
+		{
+			InitializeComponent();
+		}
+
+		public FileSelectorPicture(XmlElement elem)
+		{
+			InitializeComponent();
+			InitializeControls();
+			XmlElement = elem;
+		}
+
+		private void InitializeControls()
+		{
+			fileSelector.Filter = FileManager.FilterOpenImages;
+			fileSelector.FileChanged += new FileChangedEventHandler(FileChanged);
+		}
+
+		/// <summary>
+		/// A null assignment is ignored and keeps the previous element.
+		/// </summary>
+		public XmlElement XmlElement
+		{
+			get { return _xmlElement; }
+			set
+			{
+				if (value == null) return;
+				_xmlElement = value;
+				LoadFromXml();
+			}
+		}
+
+		public string Filter
+		{
+			get { return _filter; }
+			set { _filter = value; }
+		}
+
+		/// <summary>
+		/// Gets/sets the selected file.
+		/// </summary>
+		public string FileName
+		{
+			get { return fileSelector.FileName; }
+			set { fileSelector.FileName = value; }
+		}
+
+		public void LoadFromXml()
+		{
+			string name = _xmlElement.GetAttribute("name");
+			grpFileSelector.Text = "Picture - " + name;
+			fileSelector.Title = string.Format("Select picture for {0}...", name);
+			fileSelector.ToolTip = fileSelector.Title;
+
+			_loading = true;
+			string value = _xmlElement.GetAttribute("value");
+			if (value != "")
+			{
+				FileName = value;
+			}
+			_loading = false;
+			ShowPicture();
+		}
+
+		/// <summary>
+		/// Writes the selected file into the value attribute.
+		/// </summary>
+		public void SaveToXml()
+		{
+			if (_xmlElement == null) return;
+			_xmlElement.SetAttribute("value", FileName);
+		}
+
+		private void ShowPicture()
+		{
+			// A missing file leaves the viewer empty.
+			if (fileSelector.IsValid)
+			{
+				pictureViewer.Image = BitmapProcessor.FromFile(FileName);
+			}
+			else
+			{
+				pictureViewer.Image = null;
+			}
+		}
+
+		private void FileChanged(object sender, EventArgs e)
+		{
+			if (_loading) return;
+			SaveToXml();
+			ShowPicture();
+		}
+
+		protected override void Dispose( bool disposing )
+		{
+			if( disposing )
+			{
+				if(components != null)
+				{
+					components.Dispose();
+				}
+			}
+			base.Dispose( disposing );
+		}
+
+		#region Component Designer generated code
+		private void InitializeComponent()
+		{
+			this.panelTop = new com.taldaza.Wizard.Controls.Panel();
+			this.grpFileSelector = new com.taldaza.Wizard.Controls.GroupBox();
+			this.fileSelector = new com.taldaza.Wizard.Controls.FileSelector();
+			this.pictureViewer = new com.taldaza.Wizard.Controls.PictureViewer();
+			this.panelTop.SuspendLayout();
+			this.grpFileSelector.SuspendLayout();
+			this.SuspendLayout();
+			// 
+			// panelTop
+			// 
+			this.panelTop.Controls.Add(this.grpFileSelector);
+			this.panelTop.Dock = System.Windows.Forms.DockStyle.Top;
+			this.panelTop.DockPadding.All = 4;
+			this.panelTop.Location = new System.Drawing.Point(0, 0);
+			this.panelTop.Name = "panelTop";
+			this.panelTop.Size = new System.Drawing.Size(480, 56);
+			this.panelTop.TabIndex = 0;
+			// 
+			// grpFileSelector
+			// 
+			this.grpFileSelector.Controls.Add(this.fileSelector);
+			this.grpFileSelector.Dock = System.Windows.Forms.DockStyle.Fill;
+			this.grpFileSelector.FlatStyle = System.Windows.Forms.FlatStyle.System;
+			this.grpFileSelector.Location = new System.Drawing.Point(4, 4);
+			this.grpFileSelector.Name = "grpFileSelector";
+			this.grpFileSelector.Size = new System.Drawing.Size(472, 48);
+			this.grpFileSelector.TabIndex = 0;
+			this.grpFileSelector.TabStop = false;
+			this.grpFileSelector.Text = "Picture";
+			// 
+			// fileSelector
+			// 
+			this.fileSelector.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
+				| System.Windows.Forms.AnchorStyles.Right)));
+			this.fileSelector.Location = new System.Drawing.Point(8, 18);
+			this.fileSelector.Name = "fileSelector";
+			this.fileSelector.Size = new System.Drawing.Size(456, 21);
+			this.fileSelector.TabIndex = 0;
+			// 
+			// pictureViewer
+			// 
+			this.pictureViewer.Dock = System.Windows.Forms.DockStyle.Fill;
+			this.pictureViewer.Location = new System.Drawing.Point(0, 56);
+			this.pictureViewer.Name = "pictureViewer";
+			this.pictureViewer.Size = new System.Drawing.Size(480, 424);
+			this.pictureViewer.TabIndex = 1;
+			// 
+			// FileSelectorPicture
+			// 
+			this.Controls.Add(this.pictureViewer);
+			this.Controls.Add(this.panelTop);
+			this.Name = "FileSelectorPicture";
+			this.Size = new System.Drawing.Size(480, 480);
+			this.panelTop.ResumeLayout(false);
+			this.grpFileSelector.ResumeLayout(false);
+			this.ResumeLayout(false);
+
+		}
+		#endregion
+	}
+}

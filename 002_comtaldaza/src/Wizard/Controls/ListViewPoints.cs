@@ -1,0 +1,96 @@
+using System;
+using System.Windows.Forms;
+using System.Xml;
+using System.Xml.XPath;
+using com.taldaza.Common;
+
+namespace com.taldaza.Wizard.Controls
+{
+	/// <summary>
+	/// Lists the points of a p:dortebex3d element in the columns Nr, Name and Description. The
+	/// name is always in the second column (SubItems[1]); with check boxes, a checked row means a
+	/// visible point.
+	/// </summary>
+	public class ListViewPoints : ListView
+	{
+		private XmlElement _xmlElement = null;
+
+		public ListViewPoints()
+		{
+			InitializeComponent();
+		}
+
+		/// <summary>
+		/// Assigning an element fills the list at once; null keeps the current rows.
+		/// </summary>
+		public XmlElement XmlElement
+		{
+			get
+			{
+				return _xmlElement;
+			}
+			set
+			{
+				_xmlElement = value;
+				LoadFromXml();
+			}
+		}
+
+		/// <summary>
+		/// Lists the element's p:point children. Only when it has none are the joints of its
+		/// kinematics listed instead, so explicit points always win over derived ones.
+		/// </summary>
+		private void LoadFromXml()
+		{
+			if (_xmlElement == null)
+				return;
+
+			this.Items.Clear();
+
+			XPathNodeIterator iter = XmlProcessor.GetXPathNodeIterator(_xmlElement, "child::p:point");
+			while (iter.MoveNext())
+			{
+				XmlElement it = (XmlElement)((IHasXmlNode)iter.Current).GetNode();
+
+				// XPath positions are 1-based, so the Nr column starts at 1.
+				ListViewItem item = new ListViewItem(iter.CurrentPosition.ToString());
+				item.SubItems.Add(it.GetAttribute("name"));
+				item.SubItems.Add(it.GetAttribute("description"));
+				item.ImageIndex = Global.IconFactory.GetGeneralImageIndex("point");
+				item.XmlElement = it;
+				this.Items.Add(item);
+			}
+
+			if (iter.Count == 0)
+			{
+				try
+				{
+					Kinematics kin = Kinematics.GetKinematics(_xmlElement);
+					for (int i = 0; i < kin.PointCount; i++)
+					{
+						ListViewItem item = new ListViewItem((i + 1).ToString());
+						item.SubItems.Add(kin.Joints[i].Name);
+						item.SubItems.Add("");
+						item.ImageIndex = Global.IconFactory.GetGeneralImageIndex("point");
+						// Set before the row is added, so no ItemCheck is raised for it.
+						item.Checked = kin.Joints[i].Visible;
+						this.Items.Add(item);
+					}
+				}
+				catch (Exception ex)
+				{
+					// Without a readable kinematics file the list stays empty.
+					Global.Trace(ex);
+				}
+			}
+		}
+
+		private void InitializeComponent()
+		{
+			this.Columns.Add("Nr", 40, HorizontalAlignment.Left);
+			this.Columns.Add("Name", 100, HorizontalAlignment.Left);
+			this.Columns.Add("Description", 160, HorizontalAlignment.Left);
+			this.View = System.Windows.Forms.View.Details;
+		}
+	}
+}
