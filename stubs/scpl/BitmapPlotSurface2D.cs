@@ -67,6 +67,7 @@ namespace scpl.Bitmap
 			using (Graphics g = Graphics.FromImage(_bitmap))
 			{
 				_pane.AxisChange(g);
+				_state.PlaceLegend(_pane);
 				_pane.Draw(g);
 			}
 		}

@@ -176,6 +176,7 @@ namespace scpl
 			za.Title.IsVisible = za.Title.Text.Length > 0;
 			Axis.GridType grid = axis == null ? Axis.GridType.None : axis.GridDetail;
 			za.MajorGrid.IsVisible = grid != Axis.GridType.None;
+			za.MajorGrid.IsZeroLine = false;
 			za.MajorGrid.Color = grid == Axis.GridType.LightGrid ? Color.LightGray : Color.Gray;
 			za.MinorGrid.IsVisible = grid == Axis.GridType.Fine || grid == Axis.GridType.Both;
 			za.MinorGrid.Color = Color.LightGray;
@@ -189,6 +190,21 @@ namespace scpl
 			}
 		}
 
+		/// <summary>
+		/// Once the pane is laid out (after AxisChange), puts a legend that sits inside the plot
+		/// at its corner, moved by the legend offsets in pixels.
+		/// </summary>
+		public void PlaceLegend(GraphPane pane)
+		{
+			if (pane.Legend.Position == LegendPos.Top || pane.Legend.Position == LegendPos.Bottom || pane.Legend.Position == LegendPos.Left || pane.Legend.Position == LegendPos.Right) return;
+			RectangleF chart = pane.Chart.Rect;
+			float x = (LegendY == YAxisPosition.Right ? chart.Right : chart.Left) + LegendXOffset;
+			float y = (LegendX == XAxisPosition.Top ? chart.Top : chart.Bottom) + LegendYOffset;
+			pane.Legend.Position = LegendPos.Float;
+			pane.Legend.Location.X = (x - pane.Rect.Left) / pane.Rect.Width;
+			pane.Legend.Location.Y = (y - pane.Rect.Top) / pane.Rect.Height;
+		}
+
 		private void SetLegend(ZedGraph.Legend legend)
 		{
 			legend.IsVisible = ShowLegend;
@@ -198,6 +214,7 @@ namespace scpl
 			if (HorizontalEdgeLegendPlacement == scpl.Legend.Placement.Inside && VerticalEdgeLegendPlacement == scpl.Legend.Placement.Inside)
 			{
 				legend.Position = top ? (right ? LegendPos.InsideTopRight : LegendPos.InsideTopLeft) : (right ? LegendPos.InsideBotRight : LegendPos.InsideBotLeft);
+				legend.Location = new Location(0, 0, CoordType.PaneFraction, right ? AlignH.Right : AlignH.Left, top ? AlignV.Top : AlignV.Bottom);
 			}
 			else if (HorizontalEdgeLegendPlacement != scpl.Legend.Placement.Inside)
 			{

@@ -165,6 +165,7 @@ namespace scpl.Windows
 		{
 			_state.Fill(this.GraphPane, this.BackColor);
 			this.AxisChange();
+			_state.PlaceLegend(this.GraphPane);
 			this.Invalidate();
 			base.Refresh();
 		}
