@@ -231,11 +231,11 @@ namespace com.taldaza.Wizard
 		private float GetAngle()
 		{
 			// All three points go through Layer.Homography before the angle is measured, so the
-			// label reports real-world degrees. Layer and its Homography must be set before
-			// painting with text shown.
-			PointF w0 = base.Layer.Homography.ImageToWorld((Point)this.pointArray[0]);
-			PointF w1 = base.Layer.Homography.ImageToWorld((Point)this.pointArray[1]);
-			PointF w2 = base.Layer.Homography.ImageToWorld((Point)this.pointArray[2]);
+			// label reports real-world degrees. Layer.Homography is the shared reference-plane
+			// calibration.
+			PointF w0 = Layer.Homography.ImageToWorld((Point)this.pointArray[0]);
+			PointF w1 = Layer.Homography.ImageToWorld((Point)this.pointArray[1]);
+			PointF w2 = Layer.Homography.ImageToWorld((Point)this.pointArray[2]);
 			this.p0 = new Point3f(w0);
 			this.p1 = new Point3f(w1);
 			this.p2 = new Point3f(w2);
