@@ -79,17 +79,17 @@ namespace com.taldaza.Wizard.Controls
 			fileSelector.ToolTip = fileSelector.Title;
 
 			_loading = true;
-			string value = _xmlElement.GetAttribute("value");
-			if (value != "")
+			// The value may be relative to the path of the element or of an ancestor.
+			if (_xmlElement.GetAttribute("value") != "")
 			{
-				FileName = value;
+				FileName = Global.FileManager.GetFullPath(_xmlElement);
 			}
 			_loading = false;
 			ShowPicture();
 		}
 
 		/// <summary>
-		/// Writes the selected file into the value attribute.
+		/// Writes the selected file, with its full path, into the value attribute.
 		/// </summary>
 		public void SaveToXml()
 		{

@@ -1,7 +1,6 @@
 using System;
 using System.Xml;
 using System.Windows.Forms;
-using com.taldaza.Common;
 
 namespace com.taldaza.Wizard.Controls
 {
@@ -79,17 +78,17 @@ namespace com.taldaza.Wizard.Controls
 			fileSelector.ToolTip = fileSelector.Title;
 
 			_loading = true;
-			string value = _xmlElement.GetAttribute("value");
-			if (value != "")
+			// The value may be relative to the path of the element or of an ancestor.
+			if (_xmlElement.GetAttribute("value") != "")
 			{
-				FileName = value;
+				FileName = Global.FileManager.GetFullPath(_xmlElement);
 			}
 			_loading = false;
 			ShowVideo();
 		}
 
 		/// <summary>
-		/// Writes the selected file into the value attribute.
+		/// Writes the selected file, with its full path, into the value attribute.
 		/// </summary>
 		public void SaveToXml()
 		{
