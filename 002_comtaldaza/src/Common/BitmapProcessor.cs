@@ -534,7 +534,7 @@ namespace com.taldaza.Common
 
         public static Bitmap Blend(Bitmap bm1, Bitmap bm2, BlendMode blendmode)
         {
-            return Blend(bm1, bm2, blendmode, Channel.RGBA );   
+            return Blend(bm1, bm2, blendmode, Channel.All );   
         }
         #endregion
 
@@ -571,30 +571,30 @@ namespace com.taldaza.Common
             {
                 for (int x = 0; x < width; x++, dP+=bytesperpixel, s1P+=bytesperpixel, s2P+=bytesperpixel)
                 {
-                    if (channel == Channel.RGBA)
+                    if (channel == Channel.All)
                     {
                         switch (blendmode)
                         {
-                            case BlendMode.Lighten:
+                            case BlendMode.Maximum:
                                 for (int i = 0; i < 4; i++)
                                 {
                                     dP[i] = System.Math.Max(s1P[i],s2P[i]);
                                 }
                                 break;
-                            case BlendMode.Darken:
+                            case BlendMode.Minimum:
                                 for (int i = 0; i < 4; i++)
                                 {
                                     dP[i] = System.Math.Min(s1P[i],s2P[i]);
                                 }
                                 break;
-                            case BlendMode.Alpha :
+                            case BlendMode.Motion :
                                 for (int i = 0; i < 3; i++)
                                 {
                                     dP[i] = s1P[i]; 
                                 }
                                 *(dP+3) = ColorManager.GetLuminanceDifferenceToAlpha(*(s1P+2),*(s1P+1),*s1P,*(s2P+2),*(s2P+1),*s2P);
                                 break;
-                            case BlendMode.Image :
+                            case BlendMode.Normal :
                                 for (int i = 0; i < 3; i++)
                                 {
                                     // Lerp from bm1 toward bm2, weighted by bm2's alpha: s1 +
@@ -604,7 +604,7 @@ namespace com.taldaza.Common
                                 }
                                 *(dP+3) = 0xff;
                                 break;
-                            case BlendMode.Difference :
+                            case BlendMode.Subtract :
                                 for (int i = 0; i < 3; i++)
                                 {
                                     // This is a one-sided difference: where bm2 is brighter than
@@ -806,7 +806,7 @@ namespace com.taldaza.Common
                 Bitmap overlay = BitmapProcessor.FromFile(filename);
                 // The blend returns a new bitmap each time, and the passed-in bitmap is never
                 // modified.
-                bm = Blend(bm, overlay, BlendMode.Image);
+                bm = Blend(bm, overlay, BlendMode.Normal);
 				overlay.Dispose();
 				overlay = null;
             }
@@ -933,7 +933,7 @@ namespace com.taldaza.Common
         {
             if (bmSource == null) throw new ApplicationException("Not a valid bitmap");
             // There is one field to keep, so All is rejected.
-            if (lines == VideoDeinterlace.All) throw new ApplicationException("Must choose even or odd lines");
+            if (lines == VideoDeinterlace.None) throw new ApplicationException("Must choose even or odd lines");
 			
             int h = bmSource.Height;
             int w = bmSource.Width;

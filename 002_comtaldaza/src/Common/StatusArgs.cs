@@ -35,7 +35,7 @@ namespace com.taldaza.Common
 			}
 		}
 
-		private ProcessingState _state = ProcessingState.Processing;
+		private ProcessingState _state = ProcessingState.Running;
 		public ProcessingState State
 		{
 			get 

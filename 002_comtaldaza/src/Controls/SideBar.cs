@@ -12,7 +12,7 @@ namespace com.taldaza.Controls
 	/// Panel docked to one edge that can shrink to a thin strip when unpinned. ISupportInitialize
 	/// lets it record its full size once the designer has set the size and dock.
 	/// </summary>
-	public class SideBar : System.Windows.Forms.Themes.ThemeablePanel, ISupportInitialize
+	public class SideBar : ThemeablePanel, ISupportInitialize
 	{
 		public event EventHandler ShowingChanged;
 		public event EventHandler PinnedChanged;

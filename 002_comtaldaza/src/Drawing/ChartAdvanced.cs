@@ -5,10 +5,10 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using System.Xml;
-using Controls = com.taldaza.Wizard.Controls;
 
 namespace com.taldaza.Drawing
 {
+	using Controls = com.taldaza.Wizard.Controls;
 	/// <summary>
 	/// Chart comparing parameters of the loaded kinematics.
 	/// </summary>

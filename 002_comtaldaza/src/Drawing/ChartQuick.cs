@@ -23,7 +23,7 @@ namespace com.taldaza.Drawing
 		DropDownList ddlLegend;
 		com.taldaza.Wizard.Controls.CheckBox chkEvents;
 		com.taldaza.Wizard.Controls.Label lblMoreOptions;
-		HelpProvider helpProvider1;
+		System.Windows.Forms.HelpProvider helpProvider1;
 		ToolbarDortebex3d tbKinematicTools;
 
 		public XmlElement XmlElement

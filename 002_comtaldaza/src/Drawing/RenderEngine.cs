@@ -4,6 +4,7 @@ using com.taldaza.Wizard;
 using com.taldaza.Common;
 using System.Collections;
 using Microsoft.DirectX;
+using Matrix = Microsoft.DirectX.Matrix;
 using Microsoft.DirectX.Direct3D;
 using System.ComponentModel;
 using System.Windows.Forms;

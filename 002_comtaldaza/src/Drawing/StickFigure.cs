@@ -1,6 +1,7 @@
 #region using
 using System.Drawing;
 using Microsoft.DirectX;
+using Matrix = Microsoft.DirectX.Matrix;
 using Microsoft.DirectX.Direct3D;
 using com.taldaza.Common;
 using com.taldaza.Wizard;
@@ -33,7 +34,7 @@ namespace com.taldaza.Drawing
         private float size;
         #endregion        
         #region ShowPoints
-        private ShowPoints showPoints = ShowPoints.ShowPoints;
+        private ShowPoints showPoints = ShowPoints.Plain;
         public Alpha Alpha
         {
             get { return alpha; }
@@ -41,7 +42,7 @@ namespace com.taldaza.Drawing
         }
         #endregion        
         #region ShowSegments
-        private ShowSegments showSegments = ShowSegments.SegmentsCurrentFrame;
+        private ShowSegments showSegments = ShowSegments.Current;
         public Kinematics Kin
         {
             get { return kin; }
@@ -138,12 +139,12 @@ namespace com.taldaza.Drawing
             float alphaFrame = (float)alpha.Frame;            
             // Segments are drawn here only in history and all-frames modes; the current-frame mode
             // is left to the frame object below.
-            if(ShowSegments == com.taldaza.Common.ShowSegments.SegmentsFrameHistory || ShowSegments == ShowSegments.SegmentsAllFrames)
+            if(ShowSegments == com.taldaza.Common.ShowSegments.History || ShowSegments == ShowSegments.All)
             {
                 int end;
                 // History draws up to the current frame truncated toward zero, so frame 12.7 gives
                 // end 12; all-frames uses the full count.
-                if(ShowSegments == ShowSegments.SegmentsFrameHistory)
+                if(ShowSegments == ShowSegments.History)
                     end = (int)alphaFrame;
                 else
                     end = kin.FrameCount;

@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using Microsoft.DirectX;
+using Matrix = Microsoft.DirectX.Matrix;
 using Microsoft.DirectX.Direct3D;
 using com.taldaza.Common;
 using com.taldaza.Wizard;
@@ -21,8 +22,8 @@ namespace com.taldaza.Drawing
 		private	int							count;
 		private	float[][]					relvel;
 
-		private ShowPoints					showPoints = ShowPoints.Current;
-		private ShowSegments				showSegments = ShowSegments.Segments;
+		private ShowPoints					showPoints = ShowPoints.Plain;
+		private ShowSegments				showSegments = ShowSegments.Current;
 
 		private int							pointHistoryCount = 5;
 		private float						pointHistoryDuration = 0.5f;
@@ -301,7 +302,7 @@ namespace com.taldaza.Drawing
 					verts[currentVertex].Z = -GetPoint(kin.Joints[i], f).Z * kin.ScalingFactor;
 
 					Color color;
-					if(showPoints == ShowPoints.Current)
+					if(showPoints == ShowPoints.Plain)
 					{
 						color = colorPoint;
 					}

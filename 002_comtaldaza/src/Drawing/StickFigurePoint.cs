@@ -1,5 +1,6 @@
 using System.Drawing;
 using Microsoft.DirectX;
+using Matrix = Microsoft.DirectX.Matrix;
 using Microsoft.DirectX.Direct3D;
 using com.taldaza.Wizard;
 using com.taldaza.Common;

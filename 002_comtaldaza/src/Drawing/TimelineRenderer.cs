@@ -3,6 +3,7 @@ using System.Collections;
 using System.Xml;
 using System.Xml.XPath;
 using Microsoft.DirectX;
+using Matrix = Microsoft.DirectX.Matrix;
 using Microsoft.DirectX.Direct3D;
 using com.taldaza.Common;
 using System.Windows.Forms;

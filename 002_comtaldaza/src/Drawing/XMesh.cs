@@ -38,7 +38,7 @@ namespace com.taldaza.Drawing
 			AddDirectionalLight(1, new Vector3(0.0f,-0.5f, -1.0f));
 
 
-			string homeDir = Global.FileManager.GetFullPath(UriBase.X);
+			string homeDir = Global.FileManager.GetFullPath(UriBase.Models);
 
 			// load the mesh from a file
 			string modelPath = homeDir + "\\man-full-dressed.x";

@@ -10,11 +10,6 @@ using com.taldaza.Common;
 namespace com.taldaza.Wizard
 {
 	/// <summary>
-	/// <para>This Alpha Object class public events.</para>
-	/// </summary>
-	public delegate void AlphaChangedEventHandler(object sender, AlphaEventArgs e);
-
-	/// <summary>
 	/// <para>This Alpha Object class public methods.</para>
 	/// </summary>
 	public class Alpha
@@ -27,7 +22,7 @@ namespace com.taldaza.Wizard
 		private double totalduration = 1.0;
 		private double startValue = 0.0;
 		private double synchValue = 0.0;
-		private PlayState _playstate = PlayState.Play;
+		private PlayState _playstate = PlayState.Playing;
 
 		// Events.
 		public event AlphaChangedEventHandler AlphaChanged;
@@ -130,7 +125,7 @@ namespace com.taldaza.Wizard
 			{
 				double newValue = 0.0;
 
-				if(PlayState == PlayState.Play)
+				if(PlayState == PlayState.Playing)
 				{
 					// Shifts the free-running clock by the offset between the last Play and the
 					// last synched value, so playback resumes from where it paused. For example,
@@ -252,7 +247,7 @@ namespace com.taldaza.Wizard
 		/// </summary>
 		public bool IsPlaying
 		{
-			get { return (PlayState == Common.PlayState.Play)?true:false; }
+			get { return (PlayState == Common.PlayState.Playing)?true:false; }
 			set 
 			{ 
 				if(value == true)
@@ -290,7 +285,7 @@ namespace com.taldaza.Wizard
 		/// </summary>
 		public bool IsStopped
 		{
-			get { return (PlayState == Common.PlayState.Stop)?true:false; }
+			get { return (PlayState == Common.PlayState.Stopped)?true:false; }
 			set 
 			{ 
 				if(value == true)
@@ -309,7 +304,7 @@ namespace com.taldaza.Wizard
 			// Must run before the state becomes Play. Otherwise Value would use a stale startValue
 			// and jump.
 			this.startValue = this.CurrentValue;  // Sets the startValue so it is in sync with the current time.
-			this.PlayState = Common.PlayState.Play;
+			this.PlayState = Common.PlayState.Playing;
 		}
 		public void Pause()
 		{
@@ -320,10 +315,10 @@ namespace com.taldaza.Wizard
 		}
 		public void Stop()
 		{
-			// The setter pauses and raises AlphaChanged before the state becomes Stop, so two
+			// The setter pauses and raises AlphaChanged before the state becomes Stopped, so two
 			// state events fire.
 			this.Value = 0.0; 
-			this.PlayState = Common.PlayState.Stop;
+			this.PlayState = Common.PlayState.Stopped;
 		}
 
 		public void Refresh()

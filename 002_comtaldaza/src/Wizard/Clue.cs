@@ -10,6 +10,7 @@ using System.ComponentModel;
 using scpl;
 using System.Reflection;
 using com.taldaza.Wizard.Controls;
+using EnumConverter = com.taldaza.Common.EnumConverter;
 
 #endregion
 

@@ -275,11 +275,11 @@ namespace com.taldaza.Wizard
 				// Lattice divisions per side depend on the unit: 12 for millimetres, 8 for inches
 				// and feet, and 10 otherwise.
 				int max = 10;
-				if (Layer.Homography.Units == DistanceUnits.Millimeters)
+				if (Layer.Homography.Units == DistanceUnits.mm)
 					max = 12;
-				if (Layer.Homography.Units == DistanceUnits.Inches)
+				if (Layer.Homography.Units == DistanceUnits.inch)
 					max = 8;
-				if (Layer.Homography.Units == DistanceUnits.Feet)
+				if (Layer.Homography.Units == DistanceUnits.ft)
 					max = 8;
 
 				DrawLattice(g, max);

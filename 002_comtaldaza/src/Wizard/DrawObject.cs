@@ -7,7 +7,6 @@ namespace com.taldaza.Wizard
 {
 	#region Namespace elements
 	using Common;
-	using Chart;
 	#endregion
 
 	/// <summary>

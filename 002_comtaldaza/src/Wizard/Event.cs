@@ -167,7 +167,7 @@ namespace com.taldaza.Wizard
 		/// random events.
 		/// </summary>
 		public bool IsAutomatic	{get{return !IsManual;}}
-		public bool IsManual {get {return Source == EventSource.usermanual;}}
+		public bool IsManual {get {return Source == EventSource.Manual;}}
 
 		public double Duration
 		{
@@ -261,8 +261,8 @@ namespace com.taldaza.Wizard
 		}
 
 
-		EventSource	_source = EventSource.usermanual; 
-		EventType _type	= EventType.attack;
+		EventSource	_source = EventSource.Manual; 
+		EventType _type	= EventType.Single;
 		string _units = "";
 		float _val = 0;
 		Kinematics _kinematics;

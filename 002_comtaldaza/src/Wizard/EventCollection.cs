@@ -2,6 +2,7 @@ using System;
 using System.Xml;
 using System.Xml.XPath;
 using com.taldaza.Common;
+using Action = com.taldaza.Common.Action;
 
 namespace com.taldaza.Wizard
 {
@@ -39,8 +40,8 @@ namespace com.taldaza.Wizard
 			for(int i = FirstFrame; i<= LastFrame; i+= n)
 				{
 					Event e = new Event();
-					e.Source = EventSource.fixedinterval;
-					e.Type = EventType.attack;
+					e.Source = EventSource.Repeat;
+					e.Type = EventType.Single;
 					e.FrameCount = FrameCount;
 					e.Duration = Duration;
 					e.Frame = i;
@@ -64,8 +65,8 @@ namespace com.taldaza.Wizard
 			for(int i = 0; i < n; i++)
 				{
 					Event e = new Event();
-					e.Source = EventSource.randomtime;
-					e.Type = EventType.attack;
+					e.Source = EventSource.Spread;
+					e.Type = EventType.Single;
 					e.FrameCount = FrameCount;
 					e.Duration = Duration;
 					e.Time = t0 + i*hop;
@@ -93,8 +94,8 @@ namespace com.taldaza.Wizard
 					}
 					while(Contains(frame));
 					Event e = new Event();
-					e.Source = EventSource.randomframe;
-					e.Type = EventType.attack;
+					e.Source = EventSource.Random;
+					e.Type = EventType.Single;
 					e.FrameCount = FrameCount;
 					e.Duration = Duration;
 					e.Frame = frame;
@@ -127,14 +128,14 @@ namespace com.taldaza.Wizard
 
 		public void SetEventReference(int frame)
 		{
-			// A new event replaces the reference, and listeners are told with a replace action.
+			// A new event replaces the reference, and listeners are told with an Other action.
 			EventReference = new Event();
-			EventReference.Source = EventSource.usermanual;
-			EventReference.Type = EventType.attack;
+			EventReference.Source = EventSource.Manual;
+			EventReference.Type = EventType.Single;
 			EventReference.FrameCount = FrameCount;
 			EventReference.Duration = Duration;
 			EventReference.Frame = frame;
-			CollectionChanged(this,new CollectionEventArgs(EventReference,Action.replace));
+			CollectionChanged(this,new CollectionEventArgs(EventReference,Action.Other));
 		}
 
 		public override void LoadFromXml(XmlElement elem)
@@ -162,7 +163,7 @@ namespace com.taldaza.Wizard
 
 				_duration = value;
 
-				CollectionChanged(this,new CollectionEventArgs(null,Action.replace));
+				CollectionChanged(this,new CollectionEventArgs(null,Action.Other));
 			}
 			
 			get {return _duration;}
@@ -181,7 +182,7 @@ namespace com.taldaza.Wizard
 				// Changing the frame count resets LastFrame to the final frame of the new range.
 				_lastframe = _framecount - 1;
 
-				CollectionChanged(this,new CollectionEventArgs(null,Action.replace));
+				CollectionChanged(this,new CollectionEventArgs(null,Action.Other));
 			}
 
 			get {return _framecount;}
@@ -200,7 +201,7 @@ namespace com.taldaza.Wizard
 
 				_firstframe = value;
 
-				CollectionChanged(this,new CollectionEventArgs(null,Action.replace));
+				CollectionChanged(this,new CollectionEventArgs(null,Action.Other));
 			}
 
 			get {return _firstframe;}
@@ -221,7 +222,7 @@ namespace com.taldaza.Wizard
 
 				_lastframe = value;
 
-				CollectionChanged(this,new CollectionEventArgs(null,Action.replace));
+				CollectionChanged(this,new CollectionEventArgs(null,Action.Other));
 			}
 
 			get {return _lastframe;}
@@ -311,8 +312,8 @@ namespace com.taldaza.Wizard
 		public int Add(int frame)
 		{
 			Event value = new Event();
-			value.Source = EventSource.usermanual;
-			value.Type = EventType.attack;
+			value.Source = EventSource.Manual;
+			value.Type = EventType.Single;
 			value.FrameCount = FrameCount;
 			value.Duration = Duration;
 			value.Frame = frame;

@@ -76,7 +76,7 @@ namespace  com.taldaza.Wizard
 			}
 
 			// Default is online help but if offline...
-			if ((documentation == Documentation.Both) && (!internetIsAvailable))
+			if ((documentation == Documentation.Automatic) && (!internetIsAvailable))
 			{
 				uri = uri.Replace(onlinePattern, localUri);
 			}

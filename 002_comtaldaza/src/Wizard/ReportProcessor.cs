@@ -148,7 +148,7 @@ namespace com.taldaza.Wizard
 
 			int start = Environment.TickCount;
 
-			string requestedDirectory = fm.GetFullPath(UriBase.System);
+			string requestedDirectory = fm.GetFullPath(UriBase.Xslt);
 			CopySupportingFiles(requestedDirectory);
 			CopySupportingFiles(fm.Combine(requestedDirectory, "images"));
 

@@ -17,6 +17,14 @@ namespace com.taldaza.Wizard
 		private string _filename;
 
 		#endregion
+		/// <summary>
+		/// Reads the video's information at once (see FileName).
+		/// </summary>
+		public VideoInfo(string filename)
+		{
+			FileName = filename;
+		}
+
 		#region Properties...
 
 		public double Duration
@@ -54,18 +62,18 @@ namespace com.taldaza.Wizard
 		public VideoDeinterlace GetEvenOdd(double time)
 		{
 			// One period covers two frames, so the result alternates each frame. At 25 fps the
-			// period is 0.08 s: 0.03 s is EVEN and 0.05 s is ODD.
+			// period is 0.08 s: 0.03 s is Even and 0.05 s is Odd.
 			double frametime = 2.0 / _framerate;
 			if ((time % frametime) < frametime / 2.0)
-				return VideoDeinterlace.EVEN;
+				return VideoDeinterlace.Even;
 			else
-				return VideoDeinterlace.ODD;
+				return VideoDeinterlace.Odd;
 		}
 		public VideoDeinterlace GetEvenOdd(Event ev)
 		{
 			// no event...
 			if (ev == null)
-				return VideoDeinterlace.NONE;
+				return VideoDeinterlace.None;
 			return GetEvenOdd(ev.Time);
 		}
 

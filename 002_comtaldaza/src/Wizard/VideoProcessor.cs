@@ -333,8 +333,8 @@ namespace com.taldaza.Wizard
             // The frame is taken at the clip's native size so the field lines stay intact. It is
             // only scaled to the requested size at the end.
             Bitmap interlaced = GetFrame(videofilename, streamtime, vi.Size);
-			// This overload always uses Field1.
-			Bitmap field = BitmapProcessor.Deinterlace(interlaced,com.taldaza.Common.VideoDeinterlace.Field1);
+			// This overload always uses the even field.
+			Bitmap field = BitmapProcessor.Deinterlace(interlaced,com.taldaza.Common.VideoDeinterlace.Even);
             // The alpha is made fully opaque, so the deinterlaced frame shows as a solid image.
             BitmapProcessor.SetAlphaChannel(field, 255);
 			return BitmapProcessor.Scale(field, size);
@@ -447,7 +447,7 @@ namespace com.taldaza.Wizard
 			{
 				int frame  = ev.Frame;
 				SetStatus(0.2f + 0.3f * frame/eventcollection.Count, "Extracting frame "+frame);
-				if(_state==com.taldaza.Common.ProcessingState.Stop)
+				if(_state==com.taldaza.Common.ProcessingState.Canceled)
 				{
 					return null;
 				}
@@ -463,7 +463,7 @@ namespace com.taldaza.Wizard
 			}
 
 			SetStatus(0.5f, "Determining background...");
-			if(_state==com.taldaza.Common.ProcessingState.Stop)
+			if(_state==com.taldaza.Common.ProcessingState.Canceled)
 			{
 				return null;
 			}
@@ -509,7 +509,7 @@ namespace com.taldaza.Wizard
 			for(int i = 0; i < total; i++)
 			{
 				SetStatus(0.6f + 0.4f * i/total, "Extracting frame "+ i);
-				if(_state==com.taldaza.Common.ProcessingState.Stop)
+				if(_state==com.taldaza.Common.ProcessingState.Canceled)
 				{
 					return null;
 				}
@@ -519,9 +519,9 @@ namespace com.taldaza.Wizard
 				SetStatus(0.6f + 0.4f * i/total, "Initial motion detection frame "+ i);
                 // Each frame becomes its absolute difference from the background, so still areas
                 // end up near zero.
-                bitmap = BitmapProcessor.Blend(bitmap, reference, BlendMode.AbsoluteDifference);
+                bitmap = BitmapProcessor.Blend(bitmap, reference, BlendMode.Distance);
 
-                if (Deinterlace != com.taldaza.Common.VideoDeinterlace.Frame)
+                if (Deinterlace != com.taldaza.Common.VideoDeinterlace.None)
                 {
                     SetStatus(0.6f + 0.4f * i / total, "");
                     SetStatus(0.6f + 0.4f * i / total, "Deinterlacing motion separate fields " + i);
@@ -533,7 +533,7 @@ namespace com.taldaza.Wizard
                         {0,0,0},
                         {1,2,1}
 					};
-                    Bitmap b = BitmapProcessor.Convolve(bitmap, m, com.taldaza.Common.Channel.Alpha, com.taldaza.Common.VideoDeinterlace.Field1);
+                    Bitmap b = BitmapProcessor.Convolve(bitmap, m, com.taldaza.Common.Channel.Alpha, com.taldaza.Common.VideoDeinterlace.Even);
 
                     SetStatus(0.6f + 0.4f * i / total, "Blending motion deinterlaced fields " + i);
                     bitmap = BitmapProcessor.Blend(bitmap, b, BlendMode.Multiply);
@@ -548,10 +548,10 @@ namespace com.taldaza.Wizard
                         {1,2,1},
                         {0,0,0}
 					};
-                    bitmap = BitmapProcessor.Convolve(bitmap, m2, com.taldaza.Common.Channel.Alpha, com.taldaza.Common.VideoDeinterlace.Frame);
+                    bitmap = BitmapProcessor.Convolve(bitmap, m2, com.taldaza.Common.Channel.Alpha, com.taldaza.Common.VideoDeinterlace.None);
 
                     SetStatus(0.6f + 0.4f * i / total, "Spatio-temporal deinterlacing field " + i);
-                    bitmap = BitmapProcessor.Deinterlace(bitmap, com.taldaza.Common.VideoDeinterlace.Field1);
+                    bitmap = BitmapProcessor.Deinterlace(bitmap, com.taldaza.Common.VideoDeinterlace.Even);
 				}
 				
 				SetStatus(0.6f + 0.4f * i/total, "Strobe blend overlay "+ i);
@@ -641,12 +641,12 @@ namespace com.taldaza.Wizard
 			{
 				throw new ArgumentException("DORTEBEX/Wizard Strobe needs a minimum of 2 events to generate strobe image");
 			}
-            // Only the Frame blend mode is handled below; any other mode is rejected up front.
-            if (_blendmode != com.taldaza.Common.StrobeBlendMode.Frame)
+            // Only the Mode1 blend mode is handled below; any other mode is rejected up front.
+            if (_blendmode != com.taldaza.Common.StrobeBlendMode.Mode1)
 			{
                 throw new NotImplementedException(string.Format("'{0}' currently not available.", _blendmode));
 			}
-			// Without a separate reference video, the FixedVideo and Start background modes read
+			// Without a separate reference video, the Video and Manual background modes read
 			// from the clip itself.
 			if(string.IsNullOrEmpty(ReferenceVideo))
 			{
@@ -685,32 +685,32 @@ namespace com.taldaza.Wizard
 				Event eventStrobe	= _eventCollection[i];
 				eventStrobe.Refresh();
 				SetStatus(0.2f * progress,"Extracting frame "+ eventStrobe.Frame);
-				if(_state==com.taldaza.Common.ProcessingState.Stop)
+				if(_state==com.taldaza.Common.ProcessingState.Canceled)
 				{
 					return null;
 				}
 				Bitmap bitmap = GetFrame(_filename, eventStrobe.Time, InputSize);
 				
 				SetStatus(0.2f * progress,"Initial motion detection frame "+ eventStrobe.Frame);
-				if(_state==com.taldaza.Common.ProcessingState.Stop)
+				if(_state==com.taldaza.Common.ProcessingState.Canceled)
 				{
 					return null;
 				}
-                bitmap = BitmapProcessor.Blend(bitmap, reference, BlendMode.AbsoluteDifference);
+                bitmap = BitmapProcessor.Blend(bitmap, reference, BlendMode.Distance);
 				// When fields are processed, the motion map is filtered and reduced to one field
 				// before its pixels are stored.
-				if(Deinterlace!=com.taldaza.Common.VideoDeinterlace.Frame)
+				if(Deinterlace!=com.taldaza.Common.VideoDeinterlace.None)
 				{ 
 					evenOdd = Deinterlace;
-                    if(evenOdd==com.taldaza.Common.VideoDeinterlace.Field)
+                    if(evenOdd==com.taldaza.Common.VideoDeinterlace.Automatic)
 					{ 
-						// In Field mode the field is chosen for each event from the video
+						// In Automatic mode the field is chosen for each event from the video
 						// information, rather than fixed for the whole clip.
 						evenOdd = _vi.GetEvenOdd(eventStrobe);
 					}
 					
 					SetStatus(0.2f * progress,"Distributing motion deinterlaced fields "+ eventStrobe.Frame);
-					if(_state==com.taldaza.Common.ProcessingState.Stop)
+					if(_state==com.taldaza.Common.ProcessingState.Canceled)
 					{
 						return null;
 					}
@@ -727,7 +727,7 @@ namespace com.taldaza.Wizard
                     Bitmap b = BitmapProcessor.Convolve(bitmap, m, com.taldaza.Common.Channel.Alpha, evenOdd);
 					
 					SetStatus(0.2f * progress,"Blending motion deinterlaced fields "+ eventStrobe.Frame);
-					if(_state==com.taldaza.Common.ProcessingState.Stop)
+					if(_state==com.taldaza.Common.ProcessingState.Canceled)
 					{
 						return null;
 					}
@@ -738,7 +738,7 @@ namespace com.taldaza.Wizard
 					b = null;
 					
 					SetStatus(0.2f * progress,"Adding Gaussian blur to alpha channel "+ eventStrobe.Frame);
-					if(_state==com.taldaza.Common.ProcessingState.Stop)
+					if(_state==com.taldaza.Common.ProcessingState.Canceled)
 					{
 						return null;
 					}
@@ -750,7 +750,7 @@ namespace com.taldaza.Wizard
                         {1,2,1},
                         {0,0,0}
 					};
-                    bitmap = BitmapProcessor.Convolve(bitmap, m2, com.taldaza.Common.Channel.Alpha, com.taldaza.Common.VideoDeinterlace.Frame);
+                    bitmap = BitmapProcessor.Convolve(bitmap, m2, com.taldaza.Common.Channel.Alpha, com.taldaza.Common.VideoDeinterlace.None);
 
 					SetStatus(0.2f * progress,"Spatio-temporal deinterlacing field "+ eventStrobe.Frame);
 					// The map is cut down to the chosen field after filtering, so the filters
@@ -759,7 +759,7 @@ namespace com.taldaza.Wizard
 				}
 				
 				SetStatus(0.2f * progress,"Preparing frame for spatio-temporal analysis "+ eventStrobe.Frame);
-				if(_state==com.taldaza.Common.ProcessingState.Stop)
+				if(_state==com.taldaza.Common.ProcessingState.Canceled)
 				{
 					return null;
 				}
@@ -794,7 +794,7 @@ namespace com.taldaza.Wizard
 			}
 
 			SetStatus(0.3f, "Determining reference frame");
-			if(_state==com.taldaza.Common.ProcessingState.Stop)
+			if(_state==com.taldaza.Common.ProcessingState.Canceled)
 			{
 				return null;
 			}
@@ -814,7 +814,7 @@ namespace com.taldaza.Wizard
 				{
 					float progress = (float)i/(float)numevents;
 					SetStatus(0.4f + 0.1f * progress, string.Format("Saving intermediate image {0}%",(int)(progress*100)));
-					if(_state==com.taldaza.Common.ProcessingState.Stop)
+					if(_state==com.taldaza.Common.ProcessingState.Canceled)
 					{
 						return null;
 					}
@@ -835,7 +835,7 @@ namespace com.taldaza.Wizard
 				if(y % 25 == 0)
 				{ 
 					SetStatus(0.5f + 0.1f * progress1, string.Format("Determining spatio-temporal activity {0}%",(int)(progress1*100)));
-					if(_state==com.taldaza.Common.ProcessingState.Stop)
+					if(_state==com.taldaza.Common.ProcessingState.Canceled)
 					{
 						return null;
 					}
@@ -867,7 +867,7 @@ namespace com.taldaza.Wizard
 			{
 				float progress3 =(float) i/(float)numevents;
 				SetStatus(0.6f+0.1f*progress3, string.Format("Removing noise from spatio-temporal activity {0}%",(int)(progress3*100)));
-				if(_state==com.taldaza.Common.ProcessingState.Stop)
+				if(_state==com.taldaza.Common.ProcessingState.Canceled)
 				{
 					return null;
 				}
@@ -904,7 +904,7 @@ namespace com.taldaza.Wizard
 			}
 
 			SetStatus(0.7f, "Blending frames based on spatio-temporal activity");
-			if(_state==com.taldaza.Common.ProcessingState.Stop)
+			if(_state==com.taldaza.Common.ProcessingState.Canceled)
 			{
 				return null;
 			}
@@ -928,7 +928,7 @@ namespace com.taldaza.Wizard
 			}
 
 			SetStatus(0.8f,"Constructing final strobe image");
-			if(_state==com.taldaza.Common.ProcessingState.Stop)
+			if(_state==com.taldaza.Common.ProcessingState.Canceled)
 			{
 				return null;
 			}
@@ -943,7 +943,7 @@ namespace com.taldaza.Wizard
 				BitmapProcessor.Destroy(bb);
 			}
 			SetStatus(0.9f, string.Format("Resizing picture to {0} x {1} pixels", OutputSize.Width, OutputSize.Height));
-			if(_state==com.taldaza.Common.ProcessingState.Stop)
+			if(_state==com.taldaza.Common.ProcessingState.Canceled)
 			{
 				return null;
 			}
@@ -957,7 +957,7 @@ namespace com.taldaza.Wizard
             // complete.
             FileManager.DeleteTempFiles();
 			SetStatus(0.95f,"Adding copyright information");
-			if(_state==com.taldaza.Common.ProcessingState.Stop)
+			if(_state==com.taldaza.Common.ProcessingState.Canceled)
 			{
 				return null;
 			}
@@ -970,11 +970,11 @@ namespace com.taldaza.Wizard
 		{
 			Bitmap bReference = null;
 			com.taldaza.Common.ColorLab[,] labReference = null;
-			// FixedVideo takes the background from the reference event's time in ReferenceVideo.
-			// Start uses time 0 of that video.
+			// Video takes the background from the reference event's time in ReferenceVideo.
+			// Manual uses time 0 of that video.
 			switch(StrobeBackgroundMode)
 			{
-				case com.taldaza.Common.StrobeBackgroundMode.Median:
+				case com.taldaza.Common.StrobeBackgroundMode.Automatic:
 					labReference = new com.taldaza.Common.ColorLab[InputSize.Width,InputSize.Height];
 					for(int y = 0; y < InputSize.Height; y++)
 					{
@@ -982,7 +982,7 @@ namespace com.taldaza.Wizard
 						if(y % 25 == 0)
 						{ 
 							SetStatus(0.4f + 0.1f * progress, string.Format("Determining reference image {0}%",(int)(progress*100)));
-							if(_state==com.taldaza.Common.ProcessingState.Stop)
+							if(_state==com.taldaza.Common.ProcessingState.Canceled)
 							{
 								// Stopping here returns null to CreateStrobeV2.
 								return null;
@@ -994,7 +994,7 @@ namespace com.taldaza.Wizard
 						}
 					}
 				break;
-				case com.taldaza.Common.StrobeBackgroundMode.FixedColor:
+				case com.taldaza.Common.StrobeBackgroundMode.Color:
 					labReference = new com.taldaza.Common.ColorLab[InputSize.Width,InputSize.Height];
 					com.taldaza.Common.ColorLab cl = com.taldaza.Common.ColorLab.FromRGB(ReferenceColor);
 					for(int y = 0; y < InputSize.Height; y++)
@@ -1003,7 +1003,7 @@ namespace com.taldaza.Wizard
 						if(y % 25 == 0)
 						{ 
 							SetStatus(0.4f + 0.1f * progress, string.Format("Determining reference image {0}%",(int)(progress*100)));
-							if(_state==com.taldaza.Common.ProcessingState.Stop)
+							if(_state==com.taldaza.Common.ProcessingState.Canceled)
 							{
 								return null;
 							}
@@ -1014,12 +1014,12 @@ namespace com.taldaza.Wizard
 						}
 					}
 				break;
-				case com.taldaza.Common.StrobeBackgroundMode.FixedVideo:
+				case com.taldaza.Common.StrobeBackgroundMode.Video:
 					double streamtime = _eventCollection.EventReference.Time;
 					bReference = GetFrame(ReferenceVideo, streamtime, InputSize);
 					labReference = BitmapProcessor.ConvertBitmapToLab(bReference);
 				break;
-				case com.taldaza.Common.StrobeBackgroundMode.Start:
+				case com.taldaza.Common.StrobeBackgroundMode.Manual:
 					streamtime = 0;
 					bReference = GetFrame(ReferenceVideo, streamtime, InputSize);
 					labReference = BitmapProcessor.ConvertBitmapToLab(bReference);
@@ -1177,15 +1177,15 @@ namespace com.taldaza.Wizard
 		{
 			switch(type)
 			{
-                case com.taldaza.Common.PixelAspectRatioType.SquarePels:
+                case com.taldaza.Common.PixelAspectRatioType.NTSC:
 					return 0.9f;
-                case com.taldaza.Common.PixelAspectRatioType.CIRecord_525line:
+                case com.taldaza.Common.PixelAspectRatioType.NTSCW:
 					return 1.2f;
-                case com.taldaza.Common.PixelAspectRatioType.CIRecord_625line:
+                case com.taldaza.Common.PixelAspectRatioType.PAL:
 					return 1.066f;
-                case com.taldaza.Common.PixelAspectRatioType.WidescreenRecord_16_9:
+                case com.taldaza.Common.PixelAspectRatioType.PALW:
 					return 1.42f;
-                case com.taldaza.Common.PixelAspectRatioType.WideScreenRecord_Anamorphic:
+                case com.taldaza.Common.PixelAspectRatioType.Anamorphic:
 					return 2.0f;
 				// Any type not listed is treated as square, with ratio 1.0.
 				default:
@@ -1200,7 +1200,7 @@ namespace com.taldaza.Wizard
 			args.Message=message;
 			args.Progress=progress;
 			// A handler must be attached before any processing method runs. The handler can set
-			// args.State, and the value copied back here is what each Stop check reads.
+			// args.State, and the value copied back here is what each Canceled check reads.
 			StatusChanged(this, args);
 			// Every processing loop checks this state after reporting progress, so a stop request
 			// takes effect at the next status update.

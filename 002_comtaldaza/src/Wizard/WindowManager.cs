@@ -40,7 +40,7 @@ namespace com.taldaza.Wizard
 				{
 					// The three choices are tested separately, so exactly one view opens for a
 					// single enum value.
-					if(formopen3dfile.Open3dFile == Common.Open3dFile.AddAnalysis)
+					if(formopen3dfile.Open3dFile == Common.Open3dFile.Analysis)
 					{
 						NewAnalysis(filename);
 					}
@@ -49,7 +49,7 @@ namespace com.taldaza.Wizard
 					{
 						OpenFileInChart(filename);
 					}
-					if(formopen3dfile.Open3dFile == Common.Open3dFile.Renderer)
+					if(formopen3dfile.Open3dFile == Common.Open3dFile.Render)
 					{
 						OpenFileInRenderer(filename);
 					}

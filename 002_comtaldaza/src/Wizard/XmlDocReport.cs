@@ -86,7 +86,7 @@ namespace com.taldaza.Wizard
 		/// </summary>
 		public void Generate()
 		{
-			state = ProcessingState.Continue;
+			state = ProcessingState.Running;
 			iteration = 0;
 			while (iteration < this.iterations)
 			{
@@ -101,7 +101,7 @@ namespace com.taldaza.Wizard
 		/// <param name="node"></param>
 		private void Process(XmlNode node, int iteration)
 		{
-			if (state == ProcessingState.Cancel)
+			if (state == ProcessingState.Canceled)
 			{
 				return;
 			}
@@ -753,7 +753,7 @@ namespace com.taldaza.Wizard
 			// Progress runs from 0 to 1 over passes 0 to 10, for example pass 5 gives 0.5.
 			e.Progress = ((float)iteration) / ((float)(iterations - 1));
 			StatusChanged(this, e);
-			// A handler can set Cancel on the args to stop the remaining processing.
+			// A handler can set Canceled on the args to stop the remaining processing.
 			state = e.State;
 		}
 		#endregion

@@ -14,7 +14,6 @@ namespace com.taldaza.Wizard
     public delegate void VideoChangedEventHandler(object sender, EventArgs e);
 
     public delegate void ValueChangedDelegate(object sender, EventArgs e);
-    public delegate void RefreshDocumentDelegate();
     /// <summary>
     /// Carries the new playback state so listeners need not query the player.
     /// </summary>

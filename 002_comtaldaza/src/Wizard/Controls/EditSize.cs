@@ -19,6 +19,12 @@ namespace com.taldaza.Wizard.Controls
 		private System.Windows.Forms.Label lblX;
 		private System.ComponentModel.IContainer components;
 
+		public EditSize()
+		{
+			InitializeComponent();
+			InitializeDataBindings();
+		}
+
 		public Size Value
 		{
 			get { return _size;}

@@ -35,6 +35,12 @@ namespace com.taldaza.Wizard.Controls
 		private System.ComponentModel.Container components = null;
 		#endregion
 
+		public ListViewIcons()
+		{
+			InitializeComponent();
+			InitializeControl();
+		}
+
 		public ListView ListView
 		{
 			get
