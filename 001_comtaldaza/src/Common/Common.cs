@@ -61,7 +61,30 @@ public enum ClueParameter
 
 	/// <summary>Performs rotational acceleration analysis (based on previously defined data, either via Marker-Cluster Info or Marker-Data/Vector Clues (Markers only).</summary>
 	[Description("Angular Acceleration")]
-	AngularAcceleration
+	AngularAcceleration,
+
+	/// <summary>Angle of a segment, against a second segment or the reference vector.</summary>
+	[Description("Segment Angle")]
+	SegmentAngle,
+
+	/// <summary>Angular velocity of a segment angle.</summary>
+	[Description("Segment Angular Velocity")]
+	SegmentAngularVelocity,
+
+	/// <summary>Angular acceleration of a segment angle.</summary>
+	[Description("Segment Angular Acceleration")]
+	SegmentAngularAcceleration,
+
+	/// <summary>Distance between two markers.</summary>
+	[Description("Distance Between Two Points")]
+	DistanceBetweenTwoPoints,
+
+	/// <summary>Static position of a marker.</summary>
+	[Description("Static Position")]
+	StaticPosition,
+
+	/// <summary>COR of a marker.</summary>
+	COR
 }
 
 ///<summary>
@@ -1047,7 +1070,19 @@ public enum StrobeBlendOptions
 
 	///<summary>Opacity is fixed at 10%.</summary>
 	[Description("Stacked")]
-	Stack
+	Stack,
+
+	///<summary>Weight grows linearly with the event index.</summary>
+	[Description("Linear")]
+	Linear,
+
+	///<summary>The last event holding the maximum is boosted.</summary>
+	[Description("Maximum last index")]
+	MaximumLastIndex,
+
+	///<summary>Only the maximum events are kept.</summary>
+	[Description("Maximum only")]
+	MaximumOnly
 }
 
 ///<summary>Describes the end of the distribution trajectory.</summary>
@@ -1161,7 +1196,31 @@ public enum UriBase
 	///<summary>System temporary directory.</summary>
 	TemporaryDirectory,
 	///<summary>Timelines folder from application data pathway.</summary>
-	Timelines
+	Timelines,
+	///<summary>Folder of the report templates, layouts (xslt) and styles (css).</summary>
+	Xslt,
+	///<summary>DORTEBEX folder holding the images folder.</summary>
+	dortebex,
+	///<summary>The url is used as it stands.</summary>
+	AbsolutePath,
+	///<summary>Web address.</summary>
+	Web,
+	///<summary>Web directory.</summary>
+	WebDirectory,
+	///<summary>Web server.</summary>
+	WebServer,
+	///<summary>UNC directory.</summary>
+	UncDirectory,
+	///<summary>UNC server.</summary>
+	UncServer,
+	///<summary>UNC share.</summary>
+	UncShare,
+	///<summary>File system directory.</summary>
+	FileDirectory,
+	///<summary>Unknown base.</summary>
+	Unknown,
+	///<summary>No base.</summary>
+	None
 }
 
 ///<summary>Describes media processing behavior after a video capture.</summary>

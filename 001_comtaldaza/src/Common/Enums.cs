@@ -12,7 +12,8 @@ namespace com.taldaza.Common
     Minimum,
     Motion, 
     Normal, 
-    Subtract 
+    Subtract,
+    Multiply
   }
 
   //------------------------------------------------
@@ -40,7 +41,9 @@ namespace com.taldaza.Common
 		/// </summary>
 		AD	= 0,
 		COP	= 1,
-		File= 2
+		File= 2,
+		Full= 3,
+		Review= 4
 	}
 
 	//------------------------------------------------
@@ -48,7 +51,10 @@ namespace com.taldaza.Common
 	{
       Point		= 0,
       Segment	= 1,
-      Segments  = 2    
+      Segments  = 2,
+      PointToPoint	= 3,
+      PointToSegment	= 4,
+      TwoSegmentToTwoSegment	= 5
 	}
 
 	//------------------------------------------------
@@ -59,7 +65,9 @@ namespace com.taldaza.Common
       Z         = 2,
       
       [Description("3D")]  
-      All   = 3   	
+      All   = 3,
+      Magnitude = 4,
+      Vectors   = 5
   }
 
 	//------------------------------------------------

@@ -245,7 +245,7 @@ namespace com.taldaza.Temp
 			// 
 			// view
 			// 
-			this.view.BackgroundMode = com.taldaza.Common.StrobeBackgroundMode.Average;
+			this.view.BackgroundMode = com.taldaza.Common.StrobeBackgroundMode.Automatic;
 			this.view.Bitmap = ((System.Drawing.Bitmap)(resources.GetObject("view.Bitmap")));
 			this.view.Camera = 0;
 			this.view.DateTimeLastAccessed = new System.DateTime(2005, 9, 2, 11, 16, 50, 268);
@@ -361,7 +361,7 @@ namespace com.taldaza.Temp
 			this.alphaSlider.IsDirty = false;
 			this.alphaSlider.Location = new System.Drawing.Point(0, 48);
 			this.alphaSlider.Name = "alphaSlider";
-			this.alphaSlider.PlayState = com.taldaza.Common.PlayState.Exit;
+			this.alphaSlider.PlayState = com.taldaza.Common.PlayState.Stopped;
 			this.alphaSlider.ShowGradient = false;
 			this.alphaSlider.ShowVelocity = false;
 			this.alphaSlider.Size = new System.Drawing.Size(404, 52);

@@ -83,6 +83,8 @@ namespace com.taldaza.Wizard.Forms
       // cmdClose
       // 
       this.cmdClose.Name = "cmdClose";
+      // Closing always writes the edits back, so closing answers OK to ControlManager.EditElement.
+      this.cmdClose.DialogResult = System.Windows.Forms.DialogResult.OK;
       // 
       // cmdHelp
       // 

@@ -5,7 +5,7 @@ using System.Web.Services;
 using System.Web.Services.Description;
 using System.Web.Services.Protocols;
 
-namespace com.taldaza.Common.com.taldaza.webservices
+namespace com.taldaza.webservices
 {
 	/// <summary>
 	/// SOAP client proxy. Each operation has a blocking call plus a Begin/End pair. Calls are
