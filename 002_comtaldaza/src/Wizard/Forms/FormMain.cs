@@ -56,14 +56,18 @@ namespace com.taldaza.Wizard.Forms
 			}
 		}
 
-		protected override void OnClosing(CancelEventArgs e)
+		/// <summary>
+		/// Asks before the user closes the program, when FormConfirmExit is set; an exit by the
+		/// program itself (Global.Exit) is not asked.
+		/// </summary>
+		protected override void OnFormClosing(FormClosingEventArgs e)
 		{
-			if (Parser.ToBoolean(Global.GetAppSetting("FormConfirmExit")))
+			if ((e.CloseReason == CloseReason.UserClosing) && Parser.ToBoolean(Global.GetAppSetting("FormConfirmExit")))
 			{
 				string message = "Do you want to exit " + Application.ProductName + "?";
 				e.Cancel = (Global.ShowYesNoQuestion(message) != DialogResult.Yes);
 			}
-			base.OnClosing(e);
+			base.OnFormClosing(e);
 		}
 
 		#region Commands
