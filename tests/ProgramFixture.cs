@@ -1,0 +1,68 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+using com.taldaza.Wizard;
+using com.taldaza.Wizard.Forms;
+using Xunit;
+
+namespace com.taldaza.Tests
+{
+	/// <summary>
+	/// The program as the tests meet it: behind the licence check. The DORTEBEX install folder points at
+	/// the stand-in companion programs, and one main window is created but never shown (showing it starts
+	/// the licence check, which refuses).
+	/// </summary>
+	public class ProgramFixture
+	{
+		public static readonly string Companions = Path.GetFullPath(Path.Combine(
+			Path.GetDirectoryName(typeof(ProgramFixture).Assembly.Location), "../../../../stubs/dortebex")) + "/";
+
+		public FormMain FormMain { get; private set; }
+
+		public ProgramFixture()
+		{
+			Microsoft.Win32.Registry.SetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\Microsoft\Windows\CurrentVersion\App Paths\Digi4.Exe", "Path", Companions);
+			FormMain = new FormMain();
+			FormMain.CreateControl();
+		}
+
+		/// <summary>
+		/// The MDI children of the main window whose type is T.
+		/// </summary>
+		public T Child<T>() where T : System.Windows.Forms.Form
+		{
+			Application.DoEvents();
+			foreach (System.Windows.Forms.Form form in FormMain.MdiChildren)
+			{
+				if (form is T) return (T)form;
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// Runs an action that shows a modal dialog, and hands the dialog to `inside` once it is shown; the
+		/// dialog is closed afterwards with `result`.
+		/// </summary>
+		public void WithDialog<T>(Action open, Action<T> inside, DialogResult result = DialogResult.Cancel) where T : System.Windows.Forms.Form
+		{
+			Timer timer = new Timer();
+			timer.Interval = 200;
+			timer.Tick += delegate
+			{
+				T dialog = System.Windows.Forms.Form.ActiveForm as T;
+				foreach (System.Windows.Forms.Form f in Application.OpenForms) if (dialog == null && f is T && f.Modal) dialog = (T)f;
+				if (dialog == null) return;
+				timer.Stop();
+				try { if (inside != null) inside(dialog); }
+				finally { dialog.DialogResult = result; }
+			};
+			timer.Start();
+			try { open(); } finally { timer.Stop(); timer.Dispose(); }
+		}
+	}
+
+	[CollectionDefinition("Program")]
+	public class ProgramCollection : ICollectionFixture<ProgramFixture>
+	{
+	}
+}
