@@ -22,21 +22,24 @@ namespace com.taldaza.Tests
 		public ProgramFixture()
 		{
 			Microsoft.Win32.Registry.SetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\Microsoft\Windows\CurrentVersion\App Paths\Digi4.Exe", "Path", Companions);
+			// As DORTEBEXWizard.Main sets it up before the main window.
+			Global.Alpha = new Alpha(1, com.taldaza.Common.Parser.ToDouble(Global.GetAppSetting("RendererRelativeSpeed")));
 			FormMain = new FormMain();
 			FormMain.CreateControl();
 		}
 
 		/// <summary>
-		/// The MDI children of the main window whose type is T.
+		/// The newest MDI child of the main window whose type is T.
 		/// </summary>
 		public T Child<T>() where T : System.Windows.Forms.Form
 		{
 			Application.DoEvents();
+			T found = null;
 			foreach (System.Windows.Forms.Form form in FormMain.MdiChildren)
 			{
-				if (form is T) return (T)form;
+				if (form is T) found = (T)form;
 			}
-			return null;
+			return found;
 		}
 
 		/// <summary>

@@ -212,8 +212,13 @@ namespace Microsoft.DirectX.Direct3D
 		{
 		}
 
+		/// <summary>
+		/// Waits for the next refresh of a 60 Hz display, as Direct3D does unless the interval is Immediate.
+		/// </summary>
 		public void Present()
 		{
+			if (PresentationParameters.PresentationInterval != PresentInterval.Immediate)
+				System.Threading.Thread.Sleep(16);
 		}
 
 		/// <summary>

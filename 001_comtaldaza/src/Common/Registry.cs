@@ -65,10 +65,10 @@ namespace com.taldaza.Common
 			// get DORTEBEX installation path
 			string subKey = @"SOFTWARE\Microsoft\Windows\CurrentVersion\App Paths\Digi4.Exe";
 			// The App Paths key and its Path value must both exist, or this throws. The result
-			// always ends in a backslash so a file name can be appended.
+			// always ends in a directory separator so a file name can be appended.
 			RegistryKey key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(subKey);
 			string path = (string)key.GetValue("Path");
-			if (!path.EndsWith("\\")) path += "\\";
+			if (!path.EndsWith(Path.DirectorySeparatorChar.ToString())) path += Path.DirectorySeparatorChar;
 			return path;
 		}
 	}

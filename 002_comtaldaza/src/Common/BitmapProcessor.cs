@@ -127,12 +127,16 @@ namespace com.taldaza.Common
         public static Bitmap FromBits(System.Drawing.Size size, IntPtr pointer)
         {
             // The pixel data starts 40 bytes past the pointer. Rows are read as unpadded 24 bpp,
-            // width * 3 bytes each. The bitmap wraps the caller's memory without copying it, so
-            // that buffer must stay alive as long as the bitmap is used.
-            Bitmap bm = new Bitmap(size.Width, size.Height, size.Width * 3, PixelFormat.Format24bppRgb, new IntPtr(pointer.ToInt32() + 40));
-            // The buffer holds its rows in the opposite vertical order to GDI+, so the image is
-            // flipped to put the first stored row at the bottom.
-            bm.RotateFlip(RotateFlipType.RotateNoneFlipY);
+            // width * 3 bytes each, bottom row first, and copied into the bitmap's own rows.
+            Bitmap bm = new Bitmap(size.Width, size.Height, PixelFormat.Format24bppRgb);
+            BitmapData data = bm.LockBits(new Rectangle(Point.Empty, size), ImageLockMode.WriteOnly, PixelFormat.Format24bppRgb);
+            byte[] row = new byte[size.Width * 3];
+            for (int y = 0; y < size.Height; y++)
+            {
+                System.Runtime.InteropServices.Marshal.Copy(new IntPtr(pointer.ToInt64() + 40 + (long)(size.Height - 1 - y) * row.Length), row, 0, row.Length);
+                System.Runtime.InteropServices.Marshal.Copy(row, 0, new IntPtr(data.Scan0.ToInt64() + (long)y * data.Stride), row.Length);
+            }
+            bm.UnlockBits(data);
             return bm;
         }
         #endregion
@@ -587,6 +591,7 @@ namespace com.taldaza.Common
                                     dP[i] = System.Math.Min(s1P[i],s2P[i]);
                                 }
                                 break;
+                            case BlendMode.Distance :
                             case BlendMode.Motion :
                                 for (int i = 0; i < 3; i++)
                                 {
@@ -603,6 +608,15 @@ namespace com.taldaza.Common
                                     dP[i] =  (byte) (s1P[i] + (((*(s2P+3))*(s2P[i] - s1P[i])) >> 8));
                                 }
                                 *(dP+3) = 0xff;
+                                break;
+                            case BlendMode.Multiply :
+                                // The colours of bm1; the alphas (motion) multiplied, so motion
+                                // stays only where both show it.
+                                for (int i = 0; i < 3; i++)
+                                {
+                                    dP[i] = s1P[i];
+                                }
+                                *(dP+3) = (byte) ((*(s1P+3)) * (*(s2P+3)) / 255);
                                 break;
                             case BlendMode.Subtract :
                                 for (int i = 0; i < 3; i++)
@@ -955,7 +969,7 @@ namespace com.taldaza.Common
                 {
                     for (int n = 0; n < bytesperpixel; n++)
                     {
-                        src[x,y,n] = bP[n];
+                        dst[x,y,n] = src[x,y,n] = bP[n];
                     }
                     bP += bytesperpixel;
                 }

@@ -207,7 +207,8 @@ namespace com.taldaza.Common
 			// "clip.xtl". An existing file is overwritten.
 			string xtl = elem.GetAttribute("id").ToLower().Replace(".3d", ".xtl");
 			if (xtl == "")
-				xtl = Path.Combine(Path.GetTempPath(), "DORTEBEX\\Archives\\~aw.xtl");
+				xtl = Path.Combine(Path.GetTempPath(), "DORTEBEX", "Archives", "~aw.xtl");
+			Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(xtl)));
 
 			XmlTextWriter writer = new XmlTextWriter(xtl, null);
 			writer.Formatting = Formatting.Indented;

@@ -217,6 +217,9 @@ namespace com.taldaza.Drawing
         {
             Wizard.Forms.FormDatabase form = new Wizard.Forms.FormDatabase();
             Wizard.Global.ShowFormDialog(form);
+            // The kinematics of the entry picked in the database are added; an entry that is no
+            // 3D file gives none, which AddKinematics only traces.
+            AddKinematics(Kinematics.GetKinematics(form.XmlElement));
             form.Dispose();
             
         }
@@ -236,6 +239,9 @@ namespace com.taldaza.Drawing
 
                 // Fill the first clue of the node
                 Clue first = (Clue)node.Clues[0];
+                // The node takes a new first clue for PlotData's preview, which changes with every
+                // selection; the filled one stays with the list.
+                node.Clues[0] = new Clue(first.Kinematics);
                 first.Description = node.Text;
                 first.Parameter = Clue.StringToParameter(ddlParameter.SelectedItem.ToString());
                 first.Component = Clue.StringToComponent(ddlComponent.SelectedItem.ToString());

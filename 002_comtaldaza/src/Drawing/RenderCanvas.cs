@@ -95,9 +95,10 @@ namespace com.taldaza.Drawing
 			InitializeEngine();
 			running = true;
 			// The loop ends when running is cleared by Escape, resize, disposal or finalization.
+			// The loop runs off the window's thread, so it leaves the window's messages to that
+			// thread (Mono's X11 windowing hangs when two threads pump them).
 			while(running) {
 				engine.RenderFrame();
-				Application.DoEvents();
 			}
 			StopRendering();
 		}

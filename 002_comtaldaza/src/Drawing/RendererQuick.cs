@@ -173,6 +173,9 @@ namespace com.taldaza.Drawing
         public void AddToScene(Kinematics kin)
         {
             canvas.AddToScene(kin);
+            // The figure takes the remembered settings and the timeline its frames, as LoadFromXml does.
+            UpdateModel();
+            alphaSlider.FrameCount = kin.FrameCount;
         }        
         #endregion
 
@@ -308,6 +311,10 @@ namespace com.taldaza.Drawing
                 // 2 history, 3 all.
                 canvas.Engine.StickFigure.ShowPoints   = (ShowPoints)ddlPoints.SelectedIndex;
                 canvas.Engine.StickFigure.ShowSegments = (ShowSegments)ddlSegments.SelectedIndex;
+                canvas.Engine.StickFigure.DrawReflection = chkReflection.Checked;
+                // Setting the duration starts the rotation, so its on/off state is applied after it.
+                canvas.Engine.RotationDurationInSeconds = System.Convert.ToDouble(numRotationDuration.Value);
+                canvas.Engine.IsRotating = chkRotate.Checked;
             }	
             catch (Exception ex)
             {                

@@ -70,7 +70,7 @@ namespace com.taldaza.Drawing
 			
 			pointTexture = TextureLoader.FromStream(device, stream);
 
-			reflectionAttenuation = float.Parse(Global.GetAppSetting("reflectionAttenuation"));
+			reflectionAttenuation = float.Parse(Global.GetAppSetting("ReflectionAttenuation"));
 
 			ResetVertexBuffers();
 		}

@@ -29,7 +29,7 @@ namespace com.taldaza.Drawing
         public StickFigurePoint( Device device, Kinematics kin, string jointName )
         {
 			this.device = device;
-			reflectionAttenuation = float.Parse(Global.GetAppSetting("reflectionAttenuation"));
+			reflectionAttenuation = float.Parse(Global.GetAppSetting("ReflectionAttenuation"));
 
 			count = kin.FrameCount;
 			vb = new VertexBuffer( typeof (CustomVertex.PositionColored),  count, device,

@@ -25,8 +25,8 @@ namespace com.taldaza.Drawing
 		{
 			this.device = device;
 
-			segmentHistoryAttenuation1 = float.Parse(Global.GetAppSetting("segmentHistoryAttenuation1"));
-			segmentHistoryAttenuation2 = float.Parse(Global.GetAppSetting("segmentHistoryAttenuation2"));
+			segmentHistoryAttenuation1 = float.Parse(Global.GetAppSetting("SegmentHistoryAttenuation1"));
+			segmentHistoryAttenuation2 = float.Parse(Global.GetAppSetting("SegmentHistoryAttenuation2"));
 
 			count = kin.FrameCount;
 			vb = new VertexBuffer(

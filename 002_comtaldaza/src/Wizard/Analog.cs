@@ -363,8 +363,9 @@ namespace com.taldaza.Wizard
 			this.FirstChannel = base.GetAttributeInt32("firstchannel");
 			this.LastChannel = base.GetAttributeInt32("lastchannel");
 			this.Duration = base.GetAttributeDouble("duration");
-			// Mode is parsed by enum type, so the saved text must match an AnalogMode member name.
-			this.Mode = (AnalogMode) base.GetAttribute("mode", typeof(AnalogMode));
+			// Mode is parsed by enum type; a text that names no AnalogMode member keeps the mode.
+			object mode = base.GetAttribute("mode", typeof(AnalogMode));
+			if (mode is AnalogMode) this.Mode = (AnalogMode) mode;
 			this.PreTriggerPercentage = base.GetAttributeDouble("pretriggerpct");
 			this.SamplingRate = base.GetAttributeInt32("rate");
 			this.TriggerChannel = base.GetAttributeInt32("triggerchan");

@@ -30,6 +30,7 @@ namespace com.taldaza.Wizard
 			"input-date",		"DateTimePicker",
 			"input-select",		"DropDownList",
 			"input-memo",		"TextBoxMemo",
+			"input-numeric",	"Numeric",
 			"input-text",		"TextBox",
 			"interpretation",	"EditInterpretation",
 			"picture",			"FileSelectorPicture",

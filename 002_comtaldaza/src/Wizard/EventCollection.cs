@@ -83,11 +83,11 @@ namespace com.taldaza.Wizard
 			if(n > FrameCount/2)
 				throw new ArgumentException(string.Format("No more than {0} events allowed",FrameCount/2));
 			Clear(); int frame = 0;
+			Random rand = new Random();
 			for(int i = 0; i < n; i++)
 				{
 					do
 					{
-						Random rand = new Random();
 						// The upper bound of Random.Next is exclusive, so LastFrame itself is
 						// never chosen.
 						frame = rand.Next(FirstFrame, LastFrame);
@@ -158,7 +158,7 @@ namespace com.taldaza.Wizard
 			{	
 				if( _duration == value )
 					return;
-				if( _duration < 0 )
+				if( value < 0 )
 					throw new ArgumentOutOfRangeException("Duration");
 
 				_duration = value;
@@ -175,7 +175,7 @@ namespace com.taldaza.Wizard
 			{	
 				if( _framecount == value )
 					return;
-				if( _framecount <= 0 )
+				if( value <= 0 )
 					throw new ArgumentOutOfRangeException("FrameCount");
 
 				_framecount = value;
@@ -196,7 +196,7 @@ namespace com.taldaza.Wizard
 					return;
 				if( value < 0 )
 					throw new ArgumentOutOfRangeException("FirstFrame");
-				if( _firstframe > _lastframe )
+				if( value > _lastframe )
 					throw new ApplicationException("First frame cannot come after last frame");
 
 				_firstframe = value;
@@ -217,7 +217,7 @@ namespace com.taldaza.Wizard
 					throw new ArgumentOutOfRangeException("LastFrame");
 				if( value > FrameCount - 1 )
 					throw new ArgumentOutOfRangeException("LastFrame");
-				if( _firstframe > _lastframe )
+				if( _firstframe > value )
 					throw new ApplicationException("First frame cannot come after last frame");
 
 				_lastframe = value;

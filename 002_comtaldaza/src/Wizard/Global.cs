@@ -233,11 +233,17 @@ namespace com.taldaza.Wizard
 		}
 
 		/// <summary>
-		/// Runs on the thread-pool thread, not the UI thread; a failed check shows an error and
+		/// Called on the thread-pool thread and handed on to the UI thread; a failed check shows an error and
 		/// then exits the application.
 		/// </summary>
 		private static void IsLicensedCallback(IAsyncResult ar)
 		{
+			// The message and the exit are the main window's work: they are handed on to its thread.
+			if (FormMain.InvokeRequired)
+			{
+				FormMain.Invoke(new AsyncCallback(IsLicensedCallback), ar);
+				return;
+			}
 			IsLicensedDelegate delegateIsLicensed = (IsLicensedDelegate) ar.AsyncState;
 			// EndInvoke rethrows any exception raised by the licence check here.
 			bool isLicensed = (bool) delegateIsLicensed.EndInvoke(ar);
@@ -256,7 +262,17 @@ namespace com.taldaza.Wizard
 		public static void Exit()
 		{
 			Borg.LogExit();
-			Application.Exit();
+			// The main window's children close first, while the main window that owns their save questions is
+			// there (Mono's Application.Exit disposes it first); a child that cancels is closed all the same.
+			foreach (System.Windows.Forms.Form child in FormMain.MdiChildren)
+			{
+				child.Close();
+				child.Dispose();
+			}
+			System.ComponentModel.CancelEventArgs e = new System.ComponentModel.CancelEventArgs();
+			Application.Exit(e);
+			// Nor does any other window that cancels its closing keep the program running.
+			if (e.Cancel) Application.ExitThread();
 		}
 
 		public static DialogResult ShowFormDialog(Forms.Form form)

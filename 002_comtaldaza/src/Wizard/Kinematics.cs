@@ -576,7 +576,7 @@ namespace com.taldaza.Wizard
 			base.SetAttribute	("actualframes",	FrameCount);
 			base.SetAttribute	("actualduration",	Duration);
 			//
-			base.SetAttribute	("cameras",			Cameras);
+			base.SetAttribute	("cameras",			CamerasSpecified);
 			base.SetAttribute	("duration",		DurationActivity);
 			base.SetAttribute	("calduration",		DurationCalibration);
 			//

@@ -239,9 +239,8 @@ namespace com.taldaza.Wizard
 				picture.FileNameVideo = fi.FullName;
 
 				// Replaces the video extension with the frame key, e.g. run.avi for camera 2,
-				// frame 15 at 240x180 becomes run.cam-2.frame-15.240x180.jpg. Replace swaps every
-				// occurrence of the extension text, not only the last one.
-				picture.FileNameBitmap = fi.FullName.Replace(fi.Extension, 
+				// frame 15 at 240x180 becomes run.cam-2.frame-15.240x180.jpg.
+				picture.FileNameBitmap = Path.ChangeExtension(fi.FullName, 
 					string.Format(".cam-{0}.frame-{1}.{2}x{3}.jpg", picture.Camera, picture.Frame, picture.Width, picture.Height)); 
 			}
 			return picture;

@@ -232,6 +232,7 @@ namespace com.taldaza.Wizard
                 // and get them
                 med2.GetBitmapBits(streamtime, out pos, piece, size.Width, size.Height);
                 bitmap = BitmapProcessor.FromBits(size, piece);
+                System.Runtime.InteropServices.Marshal.FreeHGlobal(piece);
                 // The frame is converted to the requested format. This must match the median
                 // image, because they are blended pixel by pixel later.
                 b = BitmapProcessor.ConvertPixelFormat(bitmap, format);
@@ -446,7 +447,7 @@ namespace com.taldaza.Wizard
 			foreach(Event ev in eventcollection)
 			{
 				int frame  = ev.Frame;
-				SetStatus(0.2f + 0.3f * frame/eventcollection.Count, "Extracting frame "+frame);
+				SetStatus(0.2f + 0.3f * filenames.Count/eventcollection.Count, "Extracting frame "+frame);
 				if(_state==com.taldaza.Common.ProcessingState.Canceled)
 				{
 					return null;
@@ -492,6 +493,8 @@ namespace com.taldaza.Wizard
 			{
 				throw new FileNotFoundException(string.Format("Requested file {0} does not exist", videofilename));
 			}
+			// Frames are processed at the video's own size; only the result is scaled to OutputSize.
+			InputSize = new VideoInfo(videofilename).Size;
 			if(eventCollection.Count<3)
 			{
 				throw new ApplicationException("DORTEBEX/Wizard Strobe needs a minimum of 3 events to generate strobe image");

@@ -287,7 +287,7 @@ namespace com.taldaza.Wizard
 			{
 				Directory.CreateDirectory(xmlImagesPath);
 			}
-			string imgpath = xmlImagesPath + @"\chart." + xmlChart.GetAttribute("ref") + ".png";
+			string imgpath = Path.Combine(xmlImagesPath, "chart." + xmlChart.GetAttribute("ref") + ".png");
 			SetStatus("Creating " + imgpath);
 			// Width and height are required; a missing or non-numeric attribute throws and the
 			// chart is skipped.
@@ -479,6 +479,7 @@ namespace com.taldaza.Wizard
 			string dortebex3dPath = string.Format("//p:dortebex3d[@id='{0}']",refStrobe);
 			XmlElement dortebex3d = XmlAnalysis.SelectSingleElement(dortebex3dPath);
 			VideoProcessor vp = new VideoProcessor();
+			vp.FileName = fm.GetFileInfo(XmlProcessor.SelectSingleElement(dortebex3d, "child::p:view")).FullName;
 			int width = Parser.ToInt32(xmlStrobe.GetAttribute("width"));
 			int height = Parser.ToInt32(xmlStrobe.GetAttribute("height"));
 			vp.OutputSize = new System.Drawing.Size(width,height);
@@ -535,7 +536,7 @@ namespace com.taldaza.Wizard
 				Directory.CreateDirectory(imagesPath);
 			}
 
-			string viewNameJpg = imagesPath + @"\frame." + lineplot + "." +stat.ToLower() +".jpg";
+			string viewNameJpg = Path.Combine(imagesPath, "frame." + lineplot + "." +stat.ToLower() +".jpg");
 			
 			// No image is produced unless both the video file exists and a lineplot with this id
 			// was charted in the earlier pass.
@@ -734,7 +735,7 @@ namespace com.taldaza.Wizard
 			{
 
 				VideoProcessor vp = new VideoProcessor();
-				
+				vp.FileName = fi.FullName;
 				vp.OutputSize = new System.Drawing.Size(width,height);
 				vp.StatusChanged += new StatusChangedEventHandler(this.VideoProcessorStatusChangedEvent);
 				System.Drawing.Bitmap img = vp.CreateStrobeV1(xmlView);

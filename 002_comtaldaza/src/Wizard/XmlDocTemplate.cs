@@ -26,13 +26,15 @@ namespace com.taldaza.Wizard
 				XmlElement xei = (XmlElement)((System.Xml.IHasXmlNode)xni.Current).GetNode();
 				xei.SetAttribute("value","");
 			}
-			// Removing nodes while this iterator is still walking the document may make it skip or
-			// fail on later nodes.
+			// The elements are listed first: removing a node while the iterator walks the document
+			// ends the walk there.
 			xni = XmlProcessor.GetXPathNodeIterator(this, "//*");
-			string unstate = "capture|sequence|view";
+			System.Collections.ArrayList elements = new System.Collections.ArrayList();
 			while(xni.MoveNext())
+				elements.Add(((System.Xml.IHasXmlNode)xni.Current).GetNode());
+			string unstate = "capture|sequence|view";
+			foreach(XmlElement xei in elements)
 			{
-				XmlElement xei = (XmlElement)((System.Xml.IHasXmlNode)xni.Current).GetNode();
 				// Substring match against "capture|sequence|view", so names like "view" but also
 				// "seq" or "ture" match.
 				if (unstate.IndexOf(xei.LocalName) >= 0)

@@ -617,6 +617,7 @@ namespace com.taldaza.Wizard.Controls
 			this.urlRefresh.Text = "Refresh";
 			this.urlRefresh.TextAlign = System.Drawing.ContentAlignment.TopRight;
 			new System.Windows.Forms.ToolTip(this.components).SetToolTip(this.urlRefresh, "Refresh list of of devices");
+			this.urlRefresh.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.urlRefresh_LinkClicked);
 			// 
 			// ddlVideoCompressors
 			// 

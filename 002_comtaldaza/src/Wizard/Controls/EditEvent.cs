@@ -106,6 +106,7 @@ namespace com.taldaza.Wizard.Controls
 		{
 			// Marks the control dirty so the wizard treats this page as changed.
 			IsDirty=true;
+			ev.Frame=(int)numFrame.Value;
 			this.lblTimeValue.Text=ev.Time.ToString("F2")+" s";
 		}
 		#endregion

@@ -69,7 +69,7 @@ namespace com.taldaza.Wizard.Controls
         public string FileName
         {
             get { return currentView.VideoProcessor.FileName; }
-            set { currentView.VideoProcessor.FileName = value; }
+            set { currentView.VideoProcessor.FileName = value; currentView.OutputSize = currentView.VideoProcessor.OutputSize; }
         }
 
 		/// <summary>
@@ -449,7 +449,8 @@ namespace com.taldaza.Wizard.Controls
         #region Protected Members
         protected override void Dispose(bool disposing)
         {
-            if (disposing) {if (components != null) components.Dispose();}
+            // The Alpha is shared: a closed view stops following it.
+            if (disposing) {alphaslider.Alpha.AlphaChanged -= new AlphaChangedEventHandler(OnAlphaChanged); if (components != null) components.Dispose();}
             base.Dispose(disposing);
         }
         #endregion

@@ -27,6 +27,7 @@ namespace com.taldaza.Wizard.Controls
 		public VideoTimelinePlayer()
 		{
 			InitializeComponent();
+			Global.Alpha.AlphaChanged += new AlphaChangedEventHandler(OnAlphaChanged);
 		}
 
 		#region IControlXml Members
@@ -159,6 +160,7 @@ namespace com.taldaza.Wizard.Controls
 		{
 			if(disposing)
 			{
+				Global.Alpha.AlphaChanged -= new AlphaChangedEventHandler(OnAlphaChanged);
 				if(alphaslider.TimeLine!=null) alphaslider.TimeLine.Dispose();
 
 				if( components != null )
@@ -237,8 +239,7 @@ namespace com.taldaza.Wizard.Controls
 		#endregion
 
 		/// <summary>
-		/// Dragging the slider pauses playback and seeks to the slider's Fraction. The handler is
-		/// not attached in the shown code.
+		/// Dragging the slider pauses playback and seeks to the slider's Fraction.
 		/// </summary>
 		private void OnAlphaChanged(object sender,AlphaEventArgs e)
 		{

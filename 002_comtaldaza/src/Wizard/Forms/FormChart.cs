@@ -50,6 +50,7 @@ namespace com.taldaza.Wizard.Forms
 			this.Controls.SetChildIndex(this.chart, 0);
 			this.HelpTopic = "gui/FormChart.html";
 			this.Name = "FormChart";
+			this.Singleton = false;
 			this.StartPosition = FormStartPosition.Manual;
 			this.Text = "Chart";
 			this.ResumeLayout(false);

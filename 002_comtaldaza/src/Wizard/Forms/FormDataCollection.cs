@@ -210,7 +210,7 @@ namespace com.taldaza.Wizard.Forms
 			SetActiveWindow(this.Handle);
 
 			// The digitizer's result is looked for in the current directory under the protocol id.
-			UpdateFileName(Environment.CurrentDirectory + "\\" + xmlDortebex3d.GetAttribute("id"));
+			UpdateFileName(Path.Combine(Environment.CurrentDirectory, xmlDortebex3d.GetAttribute("id")));
 		}
 
 		private void SetMode(string mode)
@@ -285,7 +285,7 @@ namespace com.taldaza.Wizard.Forms
 			string dortebex3DFile       = xmlDortebex3d.GetAttribute("id").ToLower().Replace(".3d","");
 			// Videos and the .cf file are placed in the process's current directory, not in the
 			// protocol's own folder.
-			string videoPath        = Environment.CurrentDirectory + @"\";
+			string videoPath        = Environment.CurrentDirectory + Path.DirectorySeparatorChar;
 
 			// Capture base
 			XmlElement xmlCapture = xmlDortebex3d.OwnerDocument.CreateElement("p:capture", nameSpace);

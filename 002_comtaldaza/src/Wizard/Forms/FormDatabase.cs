@@ -55,6 +55,15 @@ namespace com.taldaza.Wizard.Forms
 			InitializeComponent();
 		}
 
+		/// <summary>
+		/// The element last selected in the tree; a caller that shows this window as a picker
+		/// reads it after the window closes.
+		/// </summary>
+		public XmlElement XmlElement
+		{
+			get { return xmlElement; }
+		}
+
 		#region Boiler Plate
 
 		private void FormDatabase_Load(object sender, System.EventArgs e)

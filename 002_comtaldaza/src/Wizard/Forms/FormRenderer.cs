@@ -359,6 +359,7 @@ namespace com.taldaza.Wizard.Forms
 			this.KeyPreview = true;
 			this.Location = new System.Drawing.Point(40, 20);
 			this.Name = "FormRenderer";
+			this.Singleton = false;
 			this.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
 			this.Text = "Renderer";
 			this.Controls.SetChildIndex(this.urlHome, 0);

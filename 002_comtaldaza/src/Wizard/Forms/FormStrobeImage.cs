@@ -59,6 +59,7 @@ namespace com.taldaza.Wizard.Forms
 			this.Controls.SetChildIndex(this.editStrobe, 0);
 			this.HelpTopic = "gui/FormStrobeImage.html";
 			this.Name = "FormStrobeImage";
+			this.Singleton = false;
 			this.StartPosition = FormStartPosition.Manual;
 			this.Text = "Strobe Image";
 			this.ResumeLayout(false);

@@ -23,7 +23,7 @@ namespace com.taldaza.Wizard.Forms
 		private int errorCount=0;
 		private com.taldaza.Wizard.Controls.ListView listFindings;
 		string filename;
-		private XmlValidatingReader vr;
+		private XmlReader vr;
 
 		/// <summary>
 		/// Required designer variable.
@@ -65,13 +65,15 @@ namespace com.taldaza.Wizard.Forms
 			XmlTextReader tr = new XmlTextReader(filename);
 
 			// Create the validating reader with both schemas.
-			vr = new XmlValidatingReader (tr);
+			XmlReaderSettings settings = new XmlReaderSettings();
 			// With no resolver, external references in the file are not fetched.
-			vr.XmlResolver = null;
-			vr.Schemas.Add(myschema);
-			vr.Schemas.Add(myschema2);
-			vr.ValidationType = ValidationType.Schema;
-			vr.ValidationEventHandler += new ValidationEventHandler (ValidationCallBack);
+			settings.XmlResolver = null;
+			settings.Schemas.Add(myschema);
+			settings.Schemas.Add(myschema2);
+			settings.ValidationType = ValidationType.Schema;
+			settings.ValidationFlags |= XmlSchemaValidationFlags.ReportValidationWarnings;
+			settings.ValidationEventHandler += new ValidationEventHandler (ValidationCallBack);
+			vr = XmlReader.Create(tr, settings);
 
 			// Parse the file and list the nodes at which errors were reported.
 			while (vr.Read())
@@ -105,7 +107,7 @@ namespace com.taldaza.Wizard.Forms
 		/// Whitespace nodes are skipped. Line and Pos stay blank, and the node name goes in the
 		/// Message column.
 		/// </summary>
-		public void PrintTypeInfo(XmlValidatingReader vr)
+		public void PrintTypeInfo(XmlReader vr)
 		{
 			if (vr.NodeType != XmlNodeType.Whitespace)
 			{

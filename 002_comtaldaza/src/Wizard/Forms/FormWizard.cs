@@ -109,8 +109,7 @@ namespace com.taldaza.Wizard.Forms
         /// </summary>
         private void InitializeControls()
         {
-            // Controls
-            cmdClose.Click += new System.EventHandler(cmdClose_Click);
+            // Controls (cmdClose and cmdHelp are wired by FormStandard)
             cmdPrevious.Click += new System.EventHandler(cmdPrevious_Click);
             cmdNext.Click += new System.EventHandler(cmdNext_Click);
             cmdSave.Click += new System.EventHandler(cmdSave_Click);
@@ -119,8 +118,6 @@ namespace com.taldaza.Wizard.Forms
             tabControlLeft.SelectedIndexChanged += new System.EventHandler(tabControlLeft_SelectedIndexChanged);
             listDocument.SelectedIndexChanged += new System.EventHandler(listDocument_SelectedIndexChanged);
             cmdReport.Click += new System.EventHandler(cmdReport_Click);
-
-            cmdHelp.Click += new System.EventHandler(cmdHelp_Click);
 
             // Menus
             this.mnuFileSave.Click += new System.EventHandler(mnuFileSave_Click);
@@ -1260,7 +1257,8 @@ namespace com.taldaza.Wizard.Forms
 		private void cmdHelp_Click(object sender, System.EventArgs e)
 		{
 			string helpNamespace = com.taldaza.Common.HelpProvider.HelpNamespace;
-			Help.ShowHelp(this, helpNamespace, HelpNavigator.Topic, this.HelpTopic);		
+			// The keyword form opens the same topic (HelpNavigator.Topic) and is the one Mono's help carries out.
+			Help.ShowHelp(this, helpNamespace, this.HelpTopic);		
 		}
 
 		private void cmdSave_Click(object sender, System.EventArgs e)

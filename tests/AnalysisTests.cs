@@ -1,0 +1,337 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using System.Xml;
+using com.taldaza.Common;
+using com.taldaza.Wizard;
+using com.taldaza.Wizard.Controls;
+using com.taldaza.Wizard.Forms;
+using Xunit;
+using static com.taldaza.Tests.MotionFiles;
+using Action = System.Action;
+using Button = System.Windows.Forms.Button;
+using Form = System.Windows.Forms.Form;
+using GroupBox = System.Windows.Forms.GroupBox;
+using ListView = System.Windows.Forms.ListView;
+using ListViewItem = System.Windows.Forms.ListViewItem;
+using NumericUpDown = System.Windows.Forms.NumericUpDown;
+using RadioButton = System.Windows.Forms.RadioButton;
+using TabControl = System.Windows.Forms.TabControl;
+using TextBox = System.Windows.Forms.TextBox;
+using Timer = System.Windows.Forms.Timer;
+
+namespace com.taldaza.Tests
+{
+	/// <summary>
+	/// Opening files, new analyses (from a .3d file and from a protocol template) and the analysis wizard.
+	/// </summary>
+	[Collection("Program")]
+	public class AnalysisTests
+	{
+		const string P = "xmlns:p='http://www.taldaza.com/dortebex/wizard/protocol'";
+		private readonly ProgramFixture _program;
+
+		public AnalysisTests(ProgramFixture program)
+		{
+			_program = program;
+		}
+
+		/// <summary>A .3d file (3 points) with its body model (.cf) beside it, in a folder of its own.</summary>
+		static string Write3dWithCf()
+		{
+			string dir = Path.Combine(Path.GetDirectoryName(WriteCf(3)), Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(dir);
+			string d3 = Path.Combine(dir, "jump.3d");
+			File.Move(Write3d(false, 3, 3), d3);
+			File.Move(WriteCf(3), Path.ChangeExtension(d3, ".cf"));
+			return d3;
+		}
+
+		static T Field<T>(object o, string name)
+		{
+			for (Type t = o.GetType(); t != null; t = t.BaseType)
+			{
+				FieldInfo f = t.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance);
+				if (f != null) return (T)f.GetValue(o);
+			}
+			throw new MissingFieldException(name);
+		}
+
+		static void Call(object o, string method)
+		{
+			o.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, new object[] { o, EventArgs.Empty });
+		}
+
+		static IEnumerable<Control> All(Control parent)
+		{
+			foreach (Control c in parent.Controls)
+			{
+				yield return c;
+				foreach (Control d in All(c)) yield return d;
+			}
+		}
+
+		/// <summary>
+		/// Runs an action that shows modal dialogs and answers them in turn, each named by its type, with its
+		/// handler (null: none); a dialog left open is closed with `result`. An unexpected dialog is cancelled after a
+		/// few seconds. Returns the names of the dialogs met.
+		/// </summary>
+		static List<string> Answer(Action open, DialogResult result, params object[] typeThenHandler)
+		{
+			List<string> met = new List<string>();
+			DateTime since = DateTime.MaxValue;
+			Timer timer = new Timer();
+			timer.Interval = 150;
+			timer.Tick += delegate
+			{
+				foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
+				{
+					if (!f.Modal || !f.Visible || f.DialogResult != DialogResult.None) continue;
+					int next = met.Count * 2;
+					if (next < typeThenHandler.Length && f.GetType().Name == (string)typeThenHandler[next])
+					{
+						met.Add(f.GetType().Name);
+						Action<Form> inside = (Action<Form>)typeThenHandler[next + 1];
+						if (inside != null) inside(f);
+						if (f.Visible && f.DialogResult == DialogResult.None) f.DialogResult = result;
+					}
+					else if (since == DateTime.MaxValue) since = DateTime.Now;
+					else if ((DateTime.Now - since).TotalSeconds > 5) { met.Add("unexpected " + f.GetType().Name + ": " + All(f).Select(c => c.Text).Aggregate("", (a, b) => a + " " + b)); f.DialogResult = DialogResult.Cancel; since = DateTime.MaxValue; }
+				}
+			};
+			timer.Start();
+			try { open(); } finally { timer.Stop(); timer.Dispose(); }
+			return met;
+		}
+
+		/// <summary>Answers Mono's file dialog as a user typing the name.</summary>
+		static Action<Form> TypeFile(string file)
+		{
+			return d =>
+			{
+				// Mono lists the folder on a worker thread, which fails if the dialog closes first.
+				for (int i = 0; i < 10; i++) { System.Threading.Thread.Sleep(100); Application.DoEvents(); }
+				foreach (Control c in d.Controls) if (c.GetType() == typeof(ComboBox) && ((ComboBox)c).DropDownStyle == ComboBoxStyle.DropDown) c.Text = file;
+				foreach (Control c in All(d)) if (c is Button && (c.Text.Replace("&", "") == "Save" || c.Text.Replace("&", "") == "Open")) d.BeginInvoke((MethodInvoker)((Button)c).PerformClick);
+			};
+		}
+
+		static Action<Form> Choose(string option)
+		{
+			return d => Field<RadioButton>(d, option).Checked = true;
+		}
+
+		/// <summary>The wizard's load runs when it is shown, which the hidden main window never does: run it here.</summary>
+		static FormWizard Loaded(FormWizard wizard)
+		{
+			typeof(Form).GetMethod("OnLoad", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(wizard, new object[] { EventArgs.Empty });
+			return wizard;
+		}
+
+		/// <summary>Every step's editor is built without error; returns the editor types shown, step by step.</summary>
+		static List<string> WalkSteps(FormWizard wizard)
+		{
+			List<string> editors = new List<string>();
+			for (int step = 1; step <= Field<ProgressBar>(wizard, "progressBar").Maximum; step++)
+			{
+				wizard.GoToStep(step);
+				Assert.Equal(step, Field<ProgressBar>(wizard, "progressBar").Value);
+				editors.AddRange(Field<Control>(wizard, "panelPreview").Controls.Cast<Control>().Select(c => c.GetType().Name));
+				editors.AddRange(All(Field<Control>(wizard, "panelPreview")).OfType<GroupBox>().SelectMany(g => g.Controls.Cast<Control>()).Select(c => c.GetType().Name));
+			}
+			return editors;
+		}
+
+		[Fact]
+		public void OpeningA3dFileMakesANewAnalysisInTheWizard()
+		{
+			string d3 = Write3dWithCf();
+			List<string> met = Answer(() => Global.WindowManager.OpenFiles(new[] { d3 }), DialogResult.OK, "FormDialogOpen3dFile", null);
+
+			Assert.Equal(new[] { "FormDialogOpen3dFile" }, met);
+			string awe = Path.ChangeExtension(d3, ".awe");
+			XmlElement protocol = new XmlDoc(awe).DocumentElement;
+			Assert.Equal(new[] { "analysis", Path.GetDirectoryName(d3) }, new[] { protocol.GetAttribute("id"), protocol.GetAttribute("base") });
+			XmlElement k = (XmlElement)protocol.SelectSingleNode("*[local-name()='dortebex3d']");
+			Assert.Equal(new[] { "Jump test", "m", "jump.3d" }, new[] { k.GetAttribute("name"), k.GetAttribute("unit"), k.GetAttribute("value") });
+			Assert.Equal(10, k.SelectNodes("*[local-name()='control']").Count);
+			Assert.Equal("2", ((XmlElement)k.SelectNodes("*[local-name()='control']")[4]).GetAttribute("y"));
+			// The body model's last joint is its dummy: Head and Hip are the points.
+			Assert.Equal(new[] { "Head", "Hip" }, k.SelectNodes("*[local-name()='point']").Cast<XmlElement>().Select(e => e.GetAttribute("name")));
+			XmlElement segment = (XmlElement)k.SelectSingleNode("*[local-name()='segment']");
+			Assert.Equal(new[] { "Leg", "Hip", "Toe" }, new[] { segment.GetAttribute("name"), segment.GetAttribute("from"), segment.GetAttribute("to") });
+			FormWizard wizard = _program.Child<FormWizard>();
+			Assert.EndsWith("jump.awe", wizard.Text);
+			Assert.Equal(Path.GetDirectoryName(d3), Environment.CurrentDirectory);
+			wizard.Dispose();
+
+			// Opened again: the user keeps the existing analysis (No), which opens unchanged.
+			File.AppendAllText(awe, "<!-- kept -->");
+			met = Answer(() => Global.WindowManager.OpenFile(d3), DialogResult.OK, "FormDialogOpen3dFile", null, "MessageBoxForm", (Action<Form>)(d => d.DialogResult = DialogResult.No));
+			Assert.Equal(new[] { "FormDialogOpen3dFile", "MessageBoxForm" }, met);
+			Assert.EndsWith("<!-- kept -->", File.ReadAllText(awe));
+			_program.Child<FormWizard>().Dispose();
+		}
+
+		[Fact]
+		public void A3dFileOpensInAChartAndOtherFilesDroppedOnTheNavigatorOpenTheirWindows()
+		{
+			string d3 = Write3dWithCf();
+			Assert.Equal(1, Answer(() => Global.WindowManager.OpenFile(d3), DialogResult.OK, "FormDialogOpen3dFile", Choose("optChart")).Count);
+			Assert.NotNull(_program.Child<FormChart>());
+			Assert.False(File.Exists(Path.ChangeExtension(d3, ".awe")));
+			Assert.Equal(1, Answer(() => Global.WindowManager.OpenFile(d3), DialogResult.Cancel, "FormDialogOpen3dFile", null).Count);
+
+			string dir = Path.GetDirectoryName(d3);
+			string picture = Path.Combine(dir, "p.png");
+			using (System.Drawing.Bitmap b = new System.Drawing.Bitmap(20, 10)) b.Save(picture, System.Drawing.Imaging.ImageFormat.Png);
+			string video = Path.Combine(dir, "v.avi");
+			System.Diagnostics.Process.Start("ffmpeg", "-loglevel error -f lavfi -i testsrc=duration=1:size=160x120:rate=25 " + video).WaitForExit();
+			string awe = Path.Combine(dir, "a.awe");
+			File.WriteAllText(awe, "<p:protocol " + P + " name='Dropped'><p:input-text name='Note' value='x' /></p:protocol>");
+			FormNavigator navigator = new FormNavigator();
+			DataObject files = new DataObject(DataFormats.FileDrop, new[] { picture, video, awe, Path.Combine(dir, "readme") });
+			typeof(Control).GetMethod("OnDragDrop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(navigator, new object[] { new DragEventArgs(files, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy) });
+			Assert.EndsWith("p.png", _program.Child<FormPictureViewer>().Text);
+			Assert.Equal(video, Field<EditStrobe>(_program.Child<FormStrobeImage>(), "editStrobe").FileName);
+			Assert.EndsWith("a.awe", _program.Child<FormWizard>().Text);
+			foreach (Form f in new Form[] { _program.Child<FormChart>(), _program.Child<FormPictureViewer>(), _program.Child<FormStrobeImage>(), _program.Child<FormWizard>(), navigator }) f.Dispose();
+		}
+
+		[Fact]
+		public void NewAnalysisFromAProtocolTemplateOpensItsSteps()
+		{
+			string awe = Path.Combine(Path.GetDirectoryName(Write3dWithCf()), "new.awe");
+			Global.Registry.SetValue("Initial Directory", Path.GetDirectoryName(awe));
+			List<string> templates = null;
+			List<string> met = Answer(_program.FormMain.FileNewAnalysis, DialogResult.OK,
+				"FormDialog", (Action<Form>)(d =>
+				{
+					ListView list = All(d).OfType<ListView>().Single();
+					templates = list.Items.Cast<ListViewItem>().Select(i => i.Text).ToList();
+					list.Items[1].Selected = true;
+				}),
+				"DialogForm", TypeFile(awe));
+
+			Assert.Equal(new[] { "FormDialog", "DialogForm" }, met);
+			Assert.Equal(new[] { "General", "Vertical jump" }, templates);
+			XmlElement protocol = new XmlDoc(awe).DocumentElement;
+			Assert.Equal("jump", protocol.GetAttribute("id"));
+			// The templates file's report comes with the protocol.
+			Assert.Equal("report.xml", ((XmlElement)protocol.SelectSingleNode("*[local-name()='report']")).GetAttribute("template"));
+			FormWizard wizard = Loaded(_program.Child<FormWizard>());
+			Assert.EndsWith("new.awe", wizard.Text);
+			List<string> editors = WalkSteps(wizard);
+			foreach (string editor in new[] { "TextBox", "DateTimePicker", "Numeric", "DropDownList", "CheckBox", "FileSelectorPicture", "FileSelectorKinematics", "TextBoxMemo" })
+				Assert.Contains(editor, editors);
+			wizard.Dispose();
+		}
+
+		/// <summary>An analysis of a .3d file with an element of every kind the wizard edits.</summary>
+		static string WriteRichAnalysis()
+		{
+			string awe = XmlDocAnalysis.CreateNewAnalysis(Write3dWithCf());
+			XmlDocument doc = new XmlDocument();
+			doc.Load(awe);
+			XmlDocumentFragment f = doc.CreateDocumentFragment();
+			f.InnerXml = "<p:input-group " + P + " name='Subject'><p:input-numeric name='Weight' units='kg' minimum='0' maximum='300' increment='1' decimalplaces='0' value='70' /><p:input-checkbox name='Done' value='False' /></p:input-group>"
+				+ "<p:analog " + P + " name='Forces' value='' /><p:picture " + P + " name='Picture' value='' /><p:video " + P + " name='Video' value='' />"
+				+ "<p:spreadsheet " + P + " name='Sheet'><p:row><p:cell value='2' /><p:cell expression='R0C0*3' /></p:row></p:spreadsheet>"
+				+ "<p:interpretation " + P + " name='Interpretation'><p:test id='t1' type='StudentT' alpha='0.05' subset='LocalMaxima'><p:clue ref='c1' /><p:param value='1' /></p:test></p:interpretation>";
+			doc.DocumentElement.AppendChild(f);
+			f = doc.CreateDocumentFragment();
+			f.InnerXml = "<p:clue " + P + " id='c1' name='Hip X' parameter='Position' component='X' p1='Hip' mode='Point' />";
+			doc.DocumentElement.SelectSingleNode("*[local-name()='dortebex3d']").AppendChild(f);
+			doc.Save(awe);
+			return awe;
+		}
+
+		[Fact]
+		public void WizardEditsEveryStepMovesSavesAndAsksOnceBeforeClosing()
+		{
+			string awe = WriteRichAnalysis();
+			FormWizard wizard = new FormWizard(awe);
+			wizard.Show();
+			Application.DoEvents();
+			List<string> editors = WalkSteps(wizard);
+			foreach (string editor in new[] { "FileSelectorKinematics", "EditClue", "Numeric", "CheckBox", "FileSelectorAnalog", "FileSelectorPicture", "FileSelectorVideo", "EditSpreadSheet", "EditInterpretation" })
+				Assert.Contains(editor, editors);
+			TabControl tabs = Field<TabControl>(wizard, "tabControlRight");
+			tabs.SelectedIndex = 1;
+			wizard.GoToStep(2);
+			Assert.Same(((TreeNodeXmlElement)Field<TreeViewXml>(wizard, "tree").SelectedNode).XmlElement, Field<EditTemplate>(wizard, "editTemplate").XmlElement);
+			tabs.SelectedIndex = 0;
+
+			ProgressBar progress = Field<ProgressBar>(wizard, "progressBar");
+			wizard.GoToStep(1);
+			Field<Button>(wizard, "cmdNext").PerformClick();
+			Field<Button>(wizard, "cmdNext").PerformClick();
+			Field<Button>(wizard, "cmdPrevious").PerformClick();
+			Assert.Equal(2, progress.Value);
+			Assert.Equal(new[] { "FormGotoStep" }, Answer(() => Call(wizard, "mnuViewGoto_Click"), DialogResult.OK, "FormGotoStep", (Action<Form>)(d =>
+			{
+				Field<NumericUpDown>(d, "numStep").Value = 4;
+				Field<Button>(d, "cmdOK").PerformClick();
+			})));
+			Assert.Equal(4, progress.Value);
+
+			Call(wizard, "mnuFileSave_Click");
+			Assert.Equal("4", new XmlDoc(awe).DocumentElement.GetAttribute("step"));
+			string copy = Path.Combine(Path.GetDirectoryName(awe), "copy.awe");
+			Answer(() => Call(wizard, "mnuFileSaveAs_Click"), DialogResult.OK, "DialogForm", TypeFile(copy));
+			Assert.True(File.Exists(copy));
+			Assert.EndsWith("copy.awe", wizard.Text);
+
+			// A changed analysis asks before closing; Cancel keeps the wizard open after one question.
+			XmlElement subject = (XmlElement)Field<XmlDocAnalysis>(wizard, "xmlAnalysis").DocumentElement.SelectSingleNode("*[local-name()='input-text']");
+			subject.SetAttribute("value", "Ann");
+			List<string> met = Answer(() => Field<Button>(wizard, "cmdClose").PerformClick(), DialogResult.Cancel, "MessageBoxForm", null, "MessageBoxForm", null);
+			Assert.Equal(new[] { "MessageBoxForm" }, met);
+			Assert.False(wizard.IsDisposed);
+			met = Answer(() => Field<Button>(wizard, "cmdClose").PerformClick(), DialogResult.Yes, "MessageBoxForm", null);
+			Assert.Equal(new[] { "MessageBoxForm" }, met);
+			Assert.True(wizard.IsDisposed);
+			Assert.Contains("value=\"Ann\"", File.ReadAllText(copy));
+		}
+
+		[Fact]
+		public void SaveAsTemplateAddsTheProtocolWithoutItsData()
+		{
+			string awe = WriteRichAnalysis();
+			string templates = Path.Combine(Path.GetDirectoryName(awe), "templates.xml");
+			File.Copy(Global.FileManager.GetFullPathFromAppSetting("UriTemplatesCurrent"), templates);
+			FormWizard wizard = Loaded(new FormWizard(awe));
+			wizard.GoToStep(6);
+			List<string> met = Answer(() => Call(wizard, "mnuFileSaveAsTemplate_Click"), DialogResult.OK, "FormSaveAsTemplate", (Action<Form>)(d =>
+			{
+				Field<FileSelector>(d, "fileSelector").FileName = templates;
+				Field<TextBox>(d, "txtName").Text = "Jump check";
+				Field<Button>(d, "cmdOK").PerformClick();
+			}));
+			wizard.Dispose();
+
+			Assert.Equal(new[] { "FormSaveAsTemplate" }, met);
+			XmlElement added = (XmlElement)new XmlDoc(templates).DocumentElement.SelectSingleNode("*[local-name()='protocol'][@name='Jump check']");
+			Assert.Equal(new[] { "Custom", "true" }, new[] { added.GetAttribute("group"), added.GetAttribute("select") });
+			XmlElement k = (XmlElement)added.SelectSingleNode("*[local-name()='dortebex3d']");
+			Assert.Equal("", k.GetAttribute("value"));
+			Assert.Equal(new[] { "clue", "control", "filter", "point", "segment" }, k.ChildNodes.Cast<XmlNode>().Select(n => n.LocalName).Distinct().OrderBy(n => n));
+		}
+
+		[Fact]
+		public void KinematicsKeepTheCamerasAskedFor()
+		{
+			string awe = WriteRichAnalysis();
+			Environment.CurrentDirectory = Path.GetDirectoryName(awe);
+			XmlDocAnalysis doc = new XmlDocAnalysis(awe);
+			XmlElement elem = (XmlElement)doc.DocumentElement.SelectSingleNode("*[local-name()='dortebex3d']");
+			Kinematics kinematics = Kinematics.GetKinematics(elem);
+			kinematics.CamerasSpecified = 3;
+			kinematics.Save();
+			Assert.Equal("3", elem.GetAttribute("cameras"));
+		}
+	}
+}

@@ -1,0 +1,315 @@
+using System;
+using System.Diagnostics;
+using System.Drawing;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using com.taldaza.Common;
+using com.taldaza.Wizard;
+using com.taldaza.Wizard.Controls;
+using com.taldaza.Wizard.Forms;
+using Xunit;
+
+namespace com.taldaza.Tests
+{
+	/// <summary>
+	/// Jobs 9 (video: capture, strobe, view, players) and 11 (events, timeline) as a user runs them.
+	/// </summary>
+	[Collection("Program")]
+	public class VideoEventsTests
+	{
+		private readonly ProgramFixture _program;
+
+		public VideoEventsTests(ProgramFixture program)
+		{
+			_program = program;
+			// What DORTEBEXWizard.Main sets up before its main window (the fixture starts behind it).
+		}
+
+		/// <summary>A 1 s, 25 frame 160x120 clip: a white 20x20 block moving right (x = 10 + 100 t) at y 50 over blue.</summary>
+		static string WriteVideo()
+		{
+			string dir = Path.Combine(Path.GetTempPath(), "dortebex-video-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(dir);
+			AppDomain.CurrentDomain.ProcessExit += delegate { if (Directory.Exists(dir)) Directory.Delete(dir, true); };
+			string file = Path.Combine(dir, "block.avi");
+			ProcessStartInfo info = new ProcessStartInfo("ffmpeg", "-v error -y -f lavfi -i \"color=0x2050a0:s=160x120:r=25:d=1[bg];color=white:s=20x20:r=25[fg];[bg][fg]overlay=x=10+t*100:y=50:shortest=1\" -q:v 2 \"" + file + "\"");
+			info.UseShellExecute = false;
+			Process.Start(info).WaitForExit();
+			return file;
+		}
+
+		static T Field<T>(object o, string name)
+		{
+			return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+		}
+
+		static T Find<T>(Control parent) where T : Control
+		{
+			foreach (Control c in parent.Controls)
+			{
+				if (c is T) return (T)c;
+				T found = Find<T>(c);
+				if (found != null) return found;
+			}
+			return null;
+		}
+
+		/// <summary>Creates the window handles that showing the window creates (the main window stays hidden here).</summary>
+		static void Realize(Control control)
+		{
+			IntPtr handle = control.Handle;
+			foreach (Control child in control.Controls) Realize(child);
+		}
+
+		/// <summary>A click as the user gives it (the window is not on screen here, so PerformClick would not click).</summary>
+		static void Click(Control control)
+		{
+			Assert.True(control.Enabled);
+			typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { EventArgs.Empty });
+		}
+
+		static void ClickButton(Control owner, string button)
+		{
+			ToolBarButton b = Field<ToolBarButton>(owner, button);
+			typeof(ToolBar).GetMethod("OnButtonClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(b.Parent, new object[] { new ToolBarButtonClickEventArgs(b) });
+		}
+
+		/// <summary>Answers the modal message box that `open` shows.</summary>
+		static void Answer(System.Action open, DialogResult result)
+		{
+			Timer timer = new Timer();
+			timer.Interval = 100;
+			timer.Tick += delegate
+			{
+				foreach (System.Windows.Forms.Form f in Application.OpenForms)
+					if (f.Modal) { timer.Stop(); f.DialogResult = result; return; }
+			};
+			timer.Start();
+			try { open(); } finally { timer.Stop(); timer.Dispose(); }
+		}
+
+		static void WaitFor(Func<bool> done)
+		{
+			Stopwatch watch = Stopwatch.StartNew();
+			while (!done() && watch.Elapsed.TotalSeconds < 60) { Application.DoEvents(); System.Threading.Thread.Sleep(20); }
+			Assert.True(done());
+		}
+
+		[Fact]
+		public void StrobeImageOfAnOpenedVideoShowsTheBlockAtEachEvent()
+		{
+			string video = WriteVideo();
+			Global.WindowManager.OpenFile(video);
+			FormStrobeImage form = _program.Child<FormStrobeImage>();
+			EditStrobe edit = Field<EditStrobe>(form, "editStrobe");
+			Realize(form);
+			form.FileName = video;
+			// The events tab plays the video; its event editor spreads 3 events over the clip (frames 0, 12, 24).
+			MediaPlayer player = Find<MediaPlayer>(edit);
+			Assert.Equal(video, Field<AxWMPLib.AxWindowsMediaPlayer>(player, "axWMP").URL);
+			EditEventSource source = Find<EditEventSource>(player);
+			Field<com.taldaza.Wizard.Controls.NumericUpDown>(source, "numCount").Value = 3;
+			ClickButton(source, "cmdAddEvents");
+			Assert.Equal(new[] { 0, 12, 24 }, new[] { edit.EventCollection[0].Frame, edit.EventCollection[1].Frame, edit.EventCollection[2].Frame });
+			Click(Field<Control>(edit, "cmdStrobe"));
+			EditStrobeSimple simple = Find<EditStrobeSimple>(edit);
+			WaitFor(() => simple.Bitmap != null);
+			Bitmap strobe = simple.Bitmap;
+			form.Close();
+			// The block shows white where it was at frames 12 and 24 (x 58-78, 106-126); elsewhere, up to the
+			// image's edges, the blue background stays.
+			foreach (Point white in new[] { new Point(68, 60), new Point(116, 60) }) Assert.True(strobe.GetPixel(white.X, white.Y).GetBrightness() > 0.9, white.ToString());
+			foreach (Point blue in new[] { new Point(90, 60), new Point(140, 100), new Point(0, 119), new Point(159, 60) })
+			{
+				Color c = strobe.GetPixel(blue.X, blue.Y);
+				Assert.True(Math.Abs(c.R - 0x20) < 12 && Math.Abs(c.G - 0x50) < 12 && Math.Abs(c.B - 0xa0) < 12, blue + " " + c);
+			}
+		}
+
+		[Fact]
+		public void CapturedClipIsRecordedAndOffersItsStrobe()
+		{
+			_program.FormMain.ShowCapture();
+			FormCaptureVideo form = _program.Child<FormCaptureVideo>();
+			CaptureVideo capture = Field<CaptureVideo>(form, "captureVideo1");
+			Realize(form);
+			// Its Refresh link reads the devices again and makes a new capture of the chosen one.
+			object device = Field<object>(capture, "capture");
+			typeof(System.Windows.Forms.LinkLabel).GetMethod("OnLinkClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Field<System.Windows.Forms.LinkLabel>(capture, "urlRefresh"), new object[] { new LinkLabelLinkClickedEventArgs(null) });
+			Assert.NotSame(device, Field<object>(capture, "capture"));
+			Assert.NotNull(Field<object>(capture, "capture"));
+			string clip = Path.Combine(Path.GetDirectoryName(WriteVideo()), "new", "clip.avi");
+			Field<FileNameGenerator>(capture, "fileNameGenerator").FileName = clip;
+			// The folder is missing: the capture asks to create it.
+			Answer(() => Click(Field<Control>(capture, "cmdStart")), DialogResult.Yes);
+			System.Threading.Thread.Sleep(300);
+			// Stopping records the clip and asks whether to make its strobe image.
+			Answer(() => Click(Field<Control>(capture, "cmdStop")), DialogResult.Yes);
+			Assert.Equal(clip, capture.FileLastCaptured);
+			Assert.True(new VideoInfo(clip).FrameCount > 0);
+			FormStrobeImage strobe = _program.Child<FormStrobeImage>();
+			Assert.Equal(clip, Field<EditStrobe>(strobe, "editStrobe").FileName);
+			strobe.Close();
+			form.Close();
+		}
+
+		/// <summary>A new analysis of a .3d file (with its body model); returns its p:dortebex3d element.</summary>
+		static System.Xml.XmlElement WriteAnalysis(string video = null)
+		{
+			string d3 = MotionFiles.Write3d(false, 3, 3);
+			File.Copy(MotionFiles.WriteCf(3), Path.ChangeExtension(d3, ".cf"));
+			System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
+			doc.Load(XmlDocAnalysis.CreateNewAnalysis(d3));
+			System.Xml.XmlElement k = (System.Xml.XmlElement)doc.DocumentElement.SelectSingleNode("//*[local-name()='dortebex3d']");
+			if (video != null) k.AppendChild(doc.CreateElement("p", "view", k.NamespaceURI)).Attributes.Append(doc.CreateAttribute("value")).Value = video;
+			return k;
+		}
+
+		[Fact]
+		public void EventsAreAddedEditedAndRemovedInTheEventsWindow()
+		{
+			System.Xml.XmlElement k = WriteAnalysis();
+			FormEvents form = new FormEvents(k);
+			Global.ShowForm(form);
+			Realize(form);
+			EditEvents edit = Field<EditEvents>(form, "editEvents");
+			System.Windows.Forms.ListView list = Field<ListViewIcons>(edit, "lviEvents").ListView;
+			Field<MenuItem>(edit, "mnuEventAdd").PerformClick();
+			Assert.Single(list.Items);
+			// Editing the event moves it to frame 2.
+			list.Items[0].Selected = true;
+			_program.WithDialog<FormEdit>(() => Field<MenuItem>(edit, "mnuEventEdit").PerformClick(),
+				dialog => Field<com.taldaza.Wizard.Controls.NumericUpDown>(Find<EditEvent>(dialog), "numFrame").Value = 2, DialogResult.OK);
+			Assert.Equal("2", ((System.Xml.XmlElement)k.SelectSingleNode("*[local-name()='event']")).GetAttribute("frame"));
+			Assert.Equal("2", list.Items[0].SubItems[6].Text);
+			list.Items[0].Selected = true;
+			Field<MenuItem>(edit, "mnuEventRemove").PerformClick();
+			Assert.Empty(list.Items);
+			Assert.Null(k.SelectSingleNode("*[local-name()='event']"));
+			form.Close();
+		}
+
+		[Fact]
+		public void TimelineOfTheViewsIsPreviewedAndPlayed()
+		{
+			System.Xml.XmlElement k = WriteAnalysis(WriteVideo());
+			FormEvents form = new FormEvents(k);
+			Global.ShowForm(form);
+			EditEvents edit = Field<EditEvents>(form, "editEvents");
+			// The timeline list and its preview button (hidden in the window's design) take the XSLT timelines.
+			DropDownList timelines = Field<DropDownList>(edit, "ddlTimeline");
+			timelines.SelectedItem = "Timeline-VideoOnly.xslt";
+			Click(Field<Control>(edit, "cmdPreviewtimeline"));
+			FormTimeline preview = _program.Child<FormTimeline>();
+			Assert.Equal(100, Field<TrackBar>(preview, "trackBar1").Maximum);
+			preview.Close();
+			form.Close();
+			FormVideoTimelinePlayer player = new FormVideoTimelinePlayer();
+			Global.ShowForm(player);
+			player.Play((System.Xml.XmlElement)k.LastChild);
+			AlphaSlider slider = Field<AlphaSlider>(Field<VideoTimelinePlayer>(player, "videoplayer"), "alphaslider");
+			Assert.True(slider.TimeLine.IsPlaying);
+			Assert.Equal(1.0, slider.TimeLine.Duration);
+			Assert.Equal(3, slider.FrameCount);
+			// Moving the slider pauses the timeline at the slider's place.
+			slider.Value = 1;
+			Assert.True(slider.TimeLine.IsPaused);
+			Assert.Equal(0.5, slider.TimeLine.CurrentPosition, 3);
+			player.Close();
+		}
+
+		[Fact]
+		public void ViewAndPlayersShowTheViewsVideo()
+		{
+			string video = WriteVideo();
+			System.Xml.XmlElement view = (System.Xml.XmlElement)WriteAnalysis(video).LastChild;
+			FormView form = new FormView(view);
+			Global.ShowForm(form);
+			Realize(form);
+			EditView edit = Field<EditView>(form, "editView");
+			// The view's Load, as showing the window raises it (the main window is hidden here).
+			typeof(UserControl).GetMethod("OnLoad", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(edit, new object[] { EventArgs.Empty });
+			// Events at each of the 3 frames, added on the view's slider; Process builds the view's image from them.
+			AlphaSlider slider = Field<AlphaSlider>(edit, "alphaslider");
+			// No camera calibration here: the stick figure overlays stay off.
+			foreach (string check in new[] { "chkShowStick", "chkShowStickShadows", "chkShowStickEvents" }) Field<System.Windows.Forms.CheckBox>(edit, check).Checked = false;
+			for (int f = 0; f < 3; f++)
+			{
+				slider.Value = f;
+				ClickButton(slider, "cmdAddEvent");
+			}
+			Assert.Equal(3, slider.EventCollection.Count);
+			Click(Field<Control>(edit, "cmdProcess"));
+			PictureViewer viewer = Field<PictureViewer>(edit, "pictureviewer");
+			WaitFor(() => Field<ProcessingState>(edit, "_state") == ProcessingState.Idle);
+			Color background = ((Bitmap)viewer.Image).GetPixel(100, 100);
+			Assert.True(Math.Abs(background.B - 0xa0) < 12 && Math.Abs(background.R - 0x20) < 12, background.ToString());
+			form.Close();
+			FormAudioVideoPlayer player = new FormAudioVideoPlayer(view);
+			Global.ShowForm(player);
+			MediaPlayer media = Field<MediaPlayer>(player, "audioVideoPlayer");
+			Assert.Equal(video, media.URL);
+			Assert.Equal(3, media.EventCollection.FrameCount);
+			player.Close();
+			FormAudioVideoRenderer renderer = new FormAudioVideoRenderer();
+			Global.ShowForm(renderer);
+			renderer.Play(video);
+			AudioVideoRenderer r = Field<AudioVideoRenderer>(renderer, "audiovideorenderer");
+			Global.Alpha.Value = 0.5;
+			Bitmap frame = (Bitmap)Field<System.Windows.Forms.PictureBox>(r, "picture").Image;
+			Assert.True(frame.GetPixel(68, 60).GetBrightness() > 0.9);
+			renderer.Close();
+		}
+
+		[Fact]
+		public void EventRangeAndGeneratedEventsKeepTheirRules()
+		{
+			// 100 frames over 2 s; start and finish are set on the slider's timeline menu.
+			AlphaSlider slider = new AlphaSlider();
+			EventCollection events = new EventCollection();
+			slider.EventCollection = events;
+			slider.Value = 60;
+			Field<MenuItem>(slider, "mnuEventSetStart").PerformClick();
+			Assert.Throws<ApplicationException>(() => { slider.Value = 40; Field<MenuItem>(slider, "mnuEventSetFinish").PerformClick(); });
+			Assert.Equal(new[] { 60, 99 }, new[] { events.FirstFrame, events.LastFrame });
+			events.FirstFrame = 0;
+			Assert.Throws<ArgumentOutOfRangeException>(() => events.Duration = -1);
+			Assert.Throws<ArgumentOutOfRangeException>(() => events.FrameCount = 0);
+			Assert.Equal(new object[] { 2.0, 100 }, new object[] { events.Duration, events.FrameCount });
+			events.AddEventsRepeat(25);
+			Assert.Equal(new[] { 0, 25, 50, 75 }, Frames(events));
+			events.AddEventsSpread(4);
+			Assert.Equal(new[] { 0, 33, 66, 99 }, Frames(events));
+			events.AddEventsRandom(50);
+			int[] random = Frames(events);
+			Assert.Equal(50, new System.Collections.Generic.HashSet<int>(random).Count);
+			Assert.All(random, f => Assert.InRange(f, 0, 98));
+			Assert.Throws<ArgumentException>(() => events.AddEventsRandom(51));
+		}
+
+		static int[] Frames(EventCollection events)
+		{
+			int[] frames = new int[events.Count];
+			for (int i = 0; i < frames.Length; i++) frames[i] = events[i].Frame;
+			return frames;
+		}
+
+		[Fact]
+		public void StrobeProgressAdvancesFrameByFrame()
+		{
+			// The background (median) pass reports 0.2 to 0.5 over its frames: one step per event, whatever the frame numbers.
+			VideoProcessor processor = new VideoProcessor();
+			System.Collections.Generic.List<string> steps = new System.Collections.Generic.List<string>();
+			processor.StatusChanged = (sender, e) => steps.Add(e.Message + " " + Math.Round(e.Progress, 3));
+			processor.FileName = WriteVideo();
+			processor.EventCollection = new EventCollection();
+			processor.EventCollection.FrameCount = 25;
+			processor.EventCollection.Duration = 1;
+			processor.EventCollection.AddEventsSpread(3);
+			processor.Deinterlace = VideoDeinterlace.None;
+			Assert.NotNull(processor.CreateStrobeV2());
+			Assert.Equal(new[] { "Extracting frame 0 0.2", "Extracting frame 12 0.3", "Extracting frame 24 0.4", "Determining background... 0.5" }, steps.GetRange(1, 4));
+		}
+	}
+}
