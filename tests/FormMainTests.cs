@@ -251,6 +251,8 @@ namespace com.taldaza.Tests
 				// FormSearchFolders open in the tests of their jobs: VideoEventsTests, ToolsTests, ReportDatabaseTests.)
 				Step(() =>
 				{
+					// The view window is closed first: its overlay needs the video's frames, which this walk does not wait for.
+					foreach (Form f in _program.FormMain.MdiChildren) if (f is FormView) f.Dispose();
 					EditEvents edit = (EditEvents)Field(events, "editEvents");
 					((MenuItem)Field(edit, "mnuEventAdd")).PerformClick();
 					((DropDownList)Field(edit, "ddlTimeline")).SelectedItem = "Timeline-VideoOnly.xslt";

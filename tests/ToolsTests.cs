@@ -62,7 +62,6 @@ namespace com.taldaza.Tests
 		/// </summary>
 		static void FileDialog(Action open, string file)
 		{
-			bool answered = false;
 			Timer timer = new Timer();
 			timer.Interval = 200;
 			timer.Tick += delegate
@@ -72,9 +71,9 @@ namespace com.taldaza.Tests
 					if (d.Modal && d.Visible && d.GetType().Name == "MessageBoxForm") { d.DialogResult = DialogResult.OK; return; }
 				foreach (System.Windows.Forms.Form d in Application.OpenForms)
 				{
-					if (answered || !d.Modal || !d.Visible) continue;
+					if (!d.Modal || !d.Visible) continue;
 					foreach (Control c in d.Controls) if (c.GetType() == typeof(ComboBox) && ((ComboBox)c).DropDownStyle == ComboBoxStyle.DropDown) c.Text = file;
-					foreach (Control c in d.Controls) if (c is System.Windows.Forms.Button && (c.Text == "Save" || c.Text == "Open")) { answered = true; d.BeginInvoke(new MethodInvoker(((System.Windows.Forms.Button)c).PerformClick)); return; }
+					foreach (Control c in d.Controls) if (c is System.Windows.Forms.Button && (c.Text == "Save" || c.Text == "Open")) { d.BeginInvoke(new MethodInvoker(((System.Windows.Forms.Button)c).PerformClick)); return; }
 				}
 			};
 			timer.Start();
@@ -148,6 +147,7 @@ namespace com.taldaza.Tests
 
 				// Saved with the rectangle painted on the picture, without its handles.
 				string saved = Path.ChangeExtension(new Bin().Save("saved"), ".png");
+				Get<SaveFileDialog>(viewer, "saveFileDialog").InitialDirectory = Path.GetDirectoryName(saved);	// the folder the user was in
 				FileDialog(viewer.SaveImage, saved);
 				using (Bitmap b = new Bitmap(saved))
 				{

@@ -449,8 +449,8 @@ namespace com.taldaza.Wizard.Controls
         #region Protected Members
         protected override void Dispose(bool disposing)
         {
-            // The Alpha is shared: a closed view stops following it.
-            if (disposing) {alphaslider.Alpha.AlphaChanged -= new AlphaChangedEventHandler(OnAlphaChanged); if (components != null) components.Dispose();}
+            // The Alpha and the kinematics' events are shared: a closed view stops following them.
+            if (disposing) {alphaslider.Alpha.AlphaChanged -= new AlphaChangedEventHandler(OnAlphaChanged); if (Kin != null) Kin.EventCollection.CollectionChanged -= new CollectionChangedEventHandler(OnEventCollectionChanged); if (components != null) components.Dispose();}
             base.Dispose(disposing);
         }
         #endregion
