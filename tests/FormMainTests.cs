@@ -277,6 +277,8 @@ namespace com.taldaza.Tests
 					_file = Global.FileManager.GetFullPathFromAppSetting("UriTemplatesCurrent");
 					FormTemplate template = Open<FormTemplate>(() => Global.ShowForm(new FormTemplate(_file)));
 					Open<FormValidateXml>(() => Handler(template, "cmdValidateXml_Click"));
+					// The element editor, as the kinematics step's video lists open it for a video.
+					Global.ShowFormDialog(new FormEditElement(view));
 				});
 				// Data collection of the analysis.
 				Step(() =>
@@ -300,7 +302,7 @@ namespace com.taldaza.Tests
 
 				string[] windows = { "FormNavigator", "FormDialogOpen3dFile", "FormWizard", "FormDatabase", "FormChart", "FormRenderer", "FormCaptureVideo",
 					"FormStrobeImage", "FormPictureViewer", "FormSettings", "FormAbout", "FormTemplate", "FormDataCollection", "FormEvents", "FormView",
-					"FormTimeline", "FormValidateXml", "FormReportGenerator", "FormReportViewer", "FormSaveAsTemplate", "FormGotoStep", "FormFilterParticles", "FormAudioVideoPlayer", "FormVideoTimelinePlayer",
+					"FormTimeline", "FormEditElement", "FormValidateXml", "FormReportGenerator", "FormReportViewer", "FormSaveAsTemplate", "FormGotoStep", "FormFilterParticles", "FormAudioVideoPlayer", "FormVideoTimelinePlayer",
 					"FormAudioVideoRenderer", "FormTree", "FormProperties", "FormError" };
 				string[] missing = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Where(windows, w => !_seen.Contains(w)));
 				Assert.True(missing.Length == 0 && _messages.Count == 0, "not opened: " + string.Join(", ", missing) + "\n" + string.Join("\n", _messages));
