@@ -17,6 +17,7 @@ using com.taldaza.Wizard.Forms;
 using Microsoft.DirectX.Direct3D;
 using Xunit;
 using static com.taldaza.Tests.MotionFiles;
+using static com.taldaza.Tests.Reach;
 
 namespace com.taldaza.Tests
 {
@@ -46,16 +47,6 @@ namespace com.taldaza.Tests
 			string d3 = Write3d(true, 3, 3);
 			File.Copy(WriteCf(3), Path.ChangeExtension(d3, ".cf"));
 			return d3;
-		}
-
-		static T Field<T>(object o, string name)
-		{
-			for (Type t = o.GetType(); t != null; t = t.BaseType)
-			{
-				FieldInfo f = t.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance);
-				if (f != null) return (T)f.GetValue(o);
-			}
-			throw new MissingFieldException(name);
 		}
 
 		static void WaitFor(Func<bool> done)

@@ -13,6 +13,7 @@ using com.taldaza.Wizard.Controls;
 using com.taldaza.Wizard.Forms;
 using Xunit;
 using Form = System.Windows.Forms.Form;
+using static com.taldaza.Tests.Reach;
 
 namespace com.taldaza.Tests
 {
@@ -41,16 +42,6 @@ namespace com.taldaza.Tests
 			Assert.NotNull(_program.Child<FormCaptureVideo>());
 			_program.FormMain.ShowSettings();
 			Assert.NotNull(_program.Child<FormSettings>());
-		}
-
-		static object Field(object o, string name)
-		{
-			for (Type t = o.GetType(); t != null; t = t.BaseType)
-			{
-				FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-				if (f != null) return f.GetValue(o);
-			}
-			throw new MissingFieldException(o.GetType().Name, name);
 		}
 
 		/// <summary>Calls an event handler of `o` (a click as the user gives it).</summary>
@@ -127,28 +118,10 @@ namespace com.taldaza.Tests
 			else form.DialogResult = DialogResult.Cancel;
 		}
 
-		static IEnumerable<Control> All(Control parent)
-		{
-			foreach (Control c in parent.Controls)
-			{
-				yield return c;
-				foreach (Control d in All(c)) yield return d;
-			}
-		}
-
 		static void WaitFor(Func<bool> done)
 		{
 			Stopwatch watch = Stopwatch.StartNew();
 			while (!done() && watch.Elapsed.TotalSeconds < 60) { Application.DoEvents(); System.Threading.Thread.Sleep(20); }
-		}
-
-		/// <summary>
-		/// The main window is hidden here, so its children neither load nor get handles by themselves.
-		/// </summary>
-		static void Load(Form form)
-		{
-			foreach (Control c in All(form)) c.Handle.ToString();
-			typeof(Form).GetMethod("OnLoad", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { EventArgs.Empty });
 		}
 
 		/// <summary>Runs one part of the walk; what fails is noted and the walk goes on.</summary>

@@ -68,4 +68,53 @@ namespace com.taldaza.Tests
 	public class ProgramCollection : ICollectionFixture<ProgramFixture>
 	{
 	}
+
+	/// <summary>
+	/// Reaches the controls and handlers of a window as the program's own clicks do.
+	/// </summary>
+	public static class Reach
+	{
+		public static T Field<T>(object o, string name)
+		{
+			for (Type t = o.GetType(); t != null; t = t.BaseType)
+			{
+				System.Reflection.FieldInfo f = t.GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public);
+				if (f != null) return (T)f.GetValue(o);
+			}
+			throw new MissingFieldException(o.GetType().Name, name);
+		}
+
+		public static object Field(object o, string name)
+		{
+			return Field<object>(o, name);
+		}
+
+		public static object Call(object o, string method, params object[] args)
+		{
+			for (Type t = o.GetType(); t != null; t = t.BaseType)
+			{
+				System.Reflection.MethodInfo m = t.GetMethod(method, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.DeclaredOnly);
+				if (m != null) return m.Invoke(o, args);
+			}
+			throw new MissingMethodException(o.GetType().Name, method);
+		}
+
+		public static System.Collections.Generic.IEnumerable<Control> All(Control parent)
+		{
+			foreach (Control c in parent.Controls)
+			{
+				yield return c;
+				foreach (Control d in All(c)) yield return d;
+			}
+		}
+
+		/// <summary>
+		/// The main window is hidden here, so its children neither load nor get handles by themselves.
+		/// </summary>
+		public static void Load(System.Windows.Forms.Form form)
+		{
+			foreach (Control c in All(form)) c.Handle.ToString();
+			typeof(System.Windows.Forms.Form).GetMethod("OnLoad", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(form, new object[] { EventArgs.Empty });
+		}
+	}
 }

@@ -10,6 +10,7 @@ using com.taldaza.Wizard.Controls;
 using com.taldaza.Wizard.Forms;
 using Xunit;
 using static com.taldaza.Tests.MotionFiles;
+using static com.taldaza.Tests.Reach;
 
 namespace com.taldaza.Tests
 {
@@ -36,21 +37,6 @@ namespace com.taldaza.Tests
 		{
 			foreach (string key in new[] { "UriTemplatesReports", "ReportViewWith", "ReportDefaultTemplate", "UriDatabaseLocal" })
 				Global.SetAppSetting(key, System.Configuration.ConfigurationSettings.AppSettings[key]);
-		}
-
-		static object Field(object o, string name)
-		{
-			for (Type t = o.GetType(); t != null; t = t.BaseType)
-			{
-				FieldInfo f = t.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance);
-				if (f != null) return f.GetValue(o);
-			}
-			throw new MissingFieldException(name);
-		}
-
-		static void Call(object o, string name, params object[] args)
-		{
-			o.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, args);
 		}
 
 		static string Dir()

@@ -10,6 +10,7 @@ using com.taldaza.Wizard.Controls;
 using com.taldaza.Wizard.Forms;
 using Xunit;
 using Action = System.Action;
+using static com.taldaza.Tests.Reach;
 
 namespace com.taldaza.Tests
 {
@@ -24,26 +25,6 @@ namespace com.taldaza.Tests
 		public ToolsTests(ProgramFixture program)
 		{
 			_program = program;
-		}
-
-		static T Get<T>(object o, string field)
-		{
-			for (Type t = o.GetType(); t != null; t = t.BaseType)
-			{
-				FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-				if (f != null) return (T)f.GetValue(o);
-			}
-			throw new MissingFieldException(o.GetType().Name, field);
-		}
-
-		static object Call(object o, string method, params object[] args)
-		{
-			for (Type t = o.GetType(); t != null; t = t.BaseType)
-			{
-				MethodInfo m = t.GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
-				if (m != null) return m.Invoke(o, args);
-			}
-			throw new MissingMethodException(o.GetType().Name, method);
 		}
 
 		static string WritePicture(int width, int height)
@@ -80,24 +61,6 @@ namespace com.taldaza.Tests
 			try { open(); } finally { timer.Stop(); timer.Dispose(); }
 		}
 
-		static System.Collections.Generic.IEnumerable<Control> All(Control parent)
-		{
-			foreach (Control c in parent.Controls)
-			{
-				yield return c;
-				foreach (Control d in All(c)) yield return d;
-			}
-		}
-
-		/// <summary>
-		/// The main window is hidden here, so its children neither load nor get handles by themselves.
-		/// </summary>
-		static void Load(System.Windows.Forms.Form form)
-		{
-			foreach (Control c in All(form)) c.Handle.ToString();
-			typeof(System.Windows.Forms.Form).GetMethod("OnLoad", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { EventArgs.Empty });
-		}
-
 		/// <summary>
 		/// Types into a box and moves on to the next control, which validates the box.
 		/// </summary>
@@ -125,19 +88,19 @@ namespace com.taldaza.Tests
 		{
 			Global.WindowManager.OpenFile(WritePicture(600, 400));
 			FormPictureViewer form = _program.Child<FormPictureViewer>();
-			PictureViewer viewer = Get<PictureViewer>(form, "pictureviewer");
-			DrawingCanvas canvas = Get<DrawingCanvas>(viewer, "drawingCanvas");
+			PictureViewer viewer = Field<PictureViewer>(form, "pictureviewer");
+			DrawingCanvas canvas = Field<DrawingCanvas>(viewer, "drawingCanvas");
 			try
 			{
-				DropDownList zoom = Get<DropDownList>(viewer, "ddlZoom");
+				DropDownList zoom = Field<DropDownList>(viewer, "ddlZoom");
 				zoom.SelectedItem = "200%";
 				Assert.Equal(2f, viewer.ZoomLevel);
-				Get<HScrollBar>(canvas, "hScrollBar").Value = 100;
-				Get<VScrollBar>(canvas, "vScrollBar").Value = 50;
+				Field<HScrollBar>(canvas, "hScrollBar").Value = 100;
+				Field<VScrollBar>(canvas, "vScrollBar").Value = 50;
 
 				// A rectangle drawn from canvas (40,30) to (80,70) lies at (70,40)-(90,60) on the picture.
-				ToolBar toolbar = Get<ToolBar>(viewer, "toolbar");
-				Call(viewer, "toolbar_ButtonClick", toolbar, new ToolBarButtonClickEventArgs(Get<ToolBarButton>(viewer, "cmdToolRectangle")));
+				ToolBar toolbar = Field<ToolBar>(viewer, "toolbar");
+				Call(viewer, "toolbar_ButtonClick", toolbar, new ToolBarButtonClickEventArgs(Field<ToolBarButton>(viewer, "cmdToolRectangle")));
 				Drag(canvas, 40, 30, 80, 70);
 				DrawObject rect = canvas.ActiveGraphicsList[0];
 				Assert.IsType<DrawRectangle>(rect);
@@ -147,7 +110,7 @@ namespace com.taldaza.Tests
 
 				// Saved with the rectangle painted on the picture, without its handles.
 				string saved = Path.ChangeExtension(new Bin().Save("saved"), ".png");
-				Get<SaveFileDialog>(viewer, "saveFileDialog").InitialDirectory = Path.GetDirectoryName(saved);	// the folder the user was in
+				Field<SaveFileDialog>(viewer, "saveFileDialog").InitialDirectory = Path.GetDirectoryName(saved);	// the folder the user was in
 				FileDialog(viewer.SaveImage, saved);
 				using (Bitmap b = new Bitmap(saved))
 				{
@@ -177,8 +140,8 @@ namespace com.taldaza.Tests
 			canvas.Size = new Size(400, 300);
 			canvas.Image = new Bitmap(600, 400);
 			canvas.ZoomLevel = 2;
-			Get<HScrollBar>(canvas, "hScrollBar").Value = 100;
-			Get<VScrollBar>(canvas, "vScrollBar").Value = 50;
+			Field<HScrollBar>(canvas, "hScrollBar").Value = 100;
+			Field<VScrollBar>(canvas, "vScrollBar").Value = 50;
 			Layer layer = canvas.ActiveLayer;
 			GraphicsList list = layer.GraphicsList;
 			bool gridVisible = Layer.Grid.Visible;
@@ -242,25 +205,25 @@ namespace com.taldaza.Tests
 			try
 			{
 				Load(form);
-				TreeViewXml tree = Get<TreeViewXml>(form, "treeView");
+				TreeViewXml tree = Field<TreeViewXml>(form, "treeView");
 				tree.SelectedNode = tree.Nodes[0].Nodes[1];		// the "Vertical jump" protocol
-				Assert.True(Get<Control>(form, "cmdWizard").Enabled);
-				Assert.NotEqual(0, Get<Control>(form, "grpCurrentElement").Controls.Count);
+				Assert.True(Field<Control>(form, "cmdWizard").Enabled);
+				Assert.NotEqual(0, Field<Control>(form, "grpCurrentElement").Controls.Count);
 
 				// Advanced: the protocol's name attribute edited in FormEditAttribute, a child element in FormEdit.
-				Get<System.Windows.Forms.TabControl>(form, "tabControlRight").SelectedIndex = 1;
-				EditTemplate edit = Get<EditTemplate>(form, "editTemplate");
-				System.Windows.Forms.ListView attributes = Get<System.Windows.Forms.ListView>(edit, "listViewAttributes");
+				Field<System.Windows.Forms.TabControl>(form, "tabControlRight").SelectedIndex = 1;
+				EditTemplate edit = Field<EditTemplate>(form, "editTemplate");
+				System.Windows.Forms.ListView attributes = Field<System.Windows.Forms.ListView>(edit, "listViewAttributes");
 				foreach (System.Windows.Forms.ListViewItem item in attributes.Items) item.Selected = item.Text == "name";
 				_program.WithDialog<FormEditAttribute>(() => Call(edit, "menuItemAttributeEdit_Click", null, EventArgs.Empty),
-					d => Type(Get<Control>(Get<EditAttribute>(d, "editAttribute"), "txtValue"), "High jump", Get<Control>(d, "cmdClose")));
-				System.Windows.Forms.ListView elements = Get<System.Windows.Forms.ListView>(edit, "listViewElements");
+					d => Type(Field<Control>(Field<EditAttribute>(d, "editAttribute"), "txtValue"), "High jump", Field<Control>(d, "cmdClose")));
+				System.Windows.Forms.ListView elements = Field<System.Windows.Forms.ListView>(edit, "listViewElements");
 				elements.Items[0].Selected = false;
 				elements.Items[2].Selected = true;					// p:input-group "Subject"
 				_program.WithDialog<FormEdit>(() => Call(edit, "menuItemElementEdit_Click", null, EventArgs.Empty),
-					d => Assert.NotEqual(0, Get<Control>(d, "panelMain").Controls.Count), DialogResult.OK);
-				Get<System.Windows.Forms.TabControl>(form, "tabControlRight").SelectedIndex = 2;
-				Assert.NotEqual(0, Get<Control>(form, "panelPreview").Controls.Count);
+					d => Assert.NotEqual(0, Field<Control>(d, "panelMain").Controls.Count), DialogResult.OK);
+				Field<System.Windows.Forms.TabControl>(form, "tabControlRight").SelectedIndex = 2;
+				Assert.NotEqual(0, Field<Control>(form, "panelPreview").Controls.Count);
 
 				Call(form, "mnuFileSave_Click", null, EventArgs.Empty);
 				Assert.Contains("name=\"High jump\"", File.ReadAllText(path));
@@ -269,7 +232,7 @@ namespace com.taldaza.Tests
 				Call(form, "cmdValidateXml_Click", null, EventArgs.Empty);
 				FormValidateXml validate = _program.Child<FormValidateXml>();
 				Load(validate);
-				System.Windows.Forms.ListView findings = Get<System.Windows.Forms.ListView>(validate, "listFindings");
+				System.Windows.Forms.ListView findings = Field<System.Windows.Forms.ListView>(validate, "listFindings");
 				Assert.Equal("Total number of errors found: 0", findings.Items[findings.Items.Count - 1].SubItems[3].Text);
 				validate.Close();
 
@@ -282,7 +245,7 @@ namespace com.taldaza.Tests
 				Call(_program.FormMain, "mnuViewTree_Click", null, EventArgs.Empty);
 				FormTree formTree = _program.Child<FormTree>();
 				Load(formTree);
-				Assert.Equal(3, Get<TreeViewXml>(formTree, "tree").Nodes[0].Nodes.Count);
+				Assert.Equal(3, Field<TreeViewXml>(formTree, "tree").Nodes[0].Nodes.Count);
 				formTree.Close();
 				Call(_program.FormMain, "mnuViewProperties_Click", null, EventArgs.Empty);
 				_program.Child<FormProperties>().Close();
@@ -328,12 +291,12 @@ namespace com.taldaza.Tests
 			try
 			{
 				Load(form);
-				Get<System.Windows.Forms.CheckBox>(form, "chkFogEnable").Checked = true;
-				Get<System.Windows.Forms.NumericUpDown>(form, "numFogDensity").Value = 0.5m;
-				Get<DropDownListEnum>(form, "ddlDocumentation").SetValue("Local");
-				Get<Control>(form, "txtUriTemplates").Text = "my-templates";
-				Get<ComboBox>(form, "ddlChartEventMarkerType").SelectedItem = "Square";
-				Get<ColorSelector>(form, "colGrid").Value = Color.Red;
+				Field<System.Windows.Forms.CheckBox>(form, "chkFogEnable").Checked = true;
+				Field<System.Windows.Forms.NumericUpDown>(form, "numFogDensity").Value = 0.5m;
+				Field<DropDownListEnum>(form, "ddlDocumentation").SetValue("Local");
+				Field<Control>(form, "txtUriTemplates").Text = "my-templates";
+				Field<ComboBox>(form, "ddlChartEventMarkerType").SelectedItem = "Square";
+				Field<ColorSelector>(form, "colGrid").Value = Color.Red;
 				Call(form, "cmdOkay_Click", null, EventArgs.Empty);
 				Assert.Equal(new[] { "True", "0.5", "Local", "my-templates", "Square" }, new[] { "FogEnable", "FogDensity", "Documentation", "UriTemplates", "ChartEventMarkerType" }.Select(Global.GetAppSetting));
 				Assert.Equal(Color.Red.ToArgb(), ColorManager.FromString(Global.GetAppSetting("RendererGridColor")).ToArgb());
@@ -342,15 +305,15 @@ namespace com.taldaza.Tests
 				_program.FormMain.ShowSettings();
 				form = _program.Child<FormSettings>();
 				Load(form);
-				Assert.Equal(0.5m, Get<System.Windows.Forms.NumericUpDown>(form, "numFogDensity").Value);
-				Assert.Equal(Documentation.Local, Get<DropDownListEnum>(form, "ddlDocumentation").SelectedValue);
+				Assert.Equal(0.5m, Field<System.Windows.Forms.NumericUpDown>(form, "numFogDensity").Value);
+				Assert.Equal(Documentation.Local, Field<DropDownListEnum>(form, "ddlDocumentation").SelectedValue);
 				Answer(() => Call(form, "cmdReset_Click", null, EventArgs.Empty), DialogResult.Yes, DialogResult.OK);
 				Assert.Equal(new[] { "False", "Automatic", "templates" }, new[] { "FogEnable", "Documentation", "UriTemplates" }.Select(Global.GetAppSetting));
-				Assert.Equal("templates", Get<Control>(form, "txtUriTemplates").Text);
+				Assert.Equal("templates", Field<Control>(form, "txtUriTemplates").Text);
 
 				// The account check without the web service: the credentials are kept, the user is not verified.
-				Get<Control>(form, "txtEmail").Text = "someone@example.org";
-				Get<Control>(form, "txtPassword1").Text = Get<Control>(form, "txtPassword2").Text = "secret";
+				Field<Control>(form, "txtEmail").Text = "someone@example.org";
+				Field<Control>(form, "txtPassword1").Text = Field<Control>(form, "txtPassword2").Text = "secret";
 				Call(form, "cmdVerify_Click", null, EventArgs.Empty);
 				Assert.Equal("someone@example.org", Global.Borg.User.Email);
 				Assert.False(Global.Borg.CheckLocalCredentials());
@@ -401,7 +364,7 @@ namespace com.taldaza.Tests
 		{
 			_program.FormMain.ShowNavigator();
 			FormNavigator form = _program.Child<FormNavigator>();
-			Navigator navigator = Get<Navigator>(form, "navigator1");
+			Navigator navigator = Field<Navigator>(form, "navigator1");
 			Call(navigator, "cmdDatabase_Click", null, EventArgs.Empty);
 			_program.Child<FormDatabase>().Close();
 			Call(navigator, "cmdSettings_Click", null, EventArgs.Empty);
@@ -423,7 +386,7 @@ namespace com.taldaza.Tests
 			}
 
 			_program.WithDialog<FormAbout>(() => Call(_program.FormMain, "mnuHelpAbout_Click", null, EventArgs.Empty),
-				d => Assert.Matches(@"^Version \d+\.\d", Get<Control>(Get<Control>(d, "dortebexSplashScreen1"), "lblVersion").Text));
+				d => Assert.Matches(@"^Version \d+\.\d", Field<Control>(Field<Control>(d, "dortebexSplashScreen1"), "lblVersion").Text));
 		}
 
 		/// <summary>
@@ -513,7 +476,7 @@ namespace com.taldaza.Tests
 			try
 			{
 				Load(form);
-				System.Windows.Forms.ListView findings = Get<System.Windows.Forms.ListView>(form, "listFindings");
+				System.Windows.Forms.ListView findings = Field<System.Windows.Forms.ListView>(form, "listFindings");
 				Assert.Equal("Error", findings.Items[0].Text);
 				Assert.Contains(findings.Items.Cast<System.Windows.Forms.ListViewItem>(), i => i.Text == "Element" && i.SubItems[3].Text == "p:no-such-step");
 				Assert.NotEqual("Total number of errors found: 0", findings.Items[findings.Items.Count - 1].SubItems[3].Text);

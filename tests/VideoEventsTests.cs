@@ -9,6 +9,7 @@ using com.taldaza.Wizard;
 using com.taldaza.Wizard.Controls;
 using com.taldaza.Wizard.Forms;
 using Xunit;
+using static com.taldaza.Tests.Reach;
 
 namespace com.taldaza.Tests
 {
@@ -37,11 +38,6 @@ namespace com.taldaza.Tests
 			info.UseShellExecute = false;
 			Process.Start(info).WaitForExit();
 			return file;
-		}
-
-		static T Field<T>(object o, string name)
-		{
-			return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
 		}
 
 		static T Find<T>(Control parent) where T : Control
