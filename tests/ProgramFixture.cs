@@ -5,11 +5,25 @@ using com.taldaza.Wizard;
 using com.taldaza.Wizard.Forms;
 using Xunit;
 
+[assembly: TestFramework("com.taldaza.Tests.ProgramTestFramework", "tests")]
+
 namespace com.taldaza.Tests
 {
 	/// <summary>
+	/// Writes the DORTEBEX install folder into the registry before any test runs, as the DORTEBEX setup does
+	/// before the program starts: the program's classes (Global.Borg first) read it when first touched.
+	/// </summary>
+	public class ProgramTestFramework : Xunit.Sdk.XunitTestFramework
+	{
+		public ProgramTestFramework(Xunit.Abstractions.IMessageSink messageSink) : base(messageSink)
+		{
+			Microsoft.Win32.Registry.SetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\Microsoft\Windows\CurrentVersion\App Paths\Digi4.Exe", "Path", ProgramFixture.Companions);
+		}
+	}
+
+	/// <summary>
 	/// The program as the tests meet it: behind the licence check. The DORTEBEX install folder points at
-	/// the stand-in companion programs, and one main window is created but never shown (showing it starts
+	/// the stand-in companion programs (ProgramTestFramework), and one main window is created but never shown (showing it starts
 	/// the licence check, which refuses).
 	/// </summary>
 	public class ProgramFixture
@@ -21,7 +35,6 @@ namespace com.taldaza.Tests
 
 		public ProgramFixture()
 		{
-			Microsoft.Win32.Registry.SetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\Microsoft\Windows\CurrentVersion\App Paths\Digi4.Exe", "Path", Companions);
 			// As DORTEBEXWizard.Main sets it up before the main window.
 			Global.Alpha = new Alpha(1, com.taldaza.Common.Parser.ToDouble(Global.GetAppSetting("RendererRelativeSpeed")));
 			FormMain = new FormMain();
