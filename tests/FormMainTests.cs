@@ -205,7 +205,7 @@ namespace com.taldaza.Tests
 					XmlDocAnalysis doc = new XmlDocAnalysis(awe);
 					k = XmlProcessor.SelectSingleElement(doc, "//p:dortebex3d");
 					view = XmlProcessor.CreateElement(k, "p:view");
-					view.SetAttribute("value", video);
+					view.SetAttribute("video", video);
 					k.AppendChild(view);
 					doc.Save(awe);
 				});

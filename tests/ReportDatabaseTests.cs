@@ -95,7 +95,7 @@ namespace com.taldaza.Tests
 			Video(Path.Combine(dir, "run.cam1.avi"));
 			File.Copy(Path.Combine(dir, "run.cam1.avi"), Path.Combine(dir, "view.avi"));
 			XmlElement view = (XmlElement)d3.AppendChild(doc.CreateElement("p", "view", P));
-			view.SetAttribute("value", "view.avi");
+			view.SetAttribute("video", "view.avi");
 			for (int i = 1; i <= 3; i++)
 			{
 				XmlElement ev = (XmlElement)d3.AppendChild(doc.CreateElement("p", "event", P));

@@ -158,7 +158,7 @@ namespace com.taldaza.Tests
 			System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
 			doc.Load(XmlDocAnalysis.CreateNewAnalysis(d3));
 			System.Xml.XmlElement k = (System.Xml.XmlElement)doc.DocumentElement.SelectSingleNode("//*[local-name()='dortebex3d']");
-			if (video != null) k.AppendChild(doc.CreateElement("p", "view", k.NamespaceURI)).Attributes.Append(doc.CreateAttribute("value")).Value = video;
+			if (video != null) k.AppendChild(doc.CreateElement("p", "view", k.NamespaceURI)).Attributes.Append(doc.CreateAttribute("video")).Value = video;
 			return k;
 		}
 

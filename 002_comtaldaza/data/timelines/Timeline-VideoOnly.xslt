@@ -7,15 +7,15 @@
   <xsl:template match="/">
     <timeline>
       <group type="video">
-        <xsl:for-each select="descendant-or-self::p:view[@value != '']">
+        <xsl:for-each select="descendant-or-self::p:view[@video != '']">
           <xsl:variable name="path" select="(ancestor-or-self::*[@path != ''])[last()]/@path" />
           <track>
             <clip start="0" mstart="0">
               <xsl:attribute name="src">
-                <xsl:if test="$path and not(contains(@value, ':') or starts-with(@value, '/') or starts-with(@value, '\'))">
+                <xsl:if test="$path and not(contains(@video, ':') or starts-with(@video, '/') or starts-with(@video, '\'))">
                   <xsl:value-of select="concat($path, '/')" />
                 </xsl:if>
-                <xsl:value-of select="@value" />
+                <xsl:value-of select="@video" />
               </xsl:attribute>
               <xsl:if test="@actualduration != ''">
                 <xsl:attribute name="stop"><xsl:value-of select="@actualduration" /></xsl:attribute>

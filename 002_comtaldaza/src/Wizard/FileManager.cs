@@ -96,14 +96,23 @@ namespace com.taldaza.Wizard
 		}
 
 		/// <summary>
-		/// The file of an element: its value attribute, relative to the path attribute of the
+		/// The attribute that holds an element's file: a view keeps its video under "video", the
+		/// other elements their file under "value".
+		/// </summary>
+		static string FileAttribute(XmlElement elem)
+		{
+			return elem.LocalName == "view" ? "video" : "value";
+		}
+
+		/// <summary>
+		/// The file of an element: its file attribute (FileAttribute), relative to the path attribute of the
 		/// element or of its nearest ancestor that has one. An enclosing protocol's base (the
 		/// folder of its motion files) comes before that protocol's path (the folder of the
 		/// analysis file). Without a value this is that folder.
 		/// </summary>
 		public string GetFullPath(XmlElement elem)
 		{
-			string value = elem.GetAttribute("value");
+			string value = elem.GetAttribute(FileAttribute(elem));
 			if (IsUrl(value) || Path.IsPathRooted(Normalize(value)))
 				return GetFullPath(value);
 			for (XmlNode node = elem; node is XmlElement; node = node.ParentNode)
@@ -217,7 +226,7 @@ namespace com.taldaza.Wizard
 		{
 			int i = IsUrl(fullpath) ? fullpath.LastIndexOf('/') : -1;
 			elem.SetAttribute("path", i < 0 ? Path.GetDirectoryName(fullpath) : fullpath.Substring(0, i));
-			elem.SetAttribute("value", i < 0 ? Path.GetFileName(fullpath) : fullpath.Substring(i + 1));
+			elem.SetAttribute(FileAttribute(elem), i < 0 ? Path.GetFileName(fullpath) : fullpath.Substring(i + 1));
 		}
 
 		/// <summary>

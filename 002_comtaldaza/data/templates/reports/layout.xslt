@@ -54,7 +54,7 @@
       </xsl:for-each>
     </table>
     <xsl:for-each select=".//p:view[@jpeg != '']">
-      <p><img src="{@jpeg}" alt="{@value}" /></p>
+      <p><img src="{@jpeg}" alt="{@video}" /></p>
     </xsl:for-each>
     <xsl:apply-templates select="r:*" />
   </xsl:template>
