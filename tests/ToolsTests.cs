@@ -310,6 +310,7 @@ namespace com.taldaza.Tests
 				Answer(() => Call(form, "cmdReset_Click", null, EventArgs.Empty), DialogResult.Yes, DialogResult.OK);
 				Assert.Equal(new[] { "False", "Automatic", "templates" }, new[] { "FogEnable", "Documentation", "UriTemplates" }.Select(Global.GetAppSetting));
 				Assert.Equal("templates", Field<Control>(form, "txtUriTemplates").Text);
+				Assert.Equal(new[] { 2, 2, 2, 8 }, new[] { "ddlPresentationInterval", "ddlReportPreviewWith", "ddlReportViewWith", "ddlChartEventMarkerType" }.Select(n => Field<ComboBox>(form, n).Items.Count));
 
 				// The account check without the web service: the credentials are kept, the user is not verified.
 				Field<Control>(form, "txtEmail").Text = "someone@example.org";
@@ -317,6 +318,10 @@ namespace com.taldaza.Tests
 				Call(form, "cmdVerify_Click", null, EventArgs.Empty);
 				Assert.Equal("someone@example.org", Global.Borg.User.Email);
 				Assert.False(Global.Borg.CheckLocalCredentials());
+				Assert.StartsWith("Unable to check status.", Field<Control>(form, "txtMessage").Text);
+				Field<Control>(form, "txtPassword2").Text = "other";
+				Call(form, "cmdVerify_Click", null, EventArgs.Empty);
+				Assert.StartsWith("Passwords do not match.", Field<Control>(form, "txtMessage").Text);
 			}
 			finally
 			{

@@ -197,6 +197,7 @@ namespace com.taldaza.Wizard.Forms {
 			lblCache.Text = FileManager.CacheDirectory;
 
 			// rendering
+			ddlPresentationInterval.Items.Clear();
 			ddlPresentationInterval.Items.Add("Default");
 			ddlPresentationInterval.Items.Add("Immediate");
 			// The stored text is matched against the items added just above. It must equal
@@ -238,12 +239,14 @@ namespace com.taldaza.Wizard.Forms {
 			chkReportSaveXML.Checked = Parser.ToBoolean(Global.GetAppSetting("ReportSaveXML"));
 			chkReportSaveXML_CheckedChanged(this, null);
 
+			ddlReportPreviewWith.Items.Clear();
 			ddlReportPreviewWith.Items.Add("Default XML");
 			ddlReportPreviewWith.Items.Add("Template Editor");
 			// The stored value must match one of the two item texts above. The same text
 			// round-trips through SaveSettings.
 			ddlReportPreviewWith.SelectedItem = Global.GetAppSetting("ReportPreviewWith");
 
+			ddlReportViewWith.Items.Clear();
 			ddlReportViewWith.Items.Add("Default HTML");
 			ddlReportViewWith.Items.Add("Report Viewer");
 			ddlReportViewWith.SelectedItem = Global.GetAppSetting("ReportViewWith");
@@ -269,6 +272,7 @@ namespace com.taldaza.Wizard.Forms {
 			ddlDocumentation.SetValue(Global.GetAppSetting("Documentation"));
 
 			// charts
+			ddlChartEventMarkerType.Items.Clear();
 			ddlChartEventMarkerType.Items.Add("Circle");
 			ddlChartEventMarkerType.Items.Add("Cross 1");
 			ddlChartEventMarkerType.Items.Add("Cross 2");
@@ -406,8 +410,6 @@ namespace com.taldaza.Wizard.Forms {
 				Global.Trace(ex);
 				txtMessage.Text = "Unable to check status. Please make sure you are connected to the internet.";
 			}
-
-			DisplayOnlineStatus();
 
 			this.Cursor = Cursors.Default;
 		}
