@@ -39,19 +39,20 @@ namespace com.taldaza.Tests
 		public void OneSampleStudentT()
 		{
 			// mean 10, sd 4, n 16 against 8: t = 2, 15 degrees of freedom, one-tailed p = 0.032
-			Stats s = Statistics.StudentT(10, 4, 16, 8, 0.05);
+			// at 95 % confidence (alpha 0.05) the critical t is the upper 5 % quantile
+			Stats s = Statistics.StudentT(10, 4, 16, 8, 0.95);
 			Assert.Equal(new object[] { 2.0, 15 }, new object[] { s.StudentT, s.DegreesOfFreedom });
 			Assert.Equal(0.032, s.Probability, 3);
 			Assert.Equal(1.753, s.StudentTQuantile, 3);
 			Assert.True(s.NullHypothesis);
-			Assert.False(Statistics.StudentT(10, 4, 16, 8, 0.01).NullHypothesis);
+			Assert.False(Statistics.StudentT(10, 4, 16, 8, 0.99).NullHypothesis);
 			Assert.Equal(-1, Statistics.StudentT(10, 4, 16, 8, 1.5).StudentTQuantile);
 		}
 
 		[Fact]
 		public void TwoSampleStudentTPoolsTheDeviations()
 		{
-			Stats s = Statistics.StudentT(new float[] { 1, 2, 3, 4, 5 }, new float[] { 3, 4, 5, 6, 7 }, 0.05);
+			Stats s = Statistics.StudentT(new float[] { 1, 2, 3, 4, 5 }, new float[] { 3, 4, 5, 6, 7 }, 0.95);
 			// pooled sd sqrt(2.5); t = -2 / (sqrt(2.5) * sqrt(0.4)) = -2
 			Assert.Equal(new object[] { -2.0, 8 }, new object[] { Math.Round(s.StudentT, 6), s.DegreesOfFreedom });
 			Assert.Equal(0.0403, s.Probability, 3);

@@ -465,7 +465,7 @@ namespace com.taldaza.Common
       stats.DegreesOfFreedom = n - 1;
       // StudentTProbability returns a two-tailed value, so it is halved to give a one-tailed p.
       stats.Probability = StudentTProbability(Math.Abs(stats.StudentT), stats.DegreesOfFreedom) / 2;
-      stats.StudentTQuantile = StudentTQuantile(conf, stats.DegreesOfFreedom, Tail.Upper);
+      stats.StudentTQuantile = StudentTQuantile(1 - conf, stats.DegreesOfFreedom, Tail.Upper);
       // The flag is true when t exceeds the upper-tail quantile. It compares the signed t, so a
       // large negative t never sets it. When conf is out of range, the quantile is -1.
       stats.NullHypothesis = (stats.StudentT > stats.StudentTQuantile);
@@ -505,7 +505,7 @@ namespace com.taldaza.Common
       stats.StudentT = (x1 - x2) / (pv * Math.Sqrt(1.0 / n1 + 1.0 / n2));
       stats.DegreesOfFreedom = n1 + n2 - 2;
       stats.Probability = StudentTProbability(Math.Abs(stats.StudentT), stats.DegreesOfFreedom) / 2;
-      stats.StudentTQuantile = StudentTQuantile(conf, stats.DegreesOfFreedom, Tail.Upper);
+      stats.StudentTQuantile = StudentTQuantile(1 - conf, stats.DegreesOfFreedom, Tail.Upper);
       stats.NullHypothesis = (stats.StudentT > stats.StudentTQuantile);
       return stats;
     }//end of void StudentT( double, double, int, double, double, int, double)
