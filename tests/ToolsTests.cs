@@ -394,6 +394,19 @@ namespace com.taldaza.Tests
 				d => Assert.Matches(@"^Version \d+\.\d", Field<Control>(Field<Control>(d, "dortebexSplashScreen1"), "lblVersion").Text));
 		}
 
+		[Fact]
+		public void DeveloperWindowProjectsAnImagePointOntoTheWorld()
+		{
+			// Its homography takes image (10,10)-(20,20) onto world (0,0)-(2,1).
+			using (com.taldaza.Temp.FormTest form = new com.taldaza.Temp.FormTest())
+			{
+				Load(form);
+				Field<Control>(form, "txtU").Text = Field<Control>(form, "txtV").Text = "15";
+				Call(form, "cmdHomography_Click", null, EventArgs.Empty);
+				Assert.Equal("{X=1, Y=0.5}", Field<Control>(form, "txtOutput").Text);
+			}
+		}
+
 		/// <summary>
 		/// How the stand-in companion program was called while the action ran (its log in the temp folder is
 		/// shared, so other programs' lines are left out).

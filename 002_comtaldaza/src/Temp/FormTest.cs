@@ -1032,7 +1032,7 @@ namespace com.taldaza.Temp
 				new PointF(0,0), new PointF(2,0), new PointF(0,1), new PointF(2,1)
 			};
 
-			h.Calibrate(p1,p2);
+			h.Calibrate(p2,p1);
 		}
 		Homography h;
 
