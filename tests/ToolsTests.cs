@@ -485,6 +485,22 @@ namespace com.taldaza.Tests
 		}
 
 		[Fact]
+		public void AnalogStepShowsAndCollectsWithTheAnalysisSettings()
+		{
+			// The wizard's analog step, as its preview panel builds it; collecting without touching anything.
+			System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
+			doc.LoadXml("<p:protocol xmlns:p='http://www.taldaza.com/dortebex/wizard/protocol'><p:analog name='Force' firstchannel='1' lastchannel='8' rate='500' duration='2' mode='Full' value='' /></p:protocol>");
+			using (FileSelectorAnalog step = new FileSelectorAnalog((System.Xml.XmlElement)doc.DocumentElement.FirstChild))
+			{
+				Assert.Equal(new[] { 1, 8 }, new[] { "ddlFirstChannel", "ddlLastChannel" }.Select(n => Field<ComboBox>(step, n).SelectedIndex));
+				Assert.Equal(500, Field<com.taldaza.Wizard.Controls.NumericUpDown>(step, "numSamplingRate").ValueInt32);
+				Companions(() => Call(step, "linkLabel1_LinkClicked", null, null), "cana.exe");
+				string text = File.ReadAllText(Path.Combine(Path.GetTempPath(), "dortebex-analog-instructions.xml"));
+				foreach (string setting in new[] { "firstchannel=\"1\"", "lastchannel=\"8\"", "rate=\"500\"", "duration=\"2\"" }) Assert.Contains(setting, text);
+			}
+		}
+
+		[Fact]
 		public void ValidationListsTheFindingsOfAnInvalidFile()
 		{
 			string path = new Bin().Save("invalid.xml");

@@ -61,6 +61,7 @@ namespace com.taldaza.Wizard.Controls
 		private com.taldaza.Wizard.Controls.CollapsiblePanel cp4;
 		private GroupBox grpVideo;
 		private string filter = "";
+		private bool _loading = false;
 		private System.ComponentModel.IContainer components = null;
 
 		public FileSelectorAnalog()
@@ -147,11 +148,13 @@ namespace com.taldaza.Wizard.Controls
 
 		private void AnalogChanged(object sender, EventArgs e)
 		{
+			if (_loading) return;
 			this.GuiToBo();
 		}
 
 		private void BoToGui()
 		{
+			_loading = true;
 			this.numDuration.ValueDouble = this.analog.Duration;
 			// Stored channel values must be between 0 and 15 to match the list built in
 			// InitializeControls.
@@ -161,6 +164,7 @@ namespace com.taldaza.Wizard.Controls
 			this.numSamplingRate.ValueInt32 = this.analog.SamplingRate;
 			this.ddlTriggerChannel.SelectedIndex  = this.analog.TriggerChannel;
 			this.numTriggerValue.ValueDouble = this.analog.TriggerValue;
+			_loading = false;
 		}
 
 		private void GuiToBo()
