@@ -454,6 +454,13 @@ namespace com.taldaza.Tests
 				xml.Load(instructions);
 				Assert.Equal("automatic", value("/p:protocol/p:dortebex3d/@mode"));
 				Assert.Empty(Companions(() => Answer(() => Call(form, "cmdDigitize_Click", null, EventArgs.Empty), DialogResult.No), "digi4_32.exe", 1000));
+
+				// Digitized again once the digitizer's result is there (written here): the window reads it.
+				File.Move(MotionFiles.Write3d(false, 3, 3), folder + "Jump.3d");
+				File.Move(MotionFiles.WriteCf(3), folder + "Jump.cf");
+				Answer(() => Call(form, "cmdDigitize_Click", null, EventArgs.Empty), DialogResult.Yes);
+				Kinematics kinematics = Field<Kinematics>(form, "kin");
+				Assert.Equal(new[] { 3, 3 }, new int[] { kinematics.PointCount, kinematics.FrameCount });
 			}
 			finally
 			{

@@ -210,6 +210,9 @@ namespace com.taldaza.Wizard.Forms
 			SetActiveWindow(this.Handle);
 
 			// The digitizer's result is looked for in the current directory under the protocol id.
+			// A copy of it cached before the digitizer wrote it would be empty, so the cache is
+			// emptied first.
+			Kinematics.ClearCache();
 			UpdateFileName(Path.Combine(Environment.CurrentDirectory, xmlDortebex3d.GetAttribute("id")));
 		}
 
