@@ -461,11 +461,34 @@ namespace com.taldaza.Tests
 				Answer(() => Call(form, "cmdDigitize_Click", null, EventArgs.Empty), DialogResult.Yes);
 				Kinematics kinematics = Field<Kinematics>(form, "kin");
 				Assert.Equal(new[] { 3, 3 }, new int[] { kinematics.PointCount, kinematics.FrameCount });
+				form.Close();
+
+				// The analysis holds the result, and the wizard's capture step records the calibration on its views.
+				xml.Load(analysis);
+				Assert.Equal(new[] { "Jump.3d", "automatic", "1", "2" }, new[] { "/p:protocol/p:dortebex3d/@value", "/p:protocol/p:dortebex3d/@mode", "//p:view[1]/@camera", "//p:view[2]/@camera" }.Select(value));
+				Global.WindowManager.OpenFile(analysis);
+				FormWizard wizard = _program.Child<FormWizard>();
+				try
+				{
+					Load(wizard);
+					wizard.GoToStep(3);								// the 3D element
+					CaptureCalibration capture = All(wizard).OfType<CaptureCalibration>().Single();
+					Assert.Equal(new[] { "capdv.exe xml=" + instructions }, Companions(() => Call(capture, "cmdCaptureCalibration_Click", null, EventArgs.Empty), "capdv.exe"));
+					xml.Load(instructions);
+					Assert.Equal(new[] { "1", "2" }, xml.SelectNodes("//p:view/@camera", ns).Cast<System.Xml.XmlNode>().Select(n => n.Value));
+					Assert.EndsWith("jump.cal.cam2.avi", Global.GetAppSetting("LastCalibrationVideo2"));
+				}
+				finally
+				{
+					wizard.Dispose();
+				}
 			}
 			finally
 			{
 				form.Close();
 				Environment.CurrentDirectory = directory;
+				Global.Registry.RemoveValue("LastCalibrationVideo1");
+				Global.Registry.RemoveValue("LastCalibrationVideo2");
 			}
 		}
 

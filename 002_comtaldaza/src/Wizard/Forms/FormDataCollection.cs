@@ -317,6 +317,7 @@ namespace com.taldaza.Wizard.Forms
 				int ii                 = i+1;
 				XmlElement xmlView     = xmlDortebex3d.OwnerDocument.CreateElement("p:view", nameSpace);
 				xmlView.SetAttribute("name", "View " + ii);
+				xmlView.SetAttribute("camera", ii.ToString());
 				// These names must match the ones StartDigi checks for with File.Exists before
 				// digitizing.
 				xmlView.SetAttribute("video",     videoPath + dortebex3DFile + ".cam" + ii + ".avi");

@@ -181,7 +181,10 @@ namespace com.taldaza.Wizard.Forms
 				Global.ShowMessage(files[0] + " holds no 3D data element.");
 				return;
 			}
-			Global.ShowForm(new FormDataCollection(elem));
+			// The window writes into this copy of the analysis, which is saved as the window closes.
+			FormDataCollection form = new FormDataCollection(elem);
+			form.FormClosed += delegate { doc.Save(); };
+			Global.ShowForm(form);
 		}
 		#endregion
 
