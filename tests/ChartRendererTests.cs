@@ -153,6 +153,10 @@ namespace com.taldaza.Tests
 			Assert.Equal(new[] { 10.0, 11, 12 }, Ys(plot.GraphPane.CurveList[0]));
 			Assert.Equal(new[] { 2.0, 2, 2 }, Ys(velocity));
 			Assert.Equal("Velocity [m/s]", plot.YAxis2.Label);
+
+			// Render... shows the figure of the selected point's file.
+			FormRenderer renderer = Opened<FormRenderer>(() => Click(Field<Control>(chart, "cmdRender")));
+			Assert.Equal(3, Field<RenderCanvas>(Field<RendererQuick>(renderer, "renderer"), "canvas").Engine.StickFigure.Kin.FrameCount);
 		}
 
 		[Fact]

@@ -879,8 +879,12 @@ namespace com.taldaza.Drawing
 				Wizard.Forms.FormRenderer form = new Wizard.Forms.FormRenderer();
 				Wizard.Global.ShowForm(form);
                 // The element is assigned after ShowForm, so the renderer receives it only once
-                // the form has been shown.
-                form.XmlElement=this.xmlDortebex3d;
+                // the form has been shown. A node of the analysis's own kinematics renders its
+                // element; any other, e.g. of a file opened in the chart, renders its kinematics.
+                if(firstgenerated.Kinematics == Kinematics.GetKinematics(this.xmlDortebex3d))
+                    form.XmlElement=this.xmlDortebex3d;
+                else
+                    form.AddToScene(firstgenerated.Kinematics);
 			}
 			catch(Exception x)
 			{
