@@ -206,6 +206,13 @@ namespace com.taldaza.Tests
 			XmlElement clue = (XmlElement)Assert.Single(elem.ChildNodes.Cast<XmlNode>(), n => n.LocalName == "clue");
 			Assert.Equal(new[] { "Hip", "Position", "Y" }, new[] { clue.GetAttribute("p1"), clue.GetAttribute("parameter"), clue.GetAttribute("component") });
 
+			// Opened again, the chart lists the clue with its minimum and maximum; its Render... shows the analysis with the clue's point traced.
+			advanced = Field<ChartAdvanced>(Opened<FormChart>(() => Click(Field<ToolBar>(tools, "toolbar"), Field<ToolBarButton>(tools, "cmdChart"))), "chart");
+			ListViewItem listed = Assert.Single(Field<ListView>(advanced, "listView1").Items.Cast<ListViewItem>());
+			Assert.Equal(new[] { "1.00", "1.00" }, new[] { listed.SubItems[4].Text, listed.SubItems[5].Text });
+			Field<TreeView>(advanced, "tree").SelectedNode = Field<TreeView>(advanced, "tree").Nodes[0].Nodes[1];
+			Assert.True(Field<TreeView>(Opened<FormRenderer>(() => Click(Field<Control>(advanced, "cmdRender"))), "treePoints").Nodes[0].Nodes[1].Checked);
+
 			// Quick chart tab: the clue is selected first; a point shows its four position components with a legend.
 			Field<TabControl>(step, "tabsMain").SelectedIndex = 2;
 			ChartQuick quick = Field<ChartQuick>(step, "quickChart");

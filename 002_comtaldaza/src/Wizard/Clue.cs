@@ -609,8 +609,7 @@ namespace com.taldaza.Wizard
 				}
 			}	
 
-			// Minimum and Maximum stay NaN until the SI series has been computed once, so list
-			// entries built before that show NaN.
+			// Minimum and Maximum stay NaN until the SI series has been computed once.
 			_min = Statistics.Minimum(_sequencesi);
 			_max = Statistics.Maximum(_sequencesi);
 
@@ -943,6 +942,16 @@ namespace com.taldaza.Wizard
 
 		public void RefreshListViewItem(ListViewItem item)
 		{
+			// Minimum and Maximum are set when the SI series is computed, so it is computed first.
+			// A clue whose series cannot be computed (e.g. a segment angle still without P2) is
+			// listed all the same, with NaN.
+			try
+			{
+				this.GetTimeSequenceSI();
+			}
+			catch
+			{
+			}
 			item.SubItems[0].Text = this.Description;
 			item.SubItems[1].Text = Color.ToString();
 			item.SubItems[2].Text = this.Parameter.ToString();
