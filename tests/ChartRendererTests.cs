@@ -243,6 +243,8 @@ namespace com.taldaza.Tests
 		[Fact]
 		public void RendererPlaysTheFileFrameByFrame()
 		{
+			// A .3d without its .cf opens as an empty scene, without an error; the file opened after it plays.
+			Open<FormRenderer>(Write3d(true, 3, 3), "optRender");
 			FormRenderer form = Open<FormRenderer>(WriteMotion(), "optRender");
 			RenderCanvas canvas = Field<RenderCanvas>(Field<RendererQuick>(form, "renderer"), "canvas");
 			WaitFor(() => canvas.IsRendering);
@@ -257,11 +259,18 @@ namespace com.taldaza.Tests
 			Assert.Equal(new[] { 10f, 0, 0, 11, 0, 0, 12, 0, 0 }, Vertices(Field<VertexBuffer>(head, "vb")));
 			Assert.Equal(new[] { 10f, 1, 0, 10, 2, 0, 11, 1, 0 }, Vertices(Field<VertexBuffer>(Field<StickFigureSegment[]>(figure, "segments")[0], "vb")).Take(9));
 
-			// The current frame follows Alpha: halfway is frame 1.5, between the poses of frames 1 and 2.
-			Global.Alpha.Value = 0.5;
+			// It plays over its recorded 0.1 s; paused, the slider shows the frame the figure stands at, and Next frame draws the one after it.
+			AlphaSlider slider = Field<AlphaSlider>(Field<RendererQuick>(form, "renderer"), "alphaSlider");
+			ToolBar buttons = Field<ToolBar>(slider, "toolbar1");
+			Assert.Equal(3, slider.FrameCount);
+			Assert.True(Global.Alpha.IsPlaying);
+			Assert.Equal(0.1, Global.Alpha.DurationInSeconds, 3);
+			Click(buttons, Field<ToolBarButton>(slider, "cmdPlay"));
+			int at = slider.Value;
 			VertexBuffer current = Field<VertexBuffer>(Field<StickFigureFrame>(figure, "frame"), "vbSegments");
-			WaitFor(() => Vertices(current).SequenceEqual(new[] { 11.5f, 1, 0, 11.5f, 2, 0 }));
-			Assert.Equal(3, Field<AlphaSlider>(Field<RendererQuick>(form, "renderer"), "alphaSlider").FrameCount);
+			WaitFor(() => Vertices(current).SequenceEqual(new[] { 10f + at, 1, 0, 10f + at, 2, 0 }));
+			Click(buttons, Field<ToolBarButton>(slider, "cmdNextFrame"));
+			WaitFor(() => Vertices(current).SequenceEqual(new[] { 11f + at, 1, 0, 11f + at, 2, 0 }));
 
 			// Ticking a point shows its trace; Escape stops the rendering.
 			TreeView points = Field<TreeView>(form, "treePoints");

@@ -173,9 +173,10 @@ namespace com.taldaza.Drawing
         public void AddToScene(Kinematics kin)
         {
             canvas.AddToScene(kin);
-            // The figure takes the remembered settings and the timeline its frames, as LoadFromXml does.
+            // The figure takes the remembered settings and the timeline the kinematics' events with
+            // their frame count and duration, as the slider's LoadFromXml does.
             UpdateModel();
-            alphaSlider.FrameCount = kin.FrameCount;
+            alphaSlider.EventCollection = kin.EventCollection;
         }        
         #endregion
 

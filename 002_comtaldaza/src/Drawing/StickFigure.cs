@@ -136,7 +136,9 @@ namespace com.taldaza.Drawing
             // alike.
             device.Transform.World = lcs;
             #region Segment   
-            float alphaFrame = (float)alpha.Frame;            
+            // The slider gives frame k of F as the value k/(F-1), so the figure's own frame count
+            // turns the value back into frame k, whichever renderer last set the shared Alpha.
+            float alphaFrame = (float)(alpha.Value * (kin.FrameCount - 1));            
             // Segments are drawn here only in history and all-frames modes; the current-frame mode
             // is left to the frame object below.
             if(ShowSegments == com.taldaza.Common.ShowSegments.History || ShowSegments == ShowSegments.All)

@@ -319,6 +319,9 @@ namespace com.taldaza.Wizard.Controls {
         public void Pause() {
             if (this.IsPaused) return;
             this.alpha.Pause();
+            // The slider takes the frame that was played to through Fraction, so it shows where
+            // the animation stands and the frame steps go on from there.
+            this.Fraction = this.alpha.Value;
             if (this.timeline != null) this.timeline.Pause();
         }
         /// <summary>
