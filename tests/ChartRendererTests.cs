@@ -153,6 +153,10 @@ namespace com.taldaza.Tests
 			Assert.Equal(new[] { 10.0, 11, 12 }, Ys(plot.GraphPane.CurveList[0]));
 			Assert.Equal(new[] { 2.0, 2, 2 }, Ys(velocity));
 			Assert.Equal("Velocity [m/s]", plot.YAxis2.Label);
+
+			// Render... shows the figure of the selected point's file.
+			FormRenderer renderer = Opened<FormRenderer>(() => Click(Field<Control>(chart, "cmdRender")));
+			Assert.Equal(3, Field<RenderCanvas>(Field<RendererQuick>(renderer, "renderer"), "canvas").Engine.StickFigure.Kin.FrameCount);
 		}
 
 		[Fact]
@@ -202,6 +206,13 @@ namespace com.taldaza.Tests
 			XmlElement clue = (XmlElement)Assert.Single(elem.ChildNodes.Cast<XmlNode>(), n => n.LocalName == "clue");
 			Assert.Equal(new[] { "Hip", "Position", "Y" }, new[] { clue.GetAttribute("p1"), clue.GetAttribute("parameter"), clue.GetAttribute("component") });
 
+			// Opened again, the chart lists the clue with its minimum and maximum; its Render... shows the analysis with the clue's point traced.
+			advanced = Field<ChartAdvanced>(Opened<FormChart>(() => Click(Field<ToolBar>(tools, "toolbar"), Field<ToolBarButton>(tools, "cmdChart"))), "chart");
+			ListViewItem listed = Assert.Single(Field<ListView>(advanced, "listView1").Items.Cast<ListViewItem>());
+			Assert.Equal(new[] { "1.00", "1.00" }, new[] { listed.SubItems[4].Text, listed.SubItems[5].Text });
+			Field<TreeView>(advanced, "tree").SelectedNode = Field<TreeView>(advanced, "tree").Nodes[0].Nodes[1];
+			Assert.True(Field<TreeView>(Opened<FormRenderer>(() => Click(Field<Control>(advanced, "cmdRender"))), "treePoints").Nodes[0].Nodes[1].Checked);
+
 			// Quick chart tab: the clue is selected first; a point shows its four position components with a legend.
 			Field<TabControl>(step, "tabsMain").SelectedIndex = 2;
 			ChartQuick quick = Field<ChartQuick>(step, "quickChart");
@@ -232,6 +243,8 @@ namespace com.taldaza.Tests
 		[Fact]
 		public void RendererPlaysTheFileFrameByFrame()
 		{
+			// A .3d without its .cf opens as an empty scene, without an error; the file opened after it plays.
+			Open<FormRenderer>(Write3d(true, 3, 3), "optRender");
 			FormRenderer form = Open<FormRenderer>(WriteMotion(), "optRender");
 			RenderCanvas canvas = Field<RenderCanvas>(Field<RendererQuick>(form, "renderer"), "canvas");
 			WaitFor(() => canvas.IsRendering);
@@ -246,11 +259,18 @@ namespace com.taldaza.Tests
 			Assert.Equal(new[] { 10f, 0, 0, 11, 0, 0, 12, 0, 0 }, Vertices(Field<VertexBuffer>(head, "vb")));
 			Assert.Equal(new[] { 10f, 1, 0, 10, 2, 0, 11, 1, 0 }, Vertices(Field<VertexBuffer>(Field<StickFigureSegment[]>(figure, "segments")[0], "vb")).Take(9));
 
-			// The current frame follows Alpha: halfway is frame 1.5, between the poses of frames 1 and 2.
-			Global.Alpha.Value = 0.5;
+			// It plays over its recorded 0.1 s; paused, the slider shows the frame the figure stands at, and Next frame draws the one after it.
+			AlphaSlider slider = Field<AlphaSlider>(Field<RendererQuick>(form, "renderer"), "alphaSlider");
+			ToolBar buttons = Field<ToolBar>(slider, "toolbar1");
+			Assert.Equal(3, slider.FrameCount);
+			Assert.True(Global.Alpha.IsPlaying);
+			Assert.Equal(0.1, Global.Alpha.DurationInSeconds, 3);
+			Click(buttons, Field<ToolBarButton>(slider, "cmdPlay"));
+			int at = slider.Value;
 			VertexBuffer current = Field<VertexBuffer>(Field<StickFigureFrame>(figure, "frame"), "vbSegments");
-			WaitFor(() => Vertices(current).SequenceEqual(new[] { 11.5f, 1, 0, 11.5f, 2, 0 }));
-			Assert.Equal(3, Field<AlphaSlider>(Field<RendererQuick>(form, "renderer"), "alphaSlider").FrameCount);
+			WaitFor(() => Vertices(current).SequenceEqual(new[] { 10f + at, 1, 0, 10f + at, 2, 0 }));
+			Click(buttons, Field<ToolBarButton>(slider, "cmdNextFrame"));
+			WaitFor(() => Vertices(current).SequenceEqual(new[] { 11f + at, 1, 0, 11f + at, 2, 0 }));
 
 			// Ticking a point shows its trace; Escape stops the rendering.
 			TreeView points = Field<TreeView>(form, "treePoints");
