@@ -238,6 +238,10 @@ namespace com.taldaza.Tests
 			FormWizard wizard = new FormWizard(awe);
 			wizard.Show();
 			Application.DoEvents();
+			// Opening writes nothing back: the unticked date stays unticked and the analysis unmodified.
+			XmlElement date = (XmlElement)Field<XmlDocAnalysis>(wizard, "xmlAnalysis").DocumentElement.SelectSingleNode("*[local-name()='input-date']");
+			Assert.Equal(new[] { "False", "" }, new[] { date.GetAttribute("checked"), date.GetAttribute("value") });
+			Assert.False(Field<Button>(wizard, "cmdSave").Enabled);
 			List<string> editors = WalkSteps(wizard);
 			foreach (string editor in new[] { "FileSelectorKinematics", "EditClue", "Numeric", "CheckBox", "FileSelectorAnalog", "FileSelectorPicture", "FileSelectorVideo", "EditSpreadSheet", "EditInterpretation" })
 				Assert.Contains(editor, editors);

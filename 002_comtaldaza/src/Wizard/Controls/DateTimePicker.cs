@@ -46,6 +46,10 @@ namespace com.taldaza.Wizard.Controls
 				return;
 			}
 
+			// Read before Value is set: setting it raises ValueChanged, whose SaveToXml writes the
+			// picker's own "checked" state into the element.
+			string isChecked = XmlElement.GetAttribute("checked");
+
 			try
 			{
 				// A missing or unparsable value, or a date outside 1900–2099, falls back to now.
@@ -59,7 +63,7 @@ namespace com.taldaza.Wizard.Controls
 
 			try
 			{
-				Checked = Parser.ToBoolean(XmlElement.GetAttribute("checked"));
+				Checked = Parser.ToBoolean(isChecked);
 			}
 			catch (Exception e)
 			{

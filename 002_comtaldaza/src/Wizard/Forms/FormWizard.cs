@@ -1178,10 +1178,11 @@ namespace com.taldaza.Wizard.Forms
             // of 200 leaves room for its 194 pixels.
             this.statusBar.Controls.Add(this.progressBar);
 
-			// The dirty flag is cleared before the document is loaded and its handlers attached,
-			// so loading alone does not mark the analysis as modified.
-			SetDirty(false);
+			// The dirty flag is cleared after the document is loaded and its step shown, whose
+			// editors write their values back, so loading alone does not mark the analysis as
+			// modified.
 			LoadDocument(filename);
+			SetDirty(false);
 			// Attached after the first load so that filling the tree during LoadDocument does not
 			// raise contents-changed updates.
 			this.tree.ContentsChanged += new TreeViewChangedEventHandler(OnContentsChanged);
