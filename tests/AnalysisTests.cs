@@ -245,6 +245,12 @@ namespace com.taldaza.Tests
 			List<string> editors = WalkSteps(wizard);
 			foreach (string editor in new[] { "FileSelectorKinematics", "EditClue", "Numeric", "CheckBox", "FileSelectorAnalog", "FileSelectorPicture", "FileSelectorVideo", "EditSpreadSheet", "EditInterpretation" })
 				Assert.Contains(editor, editors);
+			// The group stacks its number box under its label like its other inputs, and holds them all.
+			wizard.GoToStep(1);
+			GroupBox group = Field<Control>(wizard, "panelPreview").Controls.OfType<GroupBox>().Single();
+			Control[] inputs = group.Controls.Cast<Control>().ToArray();
+			for (int i = 1; i < inputs.Length; i++) Assert.True(inputs[i].Top >= inputs[i - 1].Bottom, inputs[i - 1] + " overlaps " + inputs[i]);
+			Assert.True(inputs.Last().Bottom <= group.DisplayRectangle.Bottom, inputs.Last() + " is cut off");
 			TabControl tabs = Field<TabControl>(wizard, "tabControlRight");
 			tabs.SelectedIndex = 1;
 			wizard.GoToStep(2);

@@ -73,7 +73,8 @@ namespace com.taldaza.Wizard
 
 		/// <summary>
 		/// The editor of the element, given the element through its constructor or, failing
-		/// one, through IControlXml. A user control fills its container.
+		/// one, through IControlXml. Its container places it (a group box stacks it with its
+		/// other inputs).
 		/// </summary>
 		public Control CreateControl(XmlElement elem, string category)
 		{
@@ -91,8 +92,6 @@ namespace com.taldaza.Wizard
 				if (control is IControlXml)
 					((IControlXml)control).XmlElement = elem;
 			}
-			if (control is UserControl)
-				control.Dock = DockStyle.Fill;
 			return control;
 		}
 
@@ -104,9 +103,15 @@ namespace com.taldaza.Wizard
 			return Add(parent, (Control)Activator.CreateInstance(GetControlType(typename)));
 		}
 
+		/// <summary>
+		/// Adds the editor of the element; a user control fills its container.
+		/// </summary>
 		public Control AddControl(Control parent, XmlElement elem, string category)
 		{
-			return Add(parent, CreateControl(elem, category));
+			Control control = CreateControl(elem, category);
+			if (control is UserControl)
+				control.Dock = DockStyle.Fill;
+			return Add(parent, control);
 		}
 
 		/// <summary>

@@ -74,6 +74,8 @@ namespace com.taldaza.Wizard.Controls
 			{
 				Global.Trace(ex);
 			}
+			// The group is as high as the inputs stacked in it, so none is cut off.
+			this.Height = this.height;
 		}
 
 		/// <summary>
