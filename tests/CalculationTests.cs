@@ -111,11 +111,13 @@ namespace com.taldaza.Tests
 		{
 			XmlDocument doc = new XmlDocument();
 			doc.LoadXml("<p:spreadsheet xmlns:p='" + P + "'><p:row><p:cell value='1'/><p:cell value='2'/><p:cell value='6'/></p:row>"
-				+ "<p:row><p:cell expression='sum(R0C0:R0C2)/3 + max(R0C1, 4) * (1 - R0C0)'/><p:cell id='total' expression='R1C0 * 2'/></p:row></p:spreadsheet>");
+				+ "<p:row><p:cell expression='sum(R0C0:R0C2)/3 + max(R0C1, 4) * (1 - R0C0)'/><p:cell id='total' expression='R1C0 * 2'/><p:cell id='mistake' expression='100/*R0C0'/></p:row></p:spreadsheet>");
 			SpreadSheet sheet = new SpreadSheet(doc.DocumentElement);
 			sheet.Refresh();
 			Assert.Equal(3.0, ((SpreadSheetCell)sheet.Cells["R1C0"]).Value);
 			Assert.Equal(6.0, ((SpreadSheetCell)sheet.Cells["total"]).Value);
+			// A mistake in a formula becomes the cell's text.
+			Assert.Equal("Unknown term '' in expression: 100/*1", ((SpreadSheetCell)sheet.Cells["mistake"]).Value);
 		}
 
 		[Theory]

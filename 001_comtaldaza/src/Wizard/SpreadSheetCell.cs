@@ -365,7 +365,15 @@ namespace com.taldaza.Wizard
 			if(s.Equals(String.Empty)) return s;
 
 			_expressionEvaluator.Expression = s;
-			return _expressionEvaluator.Evaluate();
+			// A mistake in the formula becomes the cell's text, e.g. "Unknown term ''...".
+			try
+			{
+				return _expressionEvaluator.Evaluate();
+			}
+			catch (Exception ex)
+			{
+				return ex.Message;
+			}
 		}
 
     public override string ToString()
