@@ -153,6 +153,10 @@ namespace com.taldaza.Wizard
 			if (_clue2 == null && _parameter == null)
 				throw new ApplicationException("Clue 2 / Parameter in Test is not available");
 
+			// Before the analysis's 3-D file is chosen its kinematics hold no frames to test.
+			if (_clue1.Kinematics.FrameCount == 0)
+				return;
+
 			if (_clue2 != null)
 			{
 				float[] set1;

@@ -592,9 +592,9 @@ namespace com.taldaza.Wizard.Controls
 		{
 			try
 			{
-				// Only the file name, without its directory, is stored in "value"; for example
-				// C:\data\jump.3d is saved as jump.3d.
-				XmlElement.SetAttribute( "value", (new System.IO.FileInfo( FileName )).Name );
+				// The file manager stores the folder in "path" and the name in "value"; for
+				// example C:\data\jump.3d is saved as path C:\data and value jump.3d.
+				Global.FileManager.SetFileName( XmlElement, FileName );
 				_kin = Kinematics.GetKinematics( XmlElement );
 				_kin.Refresh();
 			}
