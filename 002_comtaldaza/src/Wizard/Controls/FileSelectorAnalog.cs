@@ -136,8 +136,8 @@ namespace com.taldaza.Wizard.Controls
 		}
 
 		/// <summary>
-		/// GUI edits have already been copied into analog by AnalogChanged, so only the save call
-		/// is needed here.
+		/// GUI edits have already been copied into analog by AnalogChanged and FileChanged, so
+		/// only the save call is needed here.
 		/// </summary>
 		public void SaveToXml()
 		{
@@ -788,6 +788,8 @@ namespace com.taldaza.Wizard.Controls
 
 		private void FileChanged(object sender, EventArgs e)
 		{
+			// The chosen file is copied into analog like the other GUI edits.
+			this.analog.FileName = this.FileName;
 			this.Refresh();
 		}
 

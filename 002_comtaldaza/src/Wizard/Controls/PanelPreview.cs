@@ -28,6 +28,8 @@ namespace com.taldaza.Wizard.Controls
 					FileSelectorAnalog analog = new FileSelectorAnalog(xmlElement);
 					analog.Dock = DockStyle.Fill;
 					AddControl(analog);
+					// Like the clue, the file and settings are written back when it raises Validated.
+					analog.Validated +=new EventHandler(OnValidated);
 					break;
 				case "dortebex3d":
 					FileSelectorKinematics kin = new FileSelectorKinematics(xmlElement);
@@ -143,6 +145,10 @@ namespace com.taldaza.Wizard.Controls
 			EditClue clue = sender as EditClue;
 			if(clue != null) {
 				clue.SaveToXml();
+			}
+			FileSelectorAnalog analog = sender as FileSelectorAnalog;
+			if(analog != null) {
+				analog.SaveToXml();
 			}
 		}}
 }
