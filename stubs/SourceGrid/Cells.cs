@@ -1,17 +1,31 @@
-// Stand-in for the cells and visual models of the SourceGrid2 grid library as EditSpreadSheet.cs
-// uses them; the grid (Grid.cs) shows them in a Windows Forms DataGridView.
+// Stand-in for the cells, behaviour models and visual models of the SourceGrid2 grid library as
+// EditSpreadSheet.cs uses them; the grid (Grid.cs) shows them in a Windows Forms DataGridView.
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 
 namespace SourceGrid2.Cells
 {
 	/// <summary>
-	/// A cell of the grid.
+	/// A cell of the grid, with the behaviour models its edits are reported to.
 	/// </summary>
 	public interface ICell
 	{
 		SourceGrid2.VisualModels.VisualModelBase VisualModel { get; set; }
 		object Tag { get; set; }
+		object Value { get; }
+		List<SourceGrid2.BehaviorModels.IBehaviorModel> Behaviors { get; }
+	}
+}
+
+namespace SourceGrid2.BehaviorModels
+{
+	/// <summary>
+	/// What a cell reports to: here only the change of its value.
+	/// </summary>
+	public interface IBehaviorModel
+	{
+		void OnValueChanged(PositionEventArgs e);
 	}
 }
 
@@ -23,10 +37,11 @@ namespace SourceGrid2.Cells.Real
 	/// </summary>
 	public class Cell : ICell
 	{
-		internal readonly object Value;
+		private object _value;
 		internal readonly Type ValueType;
 		private SourceGrid2.VisualModels.VisualModelBase _visualModel = new SourceGrid2.VisualModels.Common(false);
 		private object _tag;
+		private readonly List<SourceGrid2.BehaviorModels.IBehaviorModel> _behaviors = new List<SourceGrid2.BehaviorModels.IBehaviorModel>();
 
 		public Cell(object value) : this(value, null)
 		{
@@ -34,8 +49,36 @@ namespace SourceGrid2.Cells.Real
 
 		public Cell(object value, Type valueType)
 		{
-			this.Value = value;
+			_value = value;
 			this.ValueType = valueType;
+		}
+
+		public object Value
+		{
+			get { return _value; }
+		}
+
+		public List<SourceGrid2.BehaviorModels.IBehaviorModel> Behaviors
+		{
+			get { return _behaviors; }
+		}
+
+		/// <summary>
+		/// Sets the value at the position and reports the change (OnValueChanged), as an edit does.
+		/// </summary>
+		public void SetValue(Position position, object value)
+		{
+			_value = value;
+			OnValueChanged(new PositionEventArgs(position, this));
+		}
+
+		/// <summary>
+		/// Reports the change of the value to each behaviour model of the cell.
+		/// </summary>
+		public virtual void OnValueChanged(PositionEventArgs e)
+		{
+			foreach (SourceGrid2.BehaviorModels.IBehaviorModel behavior in _behaviors)
+				behavior.OnValueChanged(e);
 		}
 
 		public SourceGrid2.VisualModels.VisualModelBase VisualModel

@@ -62,15 +62,29 @@ namespace SourceGrid2
 	public class PositionEventArgs : EventArgs
 	{
 		private readonly Position _position;
+		private readonly ICell _cell;
 
-		public PositionEventArgs(Position position)
+		public PositionEventArgs(Position position) : this(position, null)
+		{
+		}
+
+		public PositionEventArgs(Position position, ICell cell)
 		{
 			_position = position;
+			_cell = cell;
 		}
 
 		public Position Position
 		{
 			get { return _position; }
+		}
+
+		/// <summary>
+		/// The cell at the position.
+		/// </summary>
+		public ICell Cell
+		{
+			get { return _cell; }
 		}
 	}
 
@@ -144,6 +158,7 @@ namespace SourceGrid2
 			_view.MultiSelect = false;
 			_view.CellEnter += new DataGridViewCellEventHandler(this.View_CellEnter);
 			_view.CellLeave += new DataGridViewCellEventHandler(this.View_CellLeave);
+			_view.CellValueChanged += new DataGridViewCellEventHandler(this.View_CellValueChanged);
 			_view.CellPainting += new DataGridViewCellPaintingEventHandler(this.View_CellPainting);
 			this.Controls.Add(_view);
 		}
@@ -319,6 +334,19 @@ namespace SourceGrid2
 		private void View_CellLeave(object sender, DataGridViewCellEventArgs e)
 		{
 			_view.InvalidateCell(e.ColumnIndex, e.RowIndex);
+		}
+
+		/// <summary>
+		/// A value typed into a cell is set on the cell, which reports it to its behaviour models.
+		/// The values the grid is given through its indexer are already the cells' own.
+		/// </summary>
+		private void View_CellValueChanged(object sender, DataGridViewCellEventArgs e)
+		{
+			if (e.RowIndex < 0 || e.ColumnIndex < 0) return;
+			SourceGrid2.Cells.Real.Cell cell = _cells[e.RowIndex, e.ColumnIndex] as SourceGrid2.Cells.Real.Cell;
+			object value = _view[e.ColumnIndex, e.RowIndex].Value;
+			if (cell == null || object.Equals(cell.Value, value)) return;
+			cell.SetValue(new Position(e.RowIndex, e.ColumnIndex), value);
 		}
 
 		/// <summary>

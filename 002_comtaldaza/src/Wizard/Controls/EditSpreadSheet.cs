@@ -18,7 +18,7 @@ namespace com.taldaza.Wizard.Controls
 	/// <summary>
 	/// Shows a table loaded from XML in a grid and shows the focused cell's text above it.
 	/// </summary>
-	public class EditSpreadSheet : BaseControl, IControlXml
+	public class EditSpreadSheet : BaseControl, IControlXml, SourceGrid2.BehaviorModels.IBehaviorModel
 	{
 		private System.Windows.Forms.Panel panel1;
 		private com.taldaza.Wizard.SpreadSheet spreadsheet;
@@ -204,8 +204,15 @@ namespace com.taldaza.Wizard.Controls
 			this.txtCurrentCell.Text = spreadcell.ToString();
 		}
 
+		/// <summary>
+		/// An editable cell reports the value typed into it here (BindGrid); it is kept in its
+		/// element.
+		/// </summary>
 		public void OnValueChanged(SourceGrid2.PositionEventArgs e)
 		{
+			SpreadSheetCell spreadcell = (SpreadSheetCell)e.Cell.Tag;
+			spreadcell.Value = e.Cell.Value;
+			spreadcell.Save();
 		}
 
 		private void BindGrid()
@@ -240,6 +247,7 @@ namespace com.taldaza.Wizard.Controls
 								// uses to give the cell a string editor.
 								cellForGrid = new SourceGrid2.Cells.Real.Cell(c.Value.ToString(),typeof(System.String));
 								cellForGrid.VisualModel = this._visualmodelCell;
+								cellForGrid.Behaviors.Add(this);
 							}
 							else
 							{
