@@ -59,6 +59,8 @@ namespace com.taldaza.Wizard.Controls {
 			}
 			
 			void InitializeDataBindings() {
+				// The interpretation typed in is kept in the element's value attribute.
+				txtInterpretation.XmlElement = interpretation.XmlElement;
 				// Each item's Tag holds its Test, because lvTests_SelectedIndexChanged casts Tag
 				// back to Wizard.Test.
 				foreach (Wizard.Test test in interpretation.TestCollection) {
@@ -250,6 +252,9 @@ namespace com.taldaza.Wizard.Controls {
 				System.Windows.Forms.ListViewItem item = lvTests.SelectedItems[0];
 				Wizard.Test test = (Wizard.Test)item.Tag;
 				propertygrid1.SelectedObject = test;
+				// The chart shows the test's (first) clue.
+				chartSimple1.Clue = test.Clue1;
+				chartSimple1.Refresh();
 			}
 		}
 		
