@@ -13,7 +13,7 @@ namespace com.taldaza.Tests
 		/// One trial "Jump" of 2 samples per channel; A/D 0.005 V, home 2048, offsets 0.1 V, scale 100,
 		/// moment unit code 0 (x 0.01). Channel c holds raw 2148 + 100 c, then 2048.
 		/// </summary>
-		static string WriteAnalog(int plateType, int toChannel, int marker = -2)
+		internal static string WriteAnalog(int plateType, int toChannel, int marker = -2)
 		{
 			Bin b = new Bin().S(1).I(1400).At(444).F(0.005f).At(450);
 			for (int i = 0; i < 16; i++) b.F(100);

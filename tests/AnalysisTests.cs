@@ -22,6 +22,9 @@ using RadioButton = System.Windows.Forms.RadioButton;
 using TabControl = System.Windows.Forms.TabControl;
 using TextBox = System.Windows.Forms.TextBox;
 using Timer = System.Windows.Forms.Timer;
+using Chart = com.taldaza.Drawing.Chart;
+using ChartSimple = com.taldaza.Drawing.ChartSimple;
+using ComboBox = System.Windows.Forms.ComboBox;
 using static com.taldaza.Tests.Reach;
 
 namespace com.taldaza.Tests
@@ -287,6 +290,92 @@ namespace com.taldaza.Tests
 			Assert.Equal(new[] { "MessageBoxForm" }, met);
 			Assert.True(wizard.IsDisposed);
 			Assert.Contains("value=\"Ann\"", File.ReadAllText(copy));
+		}
+
+		/// <summary>Goes to the first step after the overview whose editor is a T.</summary>
+		static T Step<T>(FormWizard wizard) where T : Control
+		{
+			for (int step = 2; step <= Field<ProgressBar>(wizard, "progressBar").Maximum; step++)
+			{
+				wizard.GoToStep(step);
+				T editor = Field<Control>(wizard, "panelPreview").Controls.OfType<T>().FirstOrDefault();
+				if (editor != null) return editor;
+			}
+			throw new InvalidOperationException("no step edits with " + typeof(T).Name);
+		}
+
+		[Fact]
+		public void AKinematicsFileFromAnotherFolderIsFoundAgainAndTheInterpretationWaitsForIt()
+		{
+			string d3 = Write3dWithCf();
+			string dir = Path.Combine(Path.GetDirectoryName(Path.GetDirectoryName(d3)), Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(dir);
+			string awe = Path.Combine(dir, "jump.awe");
+			File.WriteAllText(awe, "<p:protocol " + P + " id='jump' name='Jump'><p:dortebex3d name='Jump' value=''>"
+				+ "<p:clue id='c1' name='Hip X' parameter='Position' component='X' p1='Hip' mode='Point' /></p:dortebex3d>"
+				+ "<p:interpretation name='Interpretation'><p:test id='t1' type='StudentT' alpha='0.05' subset='LocalMaxima'><p:clue ref='c1' /><p:param value='1' /></p:test></p:interpretation>"
+				+ "<p:input-text name='Note' value='' /></p:protocol>");
+			FormWizard wizard = new FormWizard(awe);
+			wizard.Show();
+			Application.DoEvents();
+
+			// Before the 3-D file is chosen, the overview shows every step and the interpretation step opens.
+			wizard.GoToStep(1);
+			Assert.Equal(new[] { "FileSelectorKinematics", "EditInterpretation", "TextBox" }, Field<Control>(wizard, "panelPreview").Controls.Cast<Control>().Select(c => c.GetType().Name).Where(n => n != "Label"));
+			Step<EditInterpretation>(wizard);
+
+			// The file is chosen from another folder; the interpretation charts the test's clue from it.
+			Field<FileSelector>(Step<FileSelectorKinematics>(wizard), "dortebexFileSelector").FileName = d3;
+			EditInterpretation interpretation = Step<EditInterpretation>(wizard);
+			Field<ListView>(interpretation, "lvTests").Items[0].Selected = true;
+			Assert.Equal(3, Assert.Single(Field<Chart>(Field<ChartSimple>(interpretation, "chartSimple1"), "plot").GraphPane.CurveList).Points.Count);
+			Call(wizard, "mnuFileSave_Click");
+			wizard.Dispose();
+
+			wizard = new FormWizard(awe);
+			wizard.Show();
+			Assert.Equal(3, Field<Kinematics>(Step<FileSelectorKinematics>(wizard), "_kin").FrameCount);
+			wizard.Dispose();
+		}
+
+		[Fact]
+		public void TheForcePlateFileAndWhatIsTypedIntoTheStepsAreSaved()
+		{
+			string awe = WriteRichAnalysis();
+			string ana = AnalogFileTests.WriteAnalog(2, 6);
+			FormWizard wizard = new FormWizard(awe);
+			wizard.Show();
+			Application.DoEvents();
+			Button next = Field<Button>(wizard, "cmdNext");
+
+			// Each step's edits are kept when the user moves on to the wizard's buttons.
+			FileSelectorAnalog analog = Step<FileSelectorAnalog>(wizard);
+			Field<FileSelector>(analog, "dortebexFileSelector").FileName = ana;
+			NumericUpDown rate = Field<NumericUpDown>(analog, "numSamplingRate");
+			rate.Focus();
+			rate.Value = 2000;
+			next.Focus();
+			DataGridView sheet = All(Step<EditSpreadSheet>(wizard)).OfType<DataGridView>().Single();
+			sheet.CurrentCell = sheet[0, 0];
+			sheet.BeginEdit(true);
+			sheet.EditingControl.Text = "5";
+			sheet.EndEdit();
+			TextBox text = Field<TextBox>(Step<EditInterpretation>(wizard), "txtInterpretation");
+			text.Focus();
+			text.Text = "Jumps higher than the norm";
+			next.Focus();
+			Call(wizard, "mnuFileSave_Click");
+			wizard.Dispose();
+
+			XmlElement forces = (XmlElement)new XmlDoc(awe).DocumentElement.SelectSingleNode("*[local-name()='analog']");
+			Assert.Equal(new[] { ana, "2000" }, new[] { forces.GetAttribute("value"), forces.GetAttribute("rate") });
+			wizard = new FormWizard(awe);
+			wizard.Show();
+			Assert.Equal(1, Field<ComboBox>(Step<FileSelectorAnalog>(wizard), "ddlTrials").Items.Count);
+			sheet = All(Step<EditSpreadSheet>(wizard)).OfType<DataGridView>().Single();
+			Assert.Equal(new object[] { "5", "15" }, new[] { sheet[0, 0].Value, sheet[1, 0].Value });
+			Assert.Equal("Jumps higher than the norm", Field<TextBox>(Step<EditInterpretation>(wizard), "txtInterpretation").Text);
+			wizard.Dispose();
 		}
 
 		[Fact]
