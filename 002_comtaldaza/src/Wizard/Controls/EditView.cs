@@ -344,8 +344,15 @@ namespace com.taldaza.Wizard.Controls
             }
         }
 
+        /// <summary>
+        /// Handed on to the UI thread, where EndInvoke rethrows what the build threw: its message
+        /// is shown instead of an image, and the view returns to Idle.
+        /// </summary>
         private void CreateBackgroundFinishedCallback(IAsyncResult ar)
         {
+            if (InvokeRequired) { Invoke(new AsyncCallback(CreateBackgroundFinishedCallback), ar); return; }
+            try { ((DelegateGeneral)ar.AsyncState).EndInvoke(ar); }
+            catch (Exception ex) { SetState(ProcessingState.Idle); Global.ShowMessage(ex.Message); return; }
             CreateBackgroundFinished();
         }
 
