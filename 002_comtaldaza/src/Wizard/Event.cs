@@ -34,7 +34,10 @@ namespace com.taldaza.Wizard
 				if(evt.XmlElement == elem)
 					e = evt;
 			if(e == null)
+			{
 				e = new Event(elem);
+				e.Kinematics = k;
+			}
 			e.Refresh();
 			return e;
 		}

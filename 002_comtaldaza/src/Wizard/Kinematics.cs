@@ -530,6 +530,7 @@ namespace com.taldaza.Wizard
 			{
 				XmlElement xmlEvent = XmlProcessor.GetCurrentElement(xpni);
 				Event ev = new Event(xmlEvent);
+				ev.Kinematics = this;
 				Add(ev);
 			}
 		}

@@ -215,6 +215,7 @@ namespace com.taldaza.Wizard.Controls
 
 				// Construct DORTEBEX event
 				Event ev=new Event(xmlEvent);
+				ev.Kinematics=Kinematics.GetKinematics(xmlKinematics);
 				ev.Refresh();
 
 				// Create a listview item and configure
