@@ -600,8 +600,27 @@ namespace com.taldaza.Wizard
 			SaveCollectionsToXml();
 		}
 
+		/// <summary>
+		/// Writes the events as LoadEventCollectionFromXml reads them back: one child p:event of the
+		/// p:dortebex3d element for each event the collection holds, in its own element when it has
+		/// one there, in a new one otherwise (events added on the slider, by Repeat or Spread).
+		/// Elements of events no longer held are removed.
+		/// </summary>
 		private void SaveCollectionsToXml()
 		{
+			XmlElement xmlKinematics = XmlProcessor.SelectSingleElement(base.XmlElement, "ancestor-or-self::p:dortebex3d");
+			ArrayList xmlEvents = new ArrayList();
+			XPathNodeIterator xpni = XmlProcessor.GetXPathNodeIterator(xmlKinematics, "child::p:event");
+			while (xpni.MoveNext())
+				xmlEvents.Add(XmlProcessor.GetCurrentElement(xpni));
+			foreach (XmlElement xmlEvent in xmlEvents)
+				xmlKinematics.RemoveChild(xmlEvent);
+			foreach (Event ev in EventCollection)
+			{
+				XmlElement xmlEvent = xmlEvents.Contains(ev.XmlElement) ? ev.XmlElement : XmlProcessor.CreateElement(xmlKinematics, "p:event");
+				ev.Save(xmlEvent);
+				xmlKinematics.AppendChild(xmlEvent);
+			}
 		}
 
 		public override void Refresh()
