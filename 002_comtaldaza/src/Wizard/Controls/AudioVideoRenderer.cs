@@ -14,6 +14,7 @@ namespace com.taldaza.Wizard.Controls
 		private string _url = null;
 		private VideoProcessor _videoProcessor = new VideoProcessor();
 		private AlphaChangedEventHandler _alphaChanged;
+		private System.Windows.Forms.Timer _timer = new System.Windows.Forms.Timer();
 
 		private System.Windows.Forms.PictureBox picture;
 		private com.taldaza.Wizard.Controls.AlphaSlider slider;
@@ -27,6 +28,9 @@ namespace com.taldaza.Wizard.Controls
 			// Global.Alpha would go on calling into a disposed renderer.
 			_alphaChanged = new AlphaChangedEventHandler(OnAlphaChanged);
 			Global.Alpha.AlphaChanged += _alphaChanged;
+			// A playing Alpha raises no AlphaChanged: while it plays, the timer draws its frame.
+			_timer.Interval = 40;
+			_timer.Tick += new EventHandler(OnTick);
 		}
 
 		/// <summary>
@@ -44,6 +48,7 @@ namespace com.taldaza.Wizard.Controls
 
 			RenderFrame(0);
 			slider.Play();
+			_timer.Start();
 		}
 
 		private void RenderFrame(double seconds)
@@ -61,6 +66,12 @@ namespace com.taldaza.Wizard.Controls
 			RenderFrame(e.Alpha.TimeInSeconds);
 		}
 
+		private void OnTick(object sender, EventArgs e)
+		{
+			if (Global.Alpha.IsPlaying)
+				RenderFrame(Global.Alpha.TimeInSeconds);
+		}
+
 		/// <summary> 
 		/// Clean up any resources being used.
 		/// </summary>
@@ -69,6 +80,7 @@ namespace com.taldaza.Wizard.Controls
 			if( disposing )
 			{
 				Global.Alpha.AlphaChanged -= _alphaChanged;
+				_timer.Dispose();
 				_videoProcessor.Dispose();
 
 				if (components != null)
