@@ -71,18 +71,20 @@ namespace com.taldaza.Tests
 			typeof(ToolBar).GetMethod("OnButtonClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(b.Parent, new object[] { new ToolBarButtonClickEventArgs(b) });
 		}
 
-		/// <summary>Answers the modal message box that `open` shows.</summary>
-		static void Answer(System.Action open, DialogResult result)
+		/// <summary>Answers the modal message box that `open` shows; returns its text.</summary>
+		static string Answer(System.Action open, DialogResult result)
 		{
+			string text = null;
 			Timer timer = new Timer();
 			timer.Interval = 100;
 			timer.Tick += delegate
 			{
 				foreach (System.Windows.Forms.Form f in Application.OpenForms)
-					if (f.Modal) { timer.Stop(); f.DialogResult = result; return; }
+					if (f.Modal) { timer.Stop(); text = (string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f); f.DialogResult = result; return; }
 			};
 			timer.Start();
 			try { open(); } finally { timer.Stop(); timer.Dispose(); }
+			return text;
 		}
 
 		static void WaitFor(Func<bool> done)
@@ -150,14 +152,16 @@ namespace com.taldaza.Tests
 			form.Close();
 		}
 
-		/// <summary>A new analysis of a .3d file (with its body model); returns its p:dortebex3d element.</summary>
-		static System.Xml.XmlElement WriteAnalysis(string video = null)
+		/// <summary>A new analysis of a .3d file (with its body model; 3 frames over 0.04 s), optionally holding an event at
+		/// `eventFrame` and a view of `video`; returns its p:dortebex3d element.</summary>
+		static System.Xml.XmlElement WriteAnalysis(string video = null, string eventFrame = null)
 		{
 			string d3 = MotionFiles.Write3d(false, 3, 3);
 			File.Copy(MotionFiles.WriteCf(3), Path.ChangeExtension(d3, ".cf"));
 			System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
 			doc.Load(XmlDocAnalysis.CreateNewAnalysis(d3));
 			System.Xml.XmlElement k = (System.Xml.XmlElement)doc.DocumentElement.SelectSingleNode("//*[local-name()='dortebex3d']");
+			if (eventFrame != null) k.AppendChild(doc.CreateElement("p", "event", k.NamespaceURI)).Attributes.Append(doc.CreateAttribute("frame")).Value = eventFrame;
 			if (video != null) k.AppendChild(doc.CreateElement("p", "view", k.NamespaceURI)).Attributes.Append(doc.CreateAttribute("video")).Value = video;
 			return k;
 		}
@@ -165,24 +169,32 @@ namespace com.taldaza.Tests
 		[Fact]
 		public void EventsAreAddedEditedAndRemovedInTheEventsWindow()
 		{
-			System.Xml.XmlElement k = WriteAnalysis();
+			// The analysis holds an event at frame 1 of its 3-D data: 0.013 s.
+			System.Xml.XmlElement k = WriteAnalysis(null, "1");
 			FormEvents form = new FormEvents(k);
 			Global.ShowForm(form);
 			Realize(form);
 			EditEvents edit = Field<EditEvents>(form, "editEvents");
 			System.Windows.Forms.ListView list = Field<ListViewIcons>(edit, "lviEvents").ListView;
 			Field<MenuItem>(edit, "mnuEventAdd").PerformClick();
-			Assert.Single(list.Items);
-			// Editing the event moves it to frame 2.
-			list.Items[0].Selected = true;
-			_program.WithDialog<FormEdit>(() => Field<MenuItem>(edit, "mnuEventEdit").PerformClick(),
-				dialog => Field<com.taldaza.Wizard.Controls.NumericUpDown>(Find<EditEvent>(dialog), "numFrame").Value = 2, DialogResult.OK);
-			Assert.Equal("2", ((System.Xml.XmlElement)k.SelectSingleNode("*[local-name()='event']")).GetAttribute("frame"));
-			Assert.Equal("2", list.Items[0].SubItems[6].Text);
-			list.Items[0].Selected = true;
+			Assert.Equal(2, list.Items.Count);
+			// Editing the added event moves it to frame 2, the last of the 3: 0.027 s.
+			list.Items[1].Selected = true;
+			decimal last = 0;
+			_program.WithDialog<FormEdit>(() => Field<MenuItem>(edit, "mnuEventEdit").PerformClick(), dialog =>
+			{
+				com.taldaza.Wizard.Controls.NumericUpDown frame = Field<com.taldaza.Wizard.Controls.NumericUpDown>(Find<EditEvent>(dialog), "numFrame");
+				last = frame.Maximum;
+				frame.Value = 2;
+			}, DialogResult.OK);
+			Assert.Equal(2, last);
+			System.Xml.XmlElement saved = (System.Xml.XmlElement)k.SelectNodes("*[local-name()='event']")[1];
+			Assert.Equal(new[] { 2, 0.0267 }, new[] { Parser.ToDouble(saved.GetAttribute("frame")), Math.Round(Parser.ToDouble(saved.GetAttribute("time")), 4) });
+			Assert.Equal(new[] { 0.01.ToString("F2"), "1", 0.03.ToString("F2"), "2" }, new[] { list.Items[0].SubItems[5].Text, list.Items[0].SubItems[6].Text, list.Items[1].SubItems[5].Text, list.Items[1].SubItems[6].Text });
+			list.Items[1].Selected = true;
 			Field<MenuItem>(edit, "mnuEventRemove").PerformClick();
-			Assert.Empty(list.Items);
-			Assert.Null(k.SelectSingleNode("*[local-name()='event']"));
+			Assert.Single(list.Items);
+			Assert.Single(k.SelectNodes("*[local-name()='event']"));
 			form.Close();
 		}
 
@@ -215,46 +227,86 @@ namespace com.taldaza.Tests
 			player.Close();
 		}
 
+		/// <summary>The frames and times of the events the analysis holds (a 0 is written as no attribute), in frame order.</summary>
+		static double[][] SavedEvents(System.Xml.XmlElement k)
+		{
+			return System.Linq.Enumerable.ToArray(System.Linq.Enumerable.OrderBy(System.Linq.Enumerable.Select(System.Linq.Enumerable.Cast<System.Xml.XmlElement>(k.SelectNodes("*[local-name()='event']")),
+				e => new[] { Parser.ToDouble(e.GetAttribute("frame")), Math.Round(Parser.ToDouble(e.GetAttribute("time")), 4) }), e => e[0]));
+		}
+
 		[Fact]
 		public void ViewAndPlayersShowTheViewsVideo()
 		{
 			string video = WriteVideo();
-			System.Xml.XmlElement view = (System.Xml.XmlElement)WriteAnalysis(video).LastChild;
-			FormView form = new FormView(view);
-			Global.ShowForm(form);
+			// The analysis holds an event at frame 1 of its 3-D data.
+			System.Xml.XmlElement k = WriteAnalysis(video, "1");
+			// The 3-D step's Capture videos tab: its Strobe and Video buttons are on, View... and Play... open the view's video.
+			FileSelectorKinematics step = new FileSelectorKinematics(k);
+			Realize(step);
+			ToolbarDortebex3d tools = Field<ToolbarDortebex3d>(step, "tbKinematicTools");
+			Assert.True(tools.EnableStrobe && tools.EnableVideo);
+			CaptureVideos videos = Field<CaptureVideos>(step, "ctrlCaptureVideos");
+			Field<System.Windows.Forms.ListView>(videos, "listVideosActivity").Items[0].Selected = true;
+			Field<MenuItem>(videos, "mnuActivityView").PerformClick();
+			FormView form = _program.Child<FormView>();
 			Realize(form);
 			EditView edit = Field<EditView>(form, "editView");
+			Assert.Equal(video, edit.FileName);
 			// The view's Load, as showing the window raises it (the main window is hidden here).
 			typeof(UserControl).GetMethod("OnLoad", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(edit, new object[] { EventArgs.Empty });
-			// Events at each of the 3 frames, added on the view's slider; Process builds the view's image from them.
+			// With the one event, Process shows the strobe's own message and the window stays usable.
+			Control process = Field<Control>(edit, "cmdProcess");
+			Assert.Equal("DORTEBEX/Wizard Strobe needs a minimum of 2 events to generate strobe image",
+				Answer(() => { Click(process); WaitFor(() => Field<ProcessingState>(edit, "_state") == ProcessingState.Idle); }, DialogResult.OK));
+			Assert.Equal("Process", process.Text);
+			// Events added at the other frames on the view's slider; saved with the view, the events reach the analysis
+			// as its load reads them back.
 			AlphaSlider slider = Field<AlphaSlider>(edit, "alphaslider");
 			// No camera calibration here: the stick figure overlays stay off.
 			foreach (string check in new[] { "chkShowStick", "chkShowStickShadows", "chkShowStickEvents" }) Field<System.Windows.Forms.CheckBox>(edit, check).Checked = false;
-			for (int f = 0; f < 3; f++)
+			foreach (int f in new[] { 0, 2 })
 			{
 				slider.Value = f;
 				ClickButton(slider, "cmdAddEvent");
 			}
-			Assert.Equal(3, slider.EventCollection.Count);
-			Click(Field<Control>(edit, "cmdProcess"));
+			edit.SaveToXml();
+			Assert.Equal(new[] { new[] { 0, 0.0 }, new[] { 1, 0.0133 }, new[] { 2, 0.0267 } }, SavedEvents(k));
+			// Process builds the view's image from them.
+			Click(process);
 			PictureViewer viewer = Field<PictureViewer>(edit, "pictureviewer");
 			WaitFor(() => Field<ProcessingState>(edit, "_state") == ProcessingState.Idle);
 			Color background = ((Bitmap)viewer.Image).GetPixel(100, 100);
 			Assert.True(Math.Abs(background.B - 0xa0) < 12 && Math.Abs(background.R - 0x20) < 12, background.ToString());
-			form.Close();
-			FormAudioVideoPlayer player = new FormAudioVideoPlayer(view);
-			Global.ShowForm(player);
+			Field<MenuItem>(videos, "mnuActivityPlay").PerformClick();
+			FormAudioVideoPlayer player = _program.Child<FormAudioVideoPlayer>();
 			MediaPlayer media = Field<MediaPlayer>(player, "audioVideoPlayer");
 			Assert.Equal(video, media.URL);
 			Assert.Equal(3, media.EventCollection.FrameCount);
+			// The player's Spread replaces the events; saved with the view, they reach the analysis.
+			EditEventSource source = Find<EditEventSource>(media);
+			Field<com.taldaza.Wizard.Controls.NumericUpDown>(source, "numCount").Value = 2;
+			ClickButton(source, "cmdAddEvents");
+			edit.SaveToXml();
+			Assert.Equal(Frames(media.EventCollection), System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Select(SavedEvents(k), e => (int)e[0])));
 			player.Close();
+			form.Close();
+			// A view without video: the strobe's own message.
+			FormView empty = new FormView((System.Xml.XmlElement)WriteAnalysis("").LastChild);
+			Global.ShowForm(empty);
+			Realize(empty);
+			EditView none = Field<EditView>(empty, "editView");
+			Assert.StartsWith("Requested video file", Answer(() => { Click(Field<Control>(none, "cmdProcess")); WaitFor(() => Field<ProcessingState>(none, "_state") == ProcessingState.Idle); }, DialogResult.OK));
+			empty.Close();
+			step.Dispose();
+			// The renderer's picture follows the playing video (the block leaves its place at the start, x 10-30), and
+			// the frame at the slider's place.
 			FormAudioVideoRenderer renderer = new FormAudioVideoRenderer();
 			Global.ShowForm(renderer);
 			renderer.Play(video);
-			AudioVideoRenderer r = Field<AudioVideoRenderer>(renderer, "audiovideorenderer");
+			System.Windows.Forms.PictureBox picture = Field<System.Windows.Forms.PictureBox>(Field<AudioVideoRenderer>(renderer, "audiovideorenderer"), "picture");
+			WaitFor(() => ((Bitmap)picture.Image).GetPixel(20, 60).GetBrightness() < 0.5);
 			Global.Alpha.Value = 0.5;
-			Bitmap frame = (Bitmap)Field<System.Windows.Forms.PictureBox>(r, "picture").Image;
-			Assert.True(frame.GetPixel(68, 60).GetBrightness() > 0.9);
+			Assert.True(((Bitmap)picture.Image).GetPixel(68, 60).GetBrightness() > 0.9);
 			renderer.Close();
 		}
 
