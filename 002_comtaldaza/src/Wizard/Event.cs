@@ -108,8 +108,9 @@ namespace com.taldaza.Wizard
 				if( _kinematics == value )
 					return;
 				_kinematics = value;
-				if( _kinematics == null )
-					return;  // Dead object
+				// A dead object, or kinematics without 3-D data (no frames), has no timing to hand on.
+				if( _kinematics == null || _kinematics.FrameCount == 0 )
+					return;
 				// Duration and FrameCount are copied so frame, time and fraction use the owner's
 				// timing.
 				Duration = value.Duration;
