@@ -259,8 +259,7 @@ namespace com.taldaza.Tests
 			Assert.Equal("DORTEBEX/Wizard Strobe needs a minimum of 2 events to generate strobe image",
 				Answer(() => { Click(process); WaitFor(() => Field<ProcessingState>(edit, "_state") == ProcessingState.Idle); }, DialogResult.OK));
 			Assert.Equal("Process", process.Text);
-			// Events added at the other frames on the view's slider; saved with the view, the events reach the analysis
-			// as its load reads them back.
+			// Events added at the other frames on the view's slider.
 			AlphaSlider slider = Field<AlphaSlider>(edit, "alphaslider");
 			// No camera calibration here: the stick figure overlays stay off.
 			foreach (string check in new[] { "chkShowStick", "chkShowStickShadows", "chkShowStickEvents" }) Field<System.Windows.Forms.CheckBox>(edit, check).Checked = false;
@@ -269,8 +268,6 @@ namespace com.taldaza.Tests
 				slider.Value = f;
 				ClickButton(slider, "cmdAddEvent");
 			}
-			edit.SaveToXml();
-			Assert.Equal(new[] { new[] { 0, 0.0 }, new[] { 1, 0.0133 }, new[] { 2, 0.0267 } }, SavedEvents(k));
 			// Process builds the view's image from them.
 			Click(process);
 			PictureViewer viewer = Field<PictureViewer>(edit, "pictureviewer");
@@ -282,14 +279,17 @@ namespace com.taldaza.Tests
 			MediaPlayer media = Field<MediaPlayer>(player, "audioVideoPlayer");
 			Assert.Equal(video, media.URL);
 			Assert.Equal(3, media.EventCollection.FrameCount);
-			// The player's Spread replaces the events; saved with the view, they reach the analysis.
+			// The player's Spread replaces the events, and one more is added on the view's slider: as the view window
+			// closes, they reach the analysis as its load reads them back.
 			EditEventSource source = Find<EditEventSource>(media);
 			Field<com.taldaza.Wizard.Controls.NumericUpDown>(source, "numCount").Value = 2;
 			ClickButton(source, "cmdAddEvents");
-			edit.SaveToXml();
-			Assert.Equal(Frames(media.EventCollection), System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Select(SavedEvents(k), e => (int)e[0])));
+			Assert.Equal(new[] { 0, 2 }, Frames(media.EventCollection));
+			slider.Value = 1;
+			ClickButton(slider, "cmdAddEvent");
 			player.Close();
 			form.Close();
+			Assert.Equal(new[] { new[] { 0, 0.0 }, new[] { 1, 0.0133 }, new[] { 2, 0.0267 } }, SavedEvents(k));
 			// A view without video: the strobe's own message.
 			FormView empty = new FormView((System.Xml.XmlElement)WriteAnalysis("").LastChild);
 			Global.ShowForm(empty);

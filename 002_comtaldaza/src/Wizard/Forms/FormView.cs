@@ -25,6 +25,16 @@ namespace com.taldaza.Wizard.Forms
 			set { editView.XmlElement = value; }
 		}
 
+		/// <summary>
+		/// The view and its kinematics (with the events added on the slider or by the player) are
+		/// written back into the analysis as the window closes, as FormEdit writes its editors.
+		/// </summary>
+		protected override void OnClosing(System.ComponentModel.CancelEventArgs e)
+		{
+			editView.SaveToXml();
+			base.OnClosing(e);
+		}
+
 		#region Windows Form Designer generated code
 		private com.taldaza.Wizard.Controls.EditView editView;
 
