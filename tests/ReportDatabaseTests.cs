@@ -80,12 +80,12 @@ namespace com.taldaza.Tests
 			Assert.True(create.Enabled);
 		}
 
-		/// <summary>An analysis of run.3d with a view (video and 3 events), a report folder with a template using
-		/// every report element, and the settings pointing at it; `run` gets the .awe file.</summary>
-		void WithAnalysis(Action<string> run)
+		/// <summary>An analysis of `name`.3d (its id run.3d) in a folder of its own, with a view (video and 3 events)
+		/// and a report of the template full.xml; returns the .awe file.</summary>
+		static string Analysis(string name)
 		{
 			string dir = Dir();
-			string awe = XmlDocAnalysis.CreateNewAnalysis(Motion(dir, "run"));
+			string awe = XmlDocAnalysis.CreateNewAnalysis(Motion(dir, name));
 			XmlDocument doc = new XmlDocument();
 			doc.Load(awe);
 			XmlNamespaceManager ns = new XmlNamespaceManager(doc.NameTable);
@@ -105,7 +105,15 @@ namespace com.taldaza.Tests
 			XmlElement report = (XmlElement)doc.DocumentElement.AppendChild(doc.CreateElement("p", "report", P));
 			report.SetAttribute("template", "full.xml");
 			doc.Save(awe);
+			return awe;
+		}
 
+		/// <summary>An analysis (Analysis), a report folder with a template using every report element, and the
+		/// settings pointing at it; `run` gets the .awe file.</summary>
+		void WithAnalysis(Action<string> run)
+		{
+			string awe = Analysis("run");
+			string dir = Path.GetDirectoryName(awe);
 			string reports = Path.Combine(dir, "reports");
 			Directory.CreateDirectory(Path.Combine(reports, "images"));
 			string shipped = Path.Combine(Program, "templates/reports");
@@ -135,38 +143,54 @@ namespace com.taldaza.Tests
 		[Fact]
 		public void ReportMakesChartsFramesStrobesAndIsShown()
 		{
-			WithAnalysis(awe =>
+			WithAnalysis(first =>
 			{
-				string dir = Path.GetDirectoryName(awe);
-				// As FormWizard.GenerateReport does for the analysis that WindowManager.OpenFileAnalysis opened
-				// (its folder the current one); its button and menu are hidden ("not implemented").
-				Environment.CurrentDirectory = dir;
-				FormReportGenerator generator = new FormReportGenerator(new XmlDocAnalysis(awe));
-				_program.WithDialog<FormReportGenerator>(() => generator.ShowDialog(), f =>
+				// Two analyses opened as WindowManager.OpenFileAnalysis opens them, the second from a folder of its
+				// own, which becomes the current one; then the report of each, as FormWizard.GenerateReport makes it
+				// (its button and menu are hidden: "not implemented").
+				string[] analyses = { first, Analysis("lift") };
+				FormWizard[] wizards = new FormWizard[2];
+				for (int i = 0; i < 2; i++)
 				{
-					Create((EditReport)Field(f, "editReport"), "full.xml", false);
-					// The progress of the background run is written into the form.
-					Assert.Contains("Processing strobe run.3d", ((Control)Field(Field(f, "editReport"), "txtStatus")).Text);
-				});
+					Global.WindowManager.OpenFileAnalysis(analyses[i]);
+					Application.DoEvents();
+					Load(wizards[i] = _program.FormMain.MdiChildren.OfType<FormWizard>().Single(w => !wizards.Contains(w)));
+				}
+				for (int i = 0; i < 2; i++)
+				{
+					string dir = Path.GetDirectoryName(analyses[i]);
+					// Each report is made in its analysis's folder: none of the first lands in the second's.
+					Assert.False(Directory.Exists(Path.Combine(dir, "images")));
+					Assert.False(File.Exists(Path.Combine(dir, "style.css")));
+					FormReportGenerator generator = new FormReportGenerator(Field<XmlDocAnalysis>(wizards[i], "xmlAnalysis"));
+					_program.WithDialog<FormReportGenerator>(() => generator.ShowDialog(), f =>
+					{
+						Create((EditReport)Field(f, "editReport"), "full.xml", false);
+						// The progress of the background run is written into the form.
+						Assert.Contains("Processing strobe run.3d", ((Control)Field(Field(f, "editReport"), "txtStatus")).Text);
+					});
 
-				FormReportViewer viewer = _program.Child<FormReportViewer>();
-				Assert.NotNull(viewer);
-				string html = Path.Combine(dir, "_dortebex.wizard.report.html");
-				Assert.Equal(html, ((Control)Field(Field(viewer, "browser"), "axWebBrowser1")).Controls[0].Text);
-				viewer.Close();
-				Assert.Null(_program.Child<FormReportViewer>());
-				string text = File.ReadAllText(html);
-				// The option takes the setting's value; the chart (with its norm band) and the maximum's frame are
-				// images; the strobes of the 3-D data and of its view, and the view's frames at the events, are made
-				// from the video.
-				Assert.Contains("Alpha: " + Global.GetAppSetting("StatisticsAlphaDefault"), text);
-				Assert.Contains("nothing (No matching protocol in analysis)", text);
-				Assert.True(File.Exists(Path.Combine(dir, "style.css")));
-				foreach (string image in new[] { "images/chart.c1.png", "images/frame.lp.max.jpg", "run.strobe.jpg", "view.strobe.jpg", "view.frame20.jpg" })
-					Assert.True(File.Exists(Path.Combine(dir, image)), image);
-				Assert.Contains("src=\"images/chart.c1.png\"", text.Replace('\\', '/'));
-				using (System.Drawing.Image chart = System.Drawing.Image.FromFile(Path.Combine(dir, "images/chart.c1.png")))
-					Assert.Equal(new System.Drawing.Size(200, 150), chart.Size);
+					FormReportViewer viewer = _program.Child<FormReportViewer>();
+					Assert.NotNull(viewer);
+					string html = Path.Combine(dir, "_dortebex.wizard.report.html");
+					Assert.Equal(html, ((Control)Field(Field(viewer, "browser"), "axWebBrowser1")).Controls[0].Text);
+					viewer.Close();
+					Assert.Null(_program.Child<FormReportViewer>());
+					wizards[i].Dispose();
+					string text = File.ReadAllText(html).Replace('\\', '/');
+					// The option takes the setting's value; the chart (with its norm band) and the maximum's frame are
+					// images; the strobes of the 3-D data and of its view, and the view's frames at the events, are made
+					// from the video, and the report shows the strobes.
+					Assert.Contains("Alpha: " + Global.GetAppSetting("StatisticsAlphaDefault"), text);
+					Assert.Contains("nothing (No matching protocol in analysis)", text);
+					Assert.True(File.Exists(Path.Combine(dir, "style.css")));
+					foreach (string image in new[] { "images/chart.c1.png", "images/frame.lp.max.jpg", "run.strobe.jpg", "view.strobe.jpg", "view.frame20.jpg" })
+						Assert.True(File.Exists(Path.Combine(dir, image)), image);
+					foreach (string image in new[] { "images/chart.c1.png", "images/frame.lp.max.jpg", "run.strobe.jpg", "view.strobe.jpg" })
+						Assert.Contains("src=\"" + image + "\"", text);
+					using (System.Drawing.Image chart = System.Drawing.Image.FromFile(Path.Combine(dir, "images/chart.c1.png")))
+						Assert.Equal(new System.Drawing.Size(200, 150), chart.Size);
+				}
 			});
 		}
 

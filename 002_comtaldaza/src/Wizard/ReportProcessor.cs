@@ -158,9 +158,9 @@ namespace com.taldaza.Wizard
 		}
 
 		/// <summary>
-		/// Copies css, gif, jpg and png files from the folder into the current directory, where the
-		/// output HTML is written with relative links; a file that fails to copy is traced and
-		/// skipped.
+		/// Copies css, gif, jpg and png files from the folder into the file manager's folder (the
+		/// analysis's), where the output HTML is written with relative links; a file that fails to
+		/// copy is traced and skipped.
 		/// </summary>
 		private void CopySupportingFiles(string directory)
 		{
@@ -178,7 +178,7 @@ namespace com.taldaza.Wizard
 					try
 					{
 						FileInfo sourcefile = new FileInfo(fsi.FullName);
-						string targetfile = Environment.CurrentDirectory + @"\" + fsi.Name;
+						string targetfile = fm.GetFullPath(fsi.Name);
 						sourcefile.CopyTo(targetfile, overwrite);
 						// Normal attributes clear any read-only flag carried over from the source,
 						// so the next copy can overwrite the file.

@@ -282,10 +282,10 @@ namespace com.taldaza.Wizard
 			double xMin = 0;
 			double xMax = 0;
 			const string xmlImagesPath = "images";
-			// Relative path, so images land under the current working directory.
-			if (!Directory.Exists(xmlImagesPath)) 
+			// Relative path in the report, resolved by the file manager (the analysis's folder).
+			if (!Directory.Exists(fm.GetFullPath(xmlImagesPath))) 
 			{
-				Directory.CreateDirectory(xmlImagesPath);
+				Directory.CreateDirectory(fm.GetFullPath(xmlImagesPath));
 			}
 			string imgpath = Path.Combine(xmlImagesPath, "chart." + xmlChart.GetAttribute("ref") + ".png");
 			SetStatus("Creating " + imgpath);
@@ -328,7 +328,7 @@ namespace com.taldaza.Wizard
 			plot.Padding = 1;
 			
 			plot.Refresh();
-			plot.Bitmap.Save(imgpath, System.Drawing.Imaging.ImageFormat.Png);
+			plot.Bitmap.Save(fm.GetFullPath(imgpath), System.Drawing.Imaging.ImageFormat.Png);
 		}
 
 		/// <summary>
@@ -489,7 +489,7 @@ namespace com.taldaza.Wizard
 			// The jpg name comes from the ref with ".3d" replaced; a ref without ".3d" overwrites
 			// nothing but reuses the ref itself as the file name.
 			string strJpgFilename = refStrobe.Replace(".3d",".strobe.jpg");
-			BitmapProcessor.SaveAs(theImage , strJpgFilename , vp.OutputSize ,75);
+			BitmapProcessor.SaveAs(theImage , fm.GetFullPath(strJpgFilename) , vp.OutputSize ,75);
 			xmlStrobe.SetAttribute("value",strJpgFilename );
 			Global.Trace(string.Format("Processed image {0}",refStrobe ));
 		}
@@ -528,12 +528,12 @@ namespace com.taldaza.Wizard
 			int height = int.Parse(xmlFrame.GetAttribute("height"));
 
 			// Video path is derived from the dortebex3d id, for example "Run1.3d" gives
-			// "run1.cam1.avi", relative to the working directory.
-			string viewNameXml = dortebex3dID.ToLower().Replace(".3d",".cam1.avi");
+			// "run1.cam1.avi", relative to the file manager's folder (the analysis's).
+			string viewNameXml = fm.GetFullPath(dortebex3dID.ToLower().Replace(".3d",".cam1.avi"));
 			const string imagesPath = "images";
-			if (!Directory.Exists(imagesPath)) 
+			if (!Directory.Exists(fm.GetFullPath(imagesPath))) 
 			{
-				Directory.CreateDirectory(imagesPath);
+				Directory.CreateDirectory(fm.GetFullPath(imagesPath));
 			}
 
 			string viewNameJpg = Path.Combine(imagesPath, "frame." + lineplot + "." +stat.ToLower() +".jpg");
@@ -561,7 +561,7 @@ namespace com.taldaza.Wizard
 
 				VideoProcessor vp = new VideoProcessor();
 				System.Drawing.Bitmap viewFrame = vp.GetDeinterlacedFrame(viewNameXml, time, new System.Drawing.Size(width, height)); 
-				viewFrame.Save(viewNameJpg , System.Drawing.Imaging.ImageFormat.Jpeg);
+				viewFrame.Save(fm.GetFullPath(viewNameJpg) , System.Drawing.Imaging.ImageFormat.Jpeg);
 
 				XmlElement xeImage = CreateElement("r:image");
 				xeImage.SetAttribute("src",viewNameJpg );
