@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using System.Xml;
+using com.taldaza.Drawing;
 using com.taldaza.Wizard;
 using com.taldaza.Wizard.Controls;
 using com.taldaza.Wizard.Forms;
@@ -285,11 +286,16 @@ namespace com.taldaza.Tests
 				Assert.Equal(new[] { Path.GetDirectoryName(d3), "walk.3d" }, new[] { entry.GetAttribute("path"), entry.GetAttribute("value") });
 				Assert.NotNull(db.SelectSingleNode("//p:protocol[@id='.html']/p:report[@value='report.HTML']", ns));
 
-				// The entry's quick info, renderer and edit tabs follow the selection.
+				// The entry's quick info, renderer and edit tabs follow the selection. Quick info shows the entry's
+				// data in a quick chart (its points) and changes nothing in the entry.
+				string before = entry.OuterXml;
 				TreeViewXml tree = (TreeViewXml)Field(form, "treeview");
 				tree.SelectedNode = Find(tree.Nodes, "dortebex3d");
 				Assert.Equal("Database - " + tree.SelectedNode.Text, form.Text);
-				Assert.Same(entry, ((FileSelectorKinematics)((Control)Field(form, "grpInfo")).Controls[0]).XmlElement);
+				ChartQuick chart = (ChartQuick)((Control)Field(form, "grpInfo")).Controls[0];
+				Assert.Same(entry, chart.XmlElement);
+				Assert.Equal(new[] { "Head", "Hip", "Toe" }, Field<TreeView>(chart, "tree").Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text));
+				Assert.Equal(before, entry.OuterXml);
 				System.Windows.Forms.TabControl tabs = (System.Windows.Forms.TabControl)Field(form, "tabControlRight");
 				tabs.SelectedIndex = 1;
 				tabs.SelectedIndex = 2;

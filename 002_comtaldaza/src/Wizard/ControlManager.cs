@@ -38,7 +38,7 @@ namespace com.taldaza.Wizard
 			"video",			"FileSelectorVideo"});
 
 		private static Hashtable _databaseInfo = CreateTable(new string[] {
-			"dortebex3d",		"FileSelectorKinematics",
+			"dortebex3d",		"com.taldaza.Drawing.ChartQuick",
 			"analog",			"FileSelectorAnalog",
 			"report",			"WebBrowser",
 			"clue",				"EditClue"});
@@ -56,8 +56,9 @@ namespace com.taldaza.Wizard
 		}
 
 		/// <summary>
-		/// Full name of the editor type for the element in the category. Editing an element
-		/// ("template-easy") falls back on the wizard's editors.
+		/// Full name of the editor type for the element in the category (a name without a
+		/// namespace is in the Controls namespace). Editing an element ("template-easy") falls
+		/// back on the wizard's editors.
 		/// </summary>
 		public string GetTypeName(XmlElement elem, string category)
 		{
@@ -68,7 +69,9 @@ namespace com.taldaza.Wizard
 				name = (string)_templateEasy[elem.LocalName];
 			if (name == null && category != "database-info")
 				name = (string)_wizardData[elem.LocalName];
-			return _namespace + (name == null ? _default : name);
+			if (name == null)
+				name = _default;
+			return name.IndexOf('.') < 0 ? _namespace + name : name;
 		}
 
 		/// <summary>
