@@ -119,6 +119,13 @@ namespace com.taldaza.Tests
 					Assert.Equal(Color.White.ToArgb(), b.GetPixel(100, 50).ToArgb());
 					Assert.Equal(Color.White.ToArgb(), b.GetPixel(67, 37).ToArgb());
 				}
+				// Saved in the format its extension names, in either case and in the long forms too.
+				foreach (string extension in new[] { ".jpeg", ".JPG", ".tiff" })
+				{
+					FileDialog(viewer.SaveImage, Path.ChangeExtension(saved, extension));
+					using (Image image = Image.FromFile(Path.ChangeExtension(saved, extension)))
+						Assert.Equal(extension == ".tiff" ? System.Drawing.Imaging.ImageFormat.Tiff : System.Drawing.Imaging.ImageFormat.Jpeg, image.RawFormat);
+				}
 			}
 			finally
 			{

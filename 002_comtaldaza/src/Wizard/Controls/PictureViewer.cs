@@ -229,19 +229,18 @@ namespace com.taldaza.Wizard.Controls
 
 					// Save image
 					filename = saveFileDialog.FileName;
-					// The extension match is exact and case-sensitive; a name ending in ".JPG" or
-					// ".jpeg" matches no case and nothing is written, though the bitmap is still
-					// destroyed.
-					string extension = new FileInfo(filename).Extension;
+					string extension = new FileInfo(filename).Extension.ToLower();
 					if (filename != "")
 					{
 						switch(extension)
 						{
 							case ".bmp": bmp.Save(filename, System.Drawing.Imaging.ImageFormat.Bmp); break;
 							case ".gif": bmp.Save(filename, System.Drawing.Imaging.ImageFormat.Gif); break;
-							case ".jpg": bmp.Save(filename, System.Drawing.Imaging.ImageFormat.Jpeg); break;
+							case ".jpg":
+							case ".jpeg": bmp.Save(filename, System.Drawing.Imaging.ImageFormat.Jpeg); break;
 							case ".png": bmp.Save(filename, System.Drawing.Imaging.ImageFormat.Png); break;
-							case ".tif": bmp.Save(filename, System.Drawing.Imaging.ImageFormat.Tiff); break;
+							case ".tif":
+							case ".tiff": bmp.Save(filename, System.Drawing.Imaging.ImageFormat.Tiff); break;
 						}
 					}
 
