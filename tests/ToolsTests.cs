@@ -242,6 +242,9 @@ namespace com.taldaza.Tests
 				System.Windows.Forms.ListView findings = Field<System.Windows.Forms.ListView>(validate, "listFindings");
 				Assert.Equal("Total number of errors found: 0", findings.Items[findings.Items.Count - 1].SubItems[3].Text);
 				validate.Close();
+				// Validation leaves the file free: saved again, it is whole.
+				Call(form, "mnuFileSave_Click", null, EventArgs.Empty);
+				Assert.Contains("name=\"High jump\"", File.ReadAllText(path));
 
 				Call(form, "RunWizard", null, EventArgs.Empty);
 				FormWizard wizard = _program.Child<FormWizard>();

@@ -94,6 +94,8 @@ namespace com.taldaza.Wizard.Forms
 				} 
 				error = false;
 			}
+			vr.Close();
+			tr.Close();
 
 			ListViewItem item		= new ListViewItem("Summary");
 			item.ImageIndex			= Global.IconFactory.GetGeneralImageIndex("summary");
