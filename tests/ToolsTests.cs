@@ -246,8 +246,13 @@ namespace com.taldaza.Tests
 				Call(form, "mnuFileSave_Click", null, EventArgs.Empty);
 				Assert.Contains("name=\"High jump\"", File.ReadAllText(path));
 
+				// The wizard's analysis carries the templates file's report; the template is left as it was.
+				string protocol = ((TreeNodeXmlElement)tree.Nodes[0].Nodes[1]).XmlElement.OuterXml;
 				Call(form, "RunWizard", null, EventArgs.Empty);
 				FormWizard wizard = _program.Child<FormWizard>();
+				Assert.Contains("template=\"report.xml\"", File.ReadAllText(Field<string>(wizard, "filename")));
+				Assert.Equal(protocol, ((TreeNodeXmlElement)tree.Nodes[0].Nodes[1]).XmlElement.OuterXml);
+				Assert.False(form.IsDirty);
 				Assert.EndsWith("/DORTEBEXWizard.chm::/gui/FormWizard.html", Help(() => Call(wizard, "cmdHelp_Click", null, EventArgs.Empty)));
 				wizard.Close();
 

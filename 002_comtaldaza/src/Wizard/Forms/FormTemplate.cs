@@ -761,6 +761,12 @@ namespace com.taldaza.Wizard.Forms
 		private void RunWizard(object sender, EventArgs e)
 		{
 			XmlElement element							= ((TreeNodeXmlElement) treeView.CurrentNode).XmlElement;;
+			// The analysis is made from the same element of a copy of the document, so the run
+			// leaves the template as it was.
+			XmlNodeList elements						= xmlDocument.SelectNodes("//*");
+			int index									= 0;
+			while (elements[index] != element) index++;
+			element										= (XmlElement) ((XmlDocument) xmlDocument.Clone()).SelectNodes("//*")[index];
 			// Every run writes the same fixed name in the temp folder, so a later run overwrites
 			// the analysis of an earlier one.
 			string temp_filename						= System.IO.Path.GetTempPath() + "\\" + "test-analysis.xml";
