@@ -284,7 +284,7 @@ namespace com.taldaza.Tests
 			{
 				timer.Stop();
 				Global.SetAppSetting("ReportViewWith", reportViewWith);
-				foreach (Form f in _program.FormMain.MdiChildren) try { f.Dispose(); } catch (NullReferenceException) { }
+				foreach (Form f in _program.FormMain.MdiChildren) f.Dispose();
 			}
 		}
 	}

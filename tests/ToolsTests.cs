@@ -254,7 +254,14 @@ namespace com.taldaza.Tests
 				Assert.Equal(protocol, ((TreeNodeXmlElement)tree.Nodes[0].Nodes[1]).XmlElement.OuterXml);
 				Assert.False(form.IsDirty);
 				Assert.EndsWith("/DORTEBEXWizard.chm::/gui/FormWizard.html", Help(() => Call(wizard, "cmdHelp_Click", null, EventArgs.Empty)));
-				wizard.Close();
+				// Closed through its window, as when shown (Mono then disposes it twice): no error.
+				Exception error = null;
+				System.Threading.ThreadExceptionEventHandler caught = (s, e) => error = e.Exception;
+				Application.ThreadException += caught;
+				try { wizard.Handle.ToString(); Call(wizard, "cmdClose_Click", null, EventArgs.Empty); }
+				finally { Application.ThreadException -= caught; }
+				Assert.Null(error);
+				Assert.True(wizard.IsDisposed);
 
 				// View > Tree shows the current templates file; View > Properties the active window's properties.
 				Call(_program.FormMain, "mnuViewTree_Click", null, EventArgs.Empty);

@@ -148,10 +148,13 @@ namespace com.taldaza.Wizard.Forms
         /// <param name="disposing">Clean up </param>
 		protected override void Dispose( bool disposing )
 		{
-            // The browser is disposed on every call, including finalization, before the designer
-            // components are.
-            browser.Dispose();
-            browser = null;
+            // The browser is disposed once, before the designer components are; Mono disposes a
+            // closed MDI child twice.
+            if (browser != null)
+            {
+                browser.Dispose();
+                browser = null;
+            }
 
 			if( disposing && (components != null) )
 			{
