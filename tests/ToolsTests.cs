@@ -263,6 +263,14 @@ namespace com.taldaza.Tests
 				Assert.Null(error);
 				Assert.True(wizard.IsDisposed);
 
+				// A numeric input added to the subject group from the tree's toolbar opens in the element editor.
+				tree.SelectedNode = tree.Nodes[0].Nodes[1].Nodes.OfType<TreeNodeXmlElement>().First(n => n.XmlElement.LocalName == "input-group");
+				ToolBar buttons = Field<ToolBar>(Field<ToolBarTree>(form, "toolBarTree1"), "toolBar1");
+				Numeric numeric = null;
+				_program.WithDialog<FormEdit>(() => Call(buttons, "OnButtonClick", new ToolBarButtonClickEventArgs(buttons.Buttons.Cast<ToolBarButton>().First(b => (string)b.Tag == "input-numeric"))),
+					d => numeric = All(d).OfType<Numeric>().FirstOrDefault());
+				Assert.NotNull(numeric);
+
 				// View > Tree shows the current templates file; View > Properties the active window's properties.
 				Call(_program.FormMain, "mnuViewTree_Click", null, EventArgs.Empty);
 				FormTree formTree = _program.Child<FormTree>();

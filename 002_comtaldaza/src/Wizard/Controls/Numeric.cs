@@ -80,9 +80,7 @@ namespace com.taldaza.Wizard.Controls
 			decimal dMaximum = Parser.ToDecimal(XmlElement.GetAttribute("maximum"));
 			decimal dValue = Parser.ToDecimal(XmlElement.GetAttribute("value"));
 			decimal dIncrement = Parser.ToDecimal(XmlElement.GetAttribute("increment"));
-			// Parsed outside the try, so a missing or non-integer decimalplaces attribute throws
-			// out of LoadFromXml.
-			int iDecimals = int.Parse(XmlElement.GetAttribute("decimalplaces"));
+			int iDecimals = Parser.ToInt32(XmlElement.GetAttribute("decimalplaces"));
 			try {
 				// Minimum and Maximum must be set before Value, because NumericUpDown throws when
 				// Value lies outside the range. Any exception here is only traced. The handler
