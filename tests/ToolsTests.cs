@@ -271,6 +271,11 @@ namespace com.taldaza.Tests
 					d => numeric = All(d).OfType<Numeric>().FirstOrDefault());
 				Assert.NotNull(numeric);
 
+				// Save As names the new file in the title.
+				string copy = Path.ChangeExtension(new Bin().Save("copy"), ".xml");
+				FileDialog(() => Call(form, "mnuFileSaveAs_Click", null, EventArgs.Empty), copy);
+				Assert.Equal("Template Editor - " + Path.GetFileName(copy), form.Text);
+
 				// View > Tree shows the current templates file; View > Properties the active window's properties.
 				Call(_program.FormMain, "mnuViewTree_Click", null, EventArgs.Empty);
 				FormTree formTree = _program.Child<FormTree>();
@@ -282,7 +287,7 @@ namespace com.taldaza.Tests
 			}
 			finally
 			{
-				form.Close();
+				form.Dispose();
 			}
 		}
 

@@ -89,9 +89,7 @@ namespace com.taldaza.Wizard.Forms
 
 		private void SetTitle()
 		{
-			// Appends to the current title, so each successful Save As adds another " - name"
-			// suffix rather than replacing the previous one.
-			this.Text += " - " + new FileInfo(filename).Name;
+			this.Text = "Template Editor - " + new FileInfo(filename).Name;
 		}
 
 		private void LoadForm()
