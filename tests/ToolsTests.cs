@@ -119,6 +119,13 @@ namespace com.taldaza.Tests
 					Assert.Equal(Color.White.ToArgb(), b.GetPixel(100, 50).ToArgb());
 					Assert.Equal(Color.White.ToArgb(), b.GetPixel(67, 37).ToArgb());
 				}
+				// Saved in the format its extension names, in either case and in the long forms too.
+				foreach (string extension in new[] { ".jpeg", ".JPG", ".tiff" })
+				{
+					FileDialog(viewer.SaveImage, Path.ChangeExtension(saved, extension));
+					using (Image image = Image.FromFile(Path.ChangeExtension(saved, extension)))
+						Assert.Equal(extension == ".tiff" ? System.Drawing.Imaging.ImageFormat.Tiff : System.Drawing.Imaging.ImageFormat.Jpeg, image.RawFormat);
+				}
 			}
 			finally
 			{
@@ -235,11 +242,39 @@ namespace com.taldaza.Tests
 				System.Windows.Forms.ListView findings = Field<System.Windows.Forms.ListView>(validate, "listFindings");
 				Assert.Equal("Total number of errors found: 0", findings.Items[findings.Items.Count - 1].SubItems[3].Text);
 				validate.Close();
+				// Validation leaves the file free: saved again, it is whole.
+				Call(form, "mnuFileSave_Click", null, EventArgs.Empty);
+				Assert.Contains("name=\"High jump\"", File.ReadAllText(path));
 
+				// The wizard's analysis carries the templates file's report; the template is left as it was.
+				string protocol = ((TreeNodeXmlElement)tree.Nodes[0].Nodes[1]).XmlElement.OuterXml;
 				Call(form, "RunWizard", null, EventArgs.Empty);
 				FormWizard wizard = _program.Child<FormWizard>();
+				Assert.Contains("template=\"report.xml\"", File.ReadAllText(Field<string>(wizard, "filename")));
+				Assert.Equal(protocol, ((TreeNodeXmlElement)tree.Nodes[0].Nodes[1]).XmlElement.OuterXml);
+				Assert.False(form.IsDirty);
 				Assert.EndsWith("/DORTEBEXWizard.chm::/gui/FormWizard.html", Help(() => Call(wizard, "cmdHelp_Click", null, EventArgs.Empty)));
-				wizard.Close();
+				// Closed through its window, as when shown (Mono then disposes it twice): no error.
+				Exception error = null;
+				System.Threading.ThreadExceptionEventHandler caught = (s, e) => error = e.Exception;
+				Application.ThreadException += caught;
+				try { wizard.Handle.ToString(); Call(wizard, "cmdClose_Click", null, EventArgs.Empty); }
+				finally { Application.ThreadException -= caught; }
+				Assert.Null(error);
+				Assert.True(wizard.IsDisposed);
+
+				// A numeric input added to the subject group from the tree's toolbar opens in the element editor.
+				tree.SelectedNode = tree.Nodes[0].Nodes[1].Nodes.OfType<TreeNodeXmlElement>().First(n => n.XmlElement.LocalName == "input-group");
+				ToolBar buttons = Field<ToolBar>(Field<ToolBarTree>(form, "toolBarTree1"), "toolBar1");
+				Numeric numeric = null;
+				_program.WithDialog<FormEdit>(() => Call(buttons, "OnButtonClick", new ToolBarButtonClickEventArgs(buttons.Buttons.Cast<ToolBarButton>().First(b => (string)b.Tag == "input-numeric"))),
+					d => numeric = All(d).OfType<Numeric>().FirstOrDefault());
+				Assert.NotNull(numeric);
+
+				// Save As names the new file in the title.
+				string copy = Path.ChangeExtension(new Bin().Save("copy"), ".xml");
+				FileDialog(() => Call(form, "mnuFileSaveAs_Click", null, EventArgs.Empty), copy);
+				Assert.Equal("Template Editor - " + Path.GetFileName(copy), form.Text);
 
 				// View > Tree shows the current templates file; View > Properties the active window's properties.
 				Call(_program.FormMain, "mnuViewTree_Click", null, EventArgs.Empty);
@@ -252,7 +287,7 @@ namespace com.taldaza.Tests
 			}
 			finally
 			{
-				form.Close();
+				form.Dispose();
 			}
 		}
 
