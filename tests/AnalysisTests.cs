@@ -364,6 +364,9 @@ namespace com.taldaza.Tests
 			text.Focus();
 			text.Text = "Jumps higher than the norm";
 			next.Focus();
+			// The group's number, picked as a step, shows its box under its label.
+			Field<NumericUpDown>(Step<Numeric>(wizard), "numValue").Value = 72;
+			Assert.Equal(new[] { "Weight", "" }, Field<Control>(wizard, "panelPreview").Controls.Cast<Control>().Select(c => c is Numeric ? "" : c.Text));
 			Call(wizard, "mnuFileSave_Click");
 			wizard.Dispose();
 
@@ -375,6 +378,7 @@ namespace com.taldaza.Tests
 			sheet = All(Step<EditSpreadSheet>(wizard)).OfType<DataGridView>().Single();
 			Assert.Equal(new object[] { "5", "15" }, new[] { sheet[0, 0].Value, sheet[1, 0].Value });
 			Assert.Equal("Jumps higher than the norm", Field<TextBox>(Step<EditInterpretation>(wizard), "txtInterpretation").Text);
+			Assert.Equal(72, Field<NumericUpDown>(Step<Numeric>(wizard), "numValue").Value);
 			wizard.Dispose();
 		}
 

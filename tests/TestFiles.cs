@@ -89,11 +89,11 @@ namespace com.taldaza.Tests
 			return b.Save("trial.cf");
 		}
 
-		/// <summary>.3d file: 2 (or `points`) points x 3 frames, optionally with the extended block (positions, velocities, accelerations).</summary>
-		public static string Write3d(bool extended, int frames = 3, int points = 2)
+		/// <summary>.3d file: 2 (or `points`) points x 3 (or `written`) frames, its header counting `frames`, optionally with the extended block (positions, velocities, accelerations).</summary>
+		public static string Write3d(bool extended, int frames = 3, int points = 2, int written = 3)
 		{
 			Bin b = new Bin().At(8).S(3).At(24).S(points, frames).F(0, 2, -1, 1, 0, 0);
-			for (int f = 0; f < 3; f++)
+			for (int f = 0; f < written; f++)
 			{
 				b.S(0, 1000 + 20 * f);
 				for (int p = 0; p < points; p++) b.F(f, p, 0, 0).S(0);

@@ -310,6 +310,112 @@ namespace com.taldaza.Tests
 			renderer.Close();
 		}
 
+		/// <summary>The frames of the events, in frame order.</summary>
+		static int[] Sorted(System.Collections.IEnumerable frames)
+		{
+			return System.Linq.Enumerable.ToArray(System.Linq.Enumerable.OrderBy(System.Linq.Enumerable.Cast<int>(frames), f => f));
+		}
+
+		[Fact]
+		public void TheListTheTimelinesAndThePlayerEditOneSetOfEventsThatTheWizardSaves()
+		{
+			// A 25 frame .3d with its body model, its camera's view and video, opened as a new analysis in the wizard.
+			string video = WriteVideo();
+			string d3 = Path.Combine(Path.GetDirectoryName(video), "hop.3d");
+			File.Move(MotionFiles.Write3d(false, 25, 3, 25), d3);
+			File.Move(MotionFiles.WriteCf(3), Path.ChangeExtension(d3, ".cf"));
+			File.Move(MotionFiles.WriteView(900), Path.ChangeExtension(d3, ".1t"));
+			File.Move(video, Path.Combine(Path.GetDirectoryName(d3), "trial.cam1.avi"));
+			FormWizard wizard = null;
+			FileSelectorKinematics step = null;
+			System.Windows.Forms.TabControl tabs = null;
+			EditEvents edit = null;
+			System.Windows.Forms.ListView list = null;
+			AlphaSlider timeline = null;
+			System.Xml.XmlElement k = null;
+			// Its 3-D step's Quick Events tab: the list and the slider's timeline.
+			System.Action open = () =>
+			{
+				wizard = _program.Child<FormWizard>();
+				Load(wizard);
+				step = null;
+				for (int i = 1; step == null && i < 10; i++)
+				{
+					wizard.GoToStep(i);
+					step = Find<FileSelectorKinematics>(Field<Control>(wizard, "panelPreview"));
+				}
+				Realize(step);
+				tabs = Field<System.Windows.Forms.TabControl>(step, "tabsMain");
+				tabs.SelectedIndex = 0;
+				tabs.SelectedIndex = 3;
+				edit = Field<EditEvents>(step, "ctrlEvents");
+				list = Field<ListViewIcons>(edit, "lviEvents").ListView;
+				timeline = Field<AlphaSlider>(edit, "alphaslider");
+				k = (System.Xml.XmlElement)Field<XmlDocAnalysis>(wizard, "xmlAnalysis").DocumentElement.SelectSingleNode("*[local-name()='dortebex3d']");
+			};
+			Global.WindowManager.NewAnalysis(d3);
+			open();
+			Action<int[]> held = frames =>
+			{
+				Assert.Equal(frames, Sorted(System.Linq.Enumerable.Select(System.Linq.Enumerable.Cast<System.Windows.Forms.ListViewItem>(list.Items), i => int.Parse(i.SubItems[6].Text))));
+				Assert.Equal(frames, Sorted(Frames(timeline.EventCollection)));
+				Assert.Equal(frames, Sorted(System.Linq.Enumerable.Select(SavedEvents(k), e => (int)e[0])));
+			};
+			// The list's Add, twice, each edited to its frame.
+			foreach (int frame in new[] { 6, 18 })
+			{
+				Field<MenuItem>(edit, "mnuEventAdd").PerformClick();
+				foreach (System.Windows.Forms.ListViewItem item in list.Items) item.Selected = item.SubItems[6].Text == "0";
+				_program.WithDialog<FormEdit>(() => Field<MenuItem>(edit, "mnuEventEdit").PerformClick(),
+					dialog => Field<com.taldaza.Wizard.Controls.NumericUpDown>(Find<EditEvent>(dialog), "numFrame").Value = frame, DialogResult.OK);
+			}
+			held(new[] { 6, 18 });
+			// The slider's Add at frame 10.
+			timeline.Value = 10;
+			ClickButton(timeline, "cmdAddEvent");
+			held(new[] { 6, 10, 18 });
+			// Its event dragged on the timeline to frame 12.
+			EditEventsTimeline marks = Field<EditEventsTimeline>(timeline, "editEventsTimeline");
+			foreach (string mouse in new[] { "OnMouseDown", "OnMouseMove", "OnMouseUp" })
+				Call(marks, mouse, new MouseEventArgs(MouseButtons.Left, 1, (int)Call(marks, "FrameToX", mouse == "OnMouseDown" ? 10 : 12), 5, 0));
+			held(new[] { 6, 12, 18 });
+			// The 3-D tools' View, opened and closed, keeps them all.
+			ClickButton(Field<ToolbarDortebex3d>(step, "tbKinematicTools"), "cmdView");
+			_program.Child<FormView>().Close();
+			held(new[] { 6, 12, 18 });
+			// Capture videos > Play...: Repeat every 8, then Spread 3.
+			tabs.SelectedIndex = 0;
+			CaptureVideos videos = Field<CaptureVideos>(step, "ctrlCaptureVideos");
+			Field<System.Windows.Forms.ListView>(videos, "listVideosActivity").Items[0].Selected = true;
+			Field<MenuItem>(videos, "mnuActivityPlay").PerformClick();
+			FormAudioVideoPlayer player = _program.Child<FormAudioVideoPlayer>();
+			EditEventSource source = Find<EditEventSource>(player);
+			Field<DropDownListEnum>(source, "ddlEventSource").SetValue(EventSource.Repeat);
+			Field<com.taldaza.Wizard.Controls.NumericUpDown>(source, "numCount").Value = 8;
+			ClickButton(source, "cmdAddEvents");
+			held(new[] { 0, 8, 16, 24 });
+			Field<DropDownListEnum>(source, "ddlEventSource").SetValue(EventSource.Spread);
+			Field<com.taldaza.Wizard.Controls.NumericUpDown>(source, "numCount").Value = 3;
+			ClickButton(source, "cmdAddEvents");
+			player.Close();
+			tabs.SelectedIndex = 3;
+			held(new[] { 0, 12, 24 });
+			// The list's Remove, and the wizard's Save writes exactly the events held.
+			foreach (System.Windows.Forms.ListViewItem item in list.Items) item.Selected = item.SubItems[6].Text == "12";
+			Field<MenuItem>(edit, "mnuEventRemove").PerformClick();
+			held(new[] { 0, 24 });
+			Call(wizard, "mnuFileSave_Click", wizard, EventArgs.Empty);
+			Assert.Equal(new[] { new[] { 0, 0.0 }, new[] { 24, 0.4608 } }, SavedEvents((System.Xml.XmlElement)new XmlDoc(Path.ChangeExtension(d3, ".awe")).DocumentElement.SelectSingleNode("*[local-name()='dortebex3d']")));
+			// One more on the slider, and the analysis closed unsaved: opened again, it holds the events it saved.
+			timeline.Value = 5;
+			ClickButton(timeline, "cmdAddEvent");
+			wizard.Dispose();
+			Global.WindowManager.OpenFileAnalysis(Path.ChangeExtension(d3, ".awe"));
+			open();
+			held(new[] { 0, 24 });
+			wizard.Dispose();
+		}
+
 		[Fact]
 		public void EventRangeAndGeneratedEventsKeepTheirRules()
 		{

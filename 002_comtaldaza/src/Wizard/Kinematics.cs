@@ -130,6 +130,9 @@ namespace com.taldaza.Wizard
 
 
 		EventCollection _eventcollection = new EventCollection();
+		// The p:dortebex3d element whose events the collection holds, and whether they are loading.
+		XmlElement _xmlEvents;
+		bool _loadingEvents;
 		public EventCollection EventCollection
 		{
 			get { return _eventcollection; }
@@ -335,6 +338,9 @@ namespace com.taldaza.Wizard
 		public Kinematics(string uri)
 		{
 			base.Key = uri;
+			// Events changed in a list, on a slider or by an event source are written into the
+			// analysis at once, so they are one set wherever they are shown.
+			EventCollection.CollectionChanged += new CollectionChangedEventHandler(OnEventCollectionChanged);
 			// Only .3d URIs load data. Any other key leaves an empty instance whose collections
 			// and file objects are still empty.
 			if (!IsValidFileUri(uri))
@@ -521,18 +527,35 @@ namespace com.taldaza.Wizard
 
 		private void LoadEventCollectionFromXml(XmlElement xmlKinematics)
 		{
-			// Each collection loads only while it is empty, so repeated LoadFromXml calls do not
-			// duplicate items.
-			if (this.EventCollection.Count > 0)
+			// The events load once for each element, so repeated LoadFromXml calls do not duplicate
+			// them; another analysis of the same file gets its own events. A listener that asks for
+			// the kinematics while they load gets the events as far as they are loaded.
+			if (_loadingEvents || xmlKinematics == _xmlEvents)
 				return;
-			XPathNodeIterator xpni = XmlProcessor.GetXPathNodeIterator(xmlKinematics, "child::p:event");
-			while (xpni.MoveNext())
+			_xmlEvents = xmlKinematics;
+			_loadingEvents = true;
+			try
 			{
-				XmlElement xmlEvent = XmlProcessor.GetCurrentElement(xpni);
-				Event ev = new Event(xmlEvent);
-				ev.Kinematics = this;
-				Add(ev);
+				this.EventCollection.Clear();
+				XPathNodeIterator xpni = XmlProcessor.GetXPathNodeIterator(xmlKinematics, "child::p:event");
+				while (xpni.MoveNext())
+				{
+					XmlElement xmlEvent = XmlProcessor.GetCurrentElement(xpni);
+					Event ev = new Event(xmlEvent);
+					ev.Kinematics = this;
+					Add(ev);
+				}
 			}
+			finally
+			{
+				_loadingEvents = false;
+			}
+		}
+
+		private void OnEventCollectionChanged(object sender, CollectionEventArgs e)
+		{
+			if (_xmlEvents != null && !_loadingEvents)
+				SaveCollectionsToXml();
 		}
 		
 		private void LoadPictureCollectionFromXml(XmlElement xmlKinematics)
@@ -608,7 +631,7 @@ namespace com.taldaza.Wizard
 		/// </summary>
 		private void SaveCollectionsToXml()
 		{
-			XmlElement xmlKinematics = XmlProcessor.SelectSingleElement(base.XmlElement, "ancestor-or-self::p:dortebex3d");
+			XmlElement xmlKinematics = _xmlEvents;
 			ArrayList xmlEvents = new ArrayList();
 			XPathNodeIterator xpni = XmlProcessor.GetXPathNodeIterator(xmlKinematics, "child::p:event");
 			while (xpni.MoveNext())

@@ -90,6 +90,9 @@ namespace com.taldaza.Wizard.Controls
 			// UpdateEvent runs first so the control is marked dirty before the event is saved.
 			UpdateEvent();
 			ev.Save();		
+			// The kinematics' events are put in frame order again, and the lists and timelines
+			// that show them are told.
+			ev.Kinematics.EventCollection.Sort();
 		}
 		#endregion
 		#region IControlFilter Members

@@ -152,6 +152,9 @@ namespace com.taldaza.Wizard.Controls
 			alphaslider.Alpha=Global.Alpha;
 			alphaslider.XmlElement=xmlKinematics;
 			alphaslider.FrameCount=Kinematics.GetKinematics(xmlKinematics).FrameCount;
+			// The list follows the kinematics' events, wherever they are added, edited or removed.
+			alphaslider.EventCollection.CollectionChanged-=new CollectionChangedEventHandler(OnCollectionChanged);
+			alphaslider.EventCollection.CollectionChanged+=new CollectionChangedEventHandler(OnCollectionChanged);
 			RefreshThumbnails();
 		}
 		public void SaveToXml()
@@ -213,10 +216,9 @@ namespace com.taldaza.Wizard.Controls
 				// Get xml stuff
 				XmlElement xmlEvent=(XmlElement)((IHasXmlNode)xNodes.Current).GetNode();
 
-				// Construct DORTEBEX event
-				Event ev=new Event(xmlEvent);
+				// The kinematics' own event
+				Event ev=Event.Get(xmlEvent);
 				ev.Kinematics=Kinematics.GetKinematics(xmlKinematics);
-				ev.Refresh();
 
 				// Create a listview item and configure
 				ListViewItem lvi=new ListViewItem(ev.Description);
@@ -254,6 +256,8 @@ namespace com.taldaza.Wizard.Controls
 
 		protected override void Dispose( bool disposing )
 		{
+			if( disposing )
+				alphaslider.EventCollection.CollectionChanged-=new CollectionChangedEventHandler(OnCollectionChanged);
 			if( disposing && components != null  )
 				components.Dispose();
 
@@ -418,14 +422,8 @@ namespace com.taldaza.Wizard.Controls
 		{
 			if(xmlElement==null) return;
 
-			// create a new element
-			XmlElement xmlEvent=XmlProcessor.CreateElement(xmlKinematics,"p:event");
-			Event ev=new Event(xmlEvent);
-			ev.Save();
-			xmlKinematics.AppendChild(xmlEvent);
-
-			// refresh the thumbnails
-			EventsChanged(null,null);
+			// create a new event of the kinematics; the list refreshes as their events change
+			Event.Create(Kinematics.GetKinematics(xmlKinematics),0);
 		}
 		private void EditEvent(object sender, System.EventArgs e)
 		{
@@ -434,11 +432,8 @@ namespace com.taldaza.Wizard.Controls
 			ListViewItem lvi=(ListViewItem)this.lviEvents.ListView.SelectedItems[0];
 			XmlElement xmlEvent=lvi.XmlElement;
 
-			DialogResult dr=ControlManager.EditElement(xmlEvent);
-			// The list is rebuilt only when the dialog returns OK. A cancelled edit leaves the
-			// list untouched.
-			if(dr==DialogResult.OK)
-				EventsChanged(null,null);
+			// The list is rebuilt as the editor saves the event.
+			ControlManager.EditElement(xmlEvent);
 		}
 		private void RemoveEvent(object sender, System.EventArgs e)
 		{
@@ -456,12 +451,9 @@ namespace com.taldaza.Wizard.Controls
 				return;
 			}
 			
-			// Can remove element now
+			// Can remove the event now: from the kinematics, which rebuilds the list
 			xmlEvent.ParentNode.RemoveChild(xmlEvent);
-
-			// EventsChanged always has DORTEBEXEditEvents_EventsChanged attached by the constructor,
-			// so raising it rebuilds the list from the XML.
-			EventsChanged(null,null);
+			alphaslider.EventCollection.Remove((Event)lvi.Tag);
 		}
     private void DORTEBEXEditEvents_EventsChanged(object sender, System.EventArgs e)
     {
@@ -486,6 +478,10 @@ namespace com.taldaza.Wizard.Controls
 			// Moves the slider to the selected event's frame.
 			alphaslider.Value=e.Event.Frame;
 		}
+    private void OnCollectionChanged(object sender, CollectionEventArgs e)
+    {
+      EventsChanged(this,e);
+    }
     private void ListViewRefreshed(object sender, System.EventArgs e)
     {
 			RefreshThumbnails();

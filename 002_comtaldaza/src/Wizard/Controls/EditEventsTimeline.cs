@@ -361,6 +361,9 @@ public partial class EditEventsTimeline : BaseControl
 
     protected override void OnMouseUp(MouseEventArgs e)
     {
+        // A dragged event is put in frame order, and the lists and the analysis are told.
+        if (_event != null)
+            EventCollection.Sort();
         _event = null;
         Cursor = Cursors.Default;
 

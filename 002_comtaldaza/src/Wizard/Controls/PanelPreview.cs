@@ -73,6 +73,10 @@ namespace com.taldaza.Wizard.Controls
 					AddLabel(xmlElement);
 					AddControl(new TextBoxMemo(xmlElement));
 					break;
+				case "input-numeric":
+					AddLabel(xmlElement);
+					AddControl(new Numeric(xmlElement));
+					break;
 				case "input-text":
 					AddLabel(xmlElement);
 					AddControl(new TextBox(xmlElement));
