@@ -26,8 +26,8 @@ namespace com.taldaza.Wizard.Forms
 		}
 
 		/// <summary>
-		/// The view and its kinematics (with the events added on the slider or by the player) are
-		/// written back into the analysis as the window closes, as FormEdit writes its editors.
+		/// The view and its kinematics are written back into the analysis as the window closes, as
+		/// FormEdit writes its editors (the events are written as they change).
 		/// </summary>
 		protected override void OnClosing(System.ComponentModel.CancelEventArgs e)
 		{
