@@ -224,6 +224,12 @@ namespace com.taldaza.Tests
 			Assert.Equal(new[] { "Position - X", "Position - Y", "Position - Z", "Position - Magnitude" }, plot.GraphPane.CurveList.Select(c => c.Label.Text));
 			Assert.Equal(new[] { 10.0, 11, 12 }, Ys(plot.GraphPane.CurveList[0]));
 			Assert.True(plot.GraphPane.Legend.IsVisible);
+			// The step opened again shows its Quick Chart tab, with the clue charted.
+			step.Dispose();
+			step = new FileSelectorKinematics(elem);
+			Realize(step);
+			Assert.Equal(new[] { 1.0, 1, 1 }, Ys(Assert.Single(Field<Chart>(Field<ChartQuick>(step, "quickChart"), "plot").GraphPane.CurveList)));
+			tools = Field<ToolbarDortebex3d>(step, "tbKinematicTools");
 
 			// The clue's editor charts it.
 			EditClue editor = new EditClue(clue);

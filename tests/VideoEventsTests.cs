@@ -346,8 +346,6 @@ namespace com.taldaza.Tests
 				}
 				Realize(step);
 				tabs = Field<System.Windows.Forms.TabControl>(step, "tabsMain");
-				tabs.SelectedIndex = 0;
-				tabs.SelectedIndex = 3;
 				edit = Field<EditEvents>(step, "ctrlEvents");
 				list = Field<ListViewIcons>(edit, "lviEvents").ListView;
 				timeline = Field<AlphaSlider>(edit, "alphaslider");
@@ -355,20 +353,23 @@ namespace com.taldaza.Tests
 			};
 			Global.WindowManager.NewAnalysis(d3);
 			open();
+			tabs.SelectedIndex = 3;
 			Action<int[]> held = frames =>
 			{
 				Assert.Equal(frames, Sorted(System.Linq.Enumerable.Select(System.Linq.Enumerable.Cast<System.Windows.Forms.ListViewItem>(list.Items), i => int.Parse(i.SubItems[6].Text))));
 				Assert.Equal(frames, Sorted(Frames(timeline.EventCollection)));
 				Assert.Equal(frames, Sorted(System.Linq.Enumerable.Select(SavedEvents(k), e => (int)e[0])));
 			};
-			// The list's Add, twice, each edited to its frame.
+			// The list's Add, twice, each edited to its frame; the editor opens again at the size it was left at.
+			System.Collections.Generic.List<Size> sizes = new System.Collections.Generic.List<Size>();
 			foreach (int frame in new[] { 6, 18 })
 			{
 				Field<MenuItem>(edit, "mnuEventAdd").PerformClick();
 				foreach (System.Windows.Forms.ListViewItem item in list.Items) item.Selected = item.SubItems[6].Text == "0";
 				_program.WithDialog<FormEdit>(() => Field<MenuItem>(edit, "mnuEventEdit").PerformClick(),
-					dialog => Field<com.taldaza.Wizard.Controls.NumericUpDown>(Find<EditEvent>(dialog), "numFrame").Value = frame, DialogResult.OK);
+					dialog => { sizes.Add(dialog.Size); Field<com.taldaza.Wizard.Controls.NumericUpDown>(Find<EditEvent>(dialog), "numFrame").Value = frame; }, DialogResult.OK);
 			}
+			Assert.Equal(sizes[0], sizes[1]);
 			held(new[] { 6, 18 });
 			// The slider's Add at frame 10.
 			timeline.Value = 10;
@@ -406,12 +407,13 @@ namespace com.taldaza.Tests
 			held(new[] { 0, 24 });
 			Call(wizard, "mnuFileSave_Click", wizard, EventArgs.Empty);
 			Assert.Equal(new[] { new[] { 0, 0.0 }, new[] { 24, 0.4608 } }, SavedEvents((System.Xml.XmlElement)new XmlDoc(Path.ChangeExtension(d3, ".awe")).DocumentElement.SelectSingleNode("*[local-name()='dortebex3d']")));
-			// One more on the slider, and the analysis closed unsaved: opened again, it holds the events it saved.
+			// One more on the slider, and the analysis closed unsaved: opened again, its Quick Events tab shows the events it saved.
 			timeline.Value = 5;
 			ClickButton(timeline, "cmdAddEvent");
 			wizard.Dispose();
 			Global.WindowManager.OpenFileAnalysis(Path.ChangeExtension(d3, ".awe"));
 			open();
+			Assert.Equal(3, tabs.SelectedIndex);
 			held(new[] { 0, 24 });
 			wizard.Dispose();
 		}

@@ -292,11 +292,16 @@ namespace com.taldaza.Wizard
 					(form.StartPosition == FormStartPosition.Manual))
 			{
 				// Stored values must be integer strings; int.Parse throws on anything else.
-				int width	= int.Parse((String)Global.Registry.GetValue(form.Name + @".Size.Width"	, form.Size.Width.ToString()));
-				int height	= int.Parse((String)Global.Registry.GetValue(form.Name + @".Size.Height"	, form.Size.Height.ToString()));
+				// The stored size already holds the window's font scaling (AutoScaleBaseSize), which is applied
+				// before Load, so the size is restored on Load and the window opens at the size it was left at.
+				form.Load += delegate
+				{
+					int width	= int.Parse((String)Global.Registry.GetValue(form.Name + @".Size.Width"	, form.Size.Width.ToString()));
+					int height	= int.Parse((String)Global.Registry.GetValue(form.Name + @".Size.Height"	, form.Size.Height.ToString()));
+					form.Size = new Size(width, height);
+				};
 				int x		= int.Parse((String)Global.Registry.GetValue(form.Name + @".Location.X"	, form.Location.X.ToString()));
 				int y		= int.Parse((String)Global.Registry.GetValue(form.Name + @".Location.Y"	, form.Location.Y.ToString()));
-				form.Size = new Size(width, height);
 				form.Location = new Point(x, y);
 			}
 		}

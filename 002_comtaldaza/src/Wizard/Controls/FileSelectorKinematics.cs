@@ -150,8 +150,10 @@ namespace com.taldaza.Wizard.Controls
 			// back to the first tab.
 			if ( atts.Equals("") == false ) tabIndex = int.Parse( atts );
 			// Changing the selection here raises SelectedIndexChanged, which writes "status" back
-			// and refreshes the page.
+			// and refreshes the page; before the tab control has a handle it raises nothing, so the
+			// page is refreshed here.
 			tabsMain.SelectedIndex = tabIndex;
+			if ( !tabsMain.IsHandleCreated ) { Refresh(); ManageRenderState(); }
 
 			Cursor = Cursors.Default;
 		}
