@@ -149,11 +149,12 @@ namespace com.taldaza.Wizard.Controls
 					break;
 			}
 		
+			// The list follows the kinematics' events, wherever they are added, edited or removed; the
+			// events of the file shown before are left.
+			alphaslider.EventCollection.CollectionChanged-=new CollectionChangedEventHandler(OnCollectionChanged);
 			alphaslider.Alpha=Global.Alpha;
 			alphaslider.XmlElement=xmlKinematics;
 			alphaslider.FrameCount=Kinematics.GetKinematics(xmlKinematics).FrameCount;
-			// The list follows the kinematics' events, wherever they are added, edited or removed.
-			alphaslider.EventCollection.CollectionChanged-=new CollectionChangedEventHandler(OnCollectionChanged);
 			alphaslider.EventCollection.CollectionChanged+=new CollectionChangedEventHandler(OnCollectionChanged);
 			RefreshThumbnails();
 		}
