@@ -116,6 +116,9 @@ namespace com.taldaza.Common
 		public static ColorLab XYZtoLab(float x, float y, float z)
 		{
 			float fx, fy, fz;
+			x /= M[0,0] + M[0,1] + M[0,2];
+			y /= M[1,0] + M[1,1] + M[1,2];
+			z /= M[2,0] + M[2,1] + M[2,2];
 			if (x > _epsilon) fx = (float)Math.Pow(x, _onethird);
 			else fx = (_kappa * x + 16.0f) / 116.0f;
 			
@@ -156,6 +159,9 @@ namespace com.taldaza.Common
             float  _z = fz*fz*fz;
 			if(_z > _epsilon) z = _z;
 			else z = (116 * fz - 16) / _kappa;
+			x *= M[0,0] + M[0,1] + M[0,2];
+			y *= M[1,0] + M[1,1] + M[1,2];
+			z *= M[2,0] + M[2,1] + M[2,2];
 						
 			return new ColorXYZ(x, y, z);
 		}
