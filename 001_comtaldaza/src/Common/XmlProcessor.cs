@@ -62,11 +62,11 @@ namespace com.taldaza.Common
 		public static string GetAttributeAncestorOrSelf(XmlElement xmlElement,
 			string attribute) 
 		{
-			// The attribute name is inserted into the XPath without escaping. position()=last() in
+			// The attribute name is inserted into the XPath without escaping. position()=1 in
 			// the reverse ancestor axis picks the nearest element, so the value comes from self
 			// first, then the closest ancestor that has a non-empty value.
 			string path = string.Format("ancestor-or-self::*[@{0}!='']" + 
-				"[position()=last()]", attribute);
+				"[position()=1]", attribute);
 			XmlElement dataNode = SelectSingleElement(xmlElement, path);
 			if (dataNode != null)
 				return dataNode.GetAttribute(attribute);
