@@ -51,7 +51,7 @@ namespace com.taldaza.Wizard
 				_parent = value;
 				// Only the first parent assignment creates an element; an object that already has
 				// one keeps it and is not moved under the new parent.
-				if(_xmlElement == null && _parent.XmlElement != null)
+				if(_xmlElement == null && _parent != null && _parent.XmlElement != null)
 				{
 					// The element is created through the parent's element so that it belongs to
 					// the same document and can be appended.
@@ -180,9 +180,9 @@ namespace com.taldaza.Wizard
 		{
 			InitializeComponent();
 			InitializeBusinessObject();
-			// Assigns the field to itself, so the parent argument is ignored and no element is
-			// created here.
-			Parent = _parent;
+			// Keeps the parent argument. No element is created here, since a subclass names its
+			// element only after this constructor has run.
+			_parent = parent;
 		}
 
 		public BusinessObject(XmlElement elem):base()
