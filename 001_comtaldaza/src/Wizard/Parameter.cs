@@ -40,9 +40,9 @@ namespace com.taldaza.Wizard
 			// resolved only then.
 			if(param.Value == 0 & param.Reference != "")
 			{
-				// Searches the whole document for an element named p:param, while this class saves
-				// under p:parameter.
-				string xpath = string.Format("//p:param[@id='{0}']",param.Reference);
+				// Searches the whole document for an element named p:parameter, the name this
+				// class saves under.
+				string xpath = string.Format("//p:parameter[@id='{0}']",param.Reference);
 				XmlElement paramelem = XmlProcessor.SelectSingleElement(elem,xpath);
 				if(paramelem != null)
 				{
