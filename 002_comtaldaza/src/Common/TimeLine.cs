@@ -225,6 +225,7 @@ namespace com.taldaza.Common
 		// interfaces initialization
 		private void InitializeGeneralInterfaces()
 		{
+			CloseInterfaces();
 			Xml2DexClass xml = new Xml2DexClass();
 			timeline = new AMTimelineClass();
 			// Starts from an empty timeline so groups from a previous load are not kept.
