@@ -38,7 +38,7 @@ namespace com.taldaza.Controls {
         ExplorerGroup group = Controls[i] as ExplorerGroup;
         if (group != null) {
           if (i == Controls.Count - 1) {
-            group.Top = this.Top + V_PADDING;
+            group.Top = this.AutoScrollPosition.Y + V_PADDING;
           } else {
             group.Top = this.Controls[i + 1].Bottom + V_PADDING;
           }
