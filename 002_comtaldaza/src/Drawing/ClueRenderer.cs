@@ -212,6 +212,9 @@ namespace com.taldaza.Drawing
 
 		private void RenderText()
 		{
+			if (clue == null) {
+				return;
+			}
 			float value = clue.GetValueSI(com.taldaza.Wizard.Global.Alpha.Frame);
 			string s = String.Format("{0}: {1} {2}", 
 				clue.Description,
