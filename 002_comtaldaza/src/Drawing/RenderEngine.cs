@@ -509,7 +509,13 @@ namespace com.taldaza.Drawing {
             device.BeginScene();
             RenderScene();
             device.EndScene();
-            device.Present();
+            try {
+                device.Present();
+            }
+            catch (Microsoft.DirectX.Direct3D.DeviceLostException e) {
+                Global.Trace(e);
+                lost = true;
+            }
         }
 
         /// <summary>
