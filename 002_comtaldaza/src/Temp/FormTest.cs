@@ -1080,10 +1080,18 @@ namespace com.taldaza.Temp
 			if (openFileDialog.ShowDialog() == DialogResult.OK)
 			{
 				FileVersionInfo info = FileVersionInfo.GetVersionInfo(openFileDialog.FileName);
-				string strVersion = info.FileVersion;
+				string strVersion = info.FileVersion == null ? string.Empty : info.FileVersion;
 				strVersion = strVersion.Replace(" ",string.Empty);
 				strVersion = strVersion.Replace(",",".");
-				Version version = new Version(strVersion);
+				Version version;
+				try
+				{
+					version = new Version(strVersion);
+				}
+				catch (Exception)
+				{
+					version = new Version(info.FileMajorPart, info.FileMinorPart, info.FileBuildPart, info.FilePrivatePart);
+				}
 
 				Global.ShowMessage(string.Format("File: {0}, version: {1}",openFileDialog.FileName,version.ToString()));
 			}
