@@ -301,6 +301,10 @@ namespace com.taldaza.Wizard
 
 		public void Play()
 		{
+			if(this.PlayState == Common.PlayState.Playing)
+			{
+				return;
+			}
 			// Must run before the state becomes Play. Otherwise Value would use a stale startValue
 			// and jump.
 			this.startValue = this.CurrentValue;  // Sets the startValue so it is in sync with the current time.
