@@ -821,11 +821,11 @@ namespace com.taldaza.Wizard
 
 		public LinePlot GetLinePlotSI()
 		{
-			float[] seq = GetTimeSequenceSI();
+			float[] seq = (float[])GetTimeSequenceSI().Clone();
 			for (int i=0; i<seq.Length; i++)
 			{
-				// NaN entries are replaced by zero in the cached SI array itself, so later
-				// GetValueSI calls and normalization also see zero there.
+				// NaN entries are replaced by zero in a copy, so the cached SI array used by
+				// GetValueSI and normalization keeps them as missing.
 				if (float.IsNaN(seq[i])) seq[i] = 0;
 			}
 			LinePlot lp = new LinePlot(new ArrayAdapter(this.Kinematics.Time, seq));
