@@ -93,9 +93,12 @@ namespace com.taldaza.Wizard.Controls {
             get { return this.alpha; }
             set {
                 if (value == null) return;
+                if (this.alpha != null) {
+                    this.alpha.PlayStateChanged -= new com.taldaza.Wizard.PlayStateChangedEventHandler(this.OnPlayStateChanged);
+                    this.alpha.AlphaChanged -= new com.taldaza.Wizard.AlphaChangedEventHandler(this.OnAlphaChanged);
+                }
                 this.alpha = value;
-                // Each assignment adds new handlers, so assigning the same Alpha twice makes each
-                // event reach this control twice.
+                // Handlers are removed from the previous Alpha before they are added to the new one.
                 this.alpha.PlayStateChanged += new com.taldaza.Wizard.PlayStateChangedEventHandler(this.OnPlayStateChanged);
                 this.alpha.AlphaChanged += new com.taldaza.Wizard.AlphaChangedEventHandler(this.OnAlphaChanged);
                 // Setting the box raises numSpeed_ValueChanged, which writes the same speed back
@@ -488,6 +491,11 @@ namespace com.taldaza.Wizard.Controls {
             {
                 components.Dispose();
             }
+            if (disposing && (this.alpha != null))
+            {
+                this.alpha.PlayStateChanged -= new com.taldaza.Wizard.PlayStateChangedEventHandler(this.OnPlayStateChanged);
+                this.alpha.AlphaChanged -= new com.taldaza.Wizard.AlphaChangedEventHandler(this.OnAlphaChanged);
+            }
             base.Dispose(disposing);
         }
 
@@ -837,8 +845,9 @@ namespace com.taldaza.Wizard.Controls {
         /// Raised when the slider is scrolled.
         /// </summary>
         private void slider_Scroll(object sender, System.EventArgs e) {
-            // The TrackBar has already moved on scroll, so only Alpha needs the new fraction. The
-            // timeline marker is not updated here.
+            // The TrackBar has already moved on scroll, so the timeline marker and Alpha follow
+            // its new position.
+            this.editEventsTimeline.Value = this.slider.Value;
             alpha.Value = this.Fraction;
         }
         /// <summary>
