@@ -104,6 +104,7 @@ namespace com.taldaza.Wizard.Controls
 						LinearGradientMode.Horizontal);
 
 					e.Graphics.FillRectangle(mybrush,ClientRectangle);
+					mybrush.Dispose();
 				}
 			}
 		}
