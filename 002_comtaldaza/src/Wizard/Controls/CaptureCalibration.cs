@@ -71,7 +71,7 @@ namespace com.taldaza.Wizard.Controls
 
 			// Runs before the ValueChanged handler is attached on the next line, so loading the
 			// stored duration does not write back into kin.
-			this.numDuration.Value = System.Convert.ToDecimal(this.kin.DurationCalibration);
+			this.numDuration.Value = Math.Max(this.numDuration.Minimum, Math.Min(this.numDuration.Maximum, System.Convert.ToDecimal(this.kin.DurationCalibration)));
 			// Each LoadFromXml call adds another subscription, so setting XmlElement twice makes
 			// one change write to kin twice.
 			this.numDuration.ValueChanged += new System.EventHandler(this.numDuration_ValueChanged);
