@@ -59,6 +59,14 @@ namespace com.taldaza.Wizard.Controls
 			// Initialize directshow filters
 			filters = new Filters();
 
+			// Detach handlers from a previous initialization so refreshing neither doubles them
+			// nor rebuilds the capture while the lists are refilled.
+			ddlAudioInputDevices.SelectedIndexChanged -= new EventHandler(OnDeviceChanged);
+			ddlVideoInputDevices.SelectedIndexChanged -= new EventHandler(OnDeviceChanged);
+			ddlVideoCompressors.SelectedIndexChanged  -= new EventHandler(OnCompressorChanged);
+			ddlAudioCompressors.SelectedIndexChanged  -= new EventHandler(OnCompressorChanged);
+			ddlAudioSources.SelectedIndexChanged      -= new EventHandler(OnAudioSourceChanged);
+
 			InitializeVideoDevices();
 			InitializeVideoCompressors();
 			InitializeAudioDevices();
@@ -988,7 +996,7 @@ namespace com.taldaza.Wizard.Controls
 
 			// Get video and audio device
 			Filter vidDevice = filters.VideoInputDevices[ddlVideoInputDevices.SelectedIndex];
-			Filter audDevice = filters.AudioInputDevices[ddlAudioInputDevices.SelectedIndex];
+			Filter audDevice = (ddlAudioInputDevices.SelectedIndex >= 0) ? filters.AudioInputDevices[ddlAudioInputDevices.SelectedIndex] : null;
 
 			// Now create capture based on these devices
 			if ((vidDevice != null) || (audDevice != null))
@@ -997,6 +1005,14 @@ namespace com.taldaza.Wizard.Controls
 				capture = new com.DORTEBEX.DirectShow.Capture.Capture(vidDevice, audDevice);
 				capture.PreviewWindow = panelPreview;
 				capture.CaptureComplete += new EventHandler(OnCaptureComplete);
+
+				// Apply the compressors currently chosen to the new capture
+				if (ddlVideoCompressors.SelectedIndex >= 0) capture.VideoCompressor = filters.VideoCompressors[ddlVideoCompressors.SelectedIndex];
+				if (ddlAudioCompressors.SelectedIndex >= 0) capture.AudioCompressor = filters.AudioCompressors[ddlAudioCompressors.SelectedIndex];
+
+				// Refill the lists that depend on the capture
+				InitializePropertyPages();
+				InitializeAudioSources();
 			}
 
 			// Save settings to registry
