@@ -145,10 +145,10 @@ namespace com.taldaza.Wizard.Controls
 					FileInfo info = new FileInfo(filename);
 
 					// Thumbnails are cached beside the video, e.g. "run.avi" becomes
-					// "run.frame0.240x180.jpg". Replace swaps every occurrence of the extension
-					// text, so it must not also appear earlier in the path. Changing width or
+					// "run.frame0.240x180.jpg". Only the final extension of the file name is
+					// swapped, or appended if there is none. Changing width or
 					// height yields a new cache name rather than reusing an old size.
-					string framename = info.FullName.Replace(info.Extension, string.Format(".frame{0}.{1}x{2}.jpg", 0, width, height));
+					string framename = Path.ChangeExtension(info.FullName, string.Format(".frame{0}.{1}x{2}.jpg", 0, width, height));
 					try
 					{
 						// The first frame is decoded only when no cached JPEG exists; later
