@@ -11,6 +11,7 @@ namespace com.taldaza.Wizard.Controls
 
 		public DropDownListLineWidth()
 		{
+			InitializeComponent();
 			// Entries run from "1" to "30", so the width is the selected index plus one.
 			for ( int i = 1; i <= 30; i++ )
 			{
