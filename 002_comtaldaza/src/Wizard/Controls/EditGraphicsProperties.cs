@@ -575,7 +575,7 @@ namespace com.taldaza.Wizard.Controls
 		{
 			// Reports the collapse to listeners, then relays out so the new height is applied.
 			NotifyPropertyChanged(sender, new PropertyChangedEventArgs("Collapsed"));
-			OnLayout(new LayoutEventArgs(this, "Height"));
+			SetState();
 		}
 
 		private void urlFont_LinkClicked(object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e)
