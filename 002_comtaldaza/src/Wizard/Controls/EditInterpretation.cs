@@ -63,6 +63,7 @@ namespace com.taldaza.Wizard.Controls {
 				txtInterpretation.XmlElement = interpretation.XmlElement;
 				// Each item's Tag holds its Test, because lvTests_SelectedIndexChanged casts Tag
 				// back to Wizard.Test.
+				lvTests.Items.Clear();
 				foreach (Wizard.Test test in interpretation.TestCollection) {
 					com.taldaza.Wizard.Controls.ListViewItem item = new com.taldaza.Wizard.Controls.ListViewItem(test.ToString());
 						item.Tag = test;
