@@ -20,11 +20,18 @@ namespace com.taldaza.Wizard.Controls {
 			get { 
 				return _value;
 			} 
-			// Does not update the numeric fields. The next edit in any field overwrites X, Y and Z
-			// from them.
+			// Updates the numeric fields first, so the next edit in any field starts from the
+			// assigned point.
 			set { 
+				numX.Value = ToField(numX, value.X);
+				numY.Value = ToField(numY, value.Y);
+				numZ.Value = ToField(numZ, value.Z);
 				_value = value;
 			}
+		}
+
+		private static decimal ToField(NumericUpDown num, float v) {
+			return Math.Min(num.Maximum, Math.Max(num.Minimum, (decimal)v));
 		}
 
 		/// <summary>
