@@ -85,6 +85,7 @@ namespace com.taldaza.Wizard.Controls
 			// Any constructing code goes here
 			//
 			InitializeControls();
+			LoadElement(xmlDortebex3d);
 		}
 
 		#endregion
