@@ -157,6 +157,11 @@ namespace com.taldaza.Wizard.Controls
 				Global.ShowMessage("Please select desired report template...");
 				return;
 			}
+			if (ddlLayout.SelectedItem == null || ddlStyle.SelectedItem == null)
+			{
+				Global.ShowMessage("Please select desired report layout and style...");
+				return;
+			}
 
 			// One button both starts and cancels. A click while Idle starts a run, a click while
 			// Running asks for cancellation, and a click while Canceled does nothing because
@@ -228,6 +233,15 @@ namespace com.taldaza.Wizard.Controls
 		}
 		private void ReportFinishedCallback(IAsyncResult ar)
 		{
+			try
+			{
+				((DelegateGeneral) ar.AsyncState).EndInvoke(ar);
+			}
+			catch (Exception ex)
+			{
+				Global.Trace(ex);
+				state = ProcessingState.Canceled;
+			}
 			ShowReports();
 		}
 		private void ShowReports()
