@@ -174,6 +174,7 @@ namespace com.taldaza.Wizard.Controls
 			// Fix the Row Headers
 			this.grid.FixedRows = 1;
 			
+			this._visualmodelColumnHeader = new SourceGrid2.VisualModels.Header(false);
 			this._visualmodelColumnHeader.TextAlignment = SourceLibrary.Drawing.ContentAlignment.MiddleCenter;
 			this._visualmodelColumnHeader.BackColor = System.Drawing.Color.LightSteelBlue;
 			this._visualmodelColumnHeader.HeaderLightColor = System.Drawing.Color.White;
@@ -184,7 +185,7 @@ namespace com.taldaza.Wizard.Controls
 			
 			// The row header copies the column header's colors but gets its own model, so changing
 			// its alignment leaves the column headers unchanged.
-			this._visualmodelRowHeader = (SourceGrid2.VisualModels.Header)this._visualmodelColumnHeader.Clone(true);
+			this._visualmodelRowHeader = (SourceGrid2.VisualModels.Header)this._visualmodelColumnHeader.Clone(false);
 			this._visualmodelRowHeader.TextAlignment = SourceLibrary.Drawing.ContentAlignment.MiddleLeft;
 			
 			
