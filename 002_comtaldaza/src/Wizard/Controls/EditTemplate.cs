@@ -412,14 +412,15 @@ namespace com.taldaza.Wizard.Controls
 
 		private void menuItemElementAddAttribute_Click(object sender, System.EventArgs e)
 		{
+			if (listViewElements.SelectedItems.Count==0) return;
 			XmlElement xmlElem = ((ListViewItem)listViewElements.SelectedItems[0]).XmlElement;
 			Global.ShowFormDialog(new FormEditAttribute(xmlElem, "new"));
 		}
 
 		private void EditElement()
 		{
-			// This needs exactly one selected element row, and nothing catches the exception when
-			// there is none.
+			// This needs exactly one selected element row, and does nothing when there is none.
+			if (listViewElements.SelectedItems.Count==0) return;
 			XmlElement xmlElem = ((ListViewItem)listViewElements.SelectedItems[0]).XmlElement;
 			// Call static methods in ControlManager that will find and instantiate 
 			// the approprite control based on tag name of selected XML element.
@@ -462,6 +463,7 @@ namespace com.taldaza.Wizard.Controls
 
 		private void EditCurrentAttribute()
 		{
+			if (listViewAttributes.SelectedItems.Count==0) return;
 			XmlElement xmlElem = ((ListViewItem)listViewElements.SelectedItems[0]).XmlElement;
 			// The row text is the attribute name, which is valid only because prefixed attributes
 			// are never listed.
