@@ -102,10 +102,11 @@ namespace com.taldaza.Wizard.Controls
 				return;
 			}
 
-			this.ddlFontFamily.Text = this._font.Name;
+			System.Drawing.Font font = this._font;
+			this.ddlFontFamily.Text = font.Name;
 			// A size such as 10.5 becomes "10.5". SetValues then rejects it in int.TryParse, so no
 			// new font is built from that text.
-			this.ddlFontSize.Text = this._font.Size.ToString();
+			this.ddlFontSize.Text = font.Size.ToString();
 
 		}
 
