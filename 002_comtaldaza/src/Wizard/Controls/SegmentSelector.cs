@@ -30,8 +30,7 @@ namespace com.taldaza.Wizard.Controls
 
 		#region constructors
 		/// <summary>
-		/// Only this constructor wires the segment and point change handlers; the XmlElement
-		/// constructor leaves them unwired.
+		/// Both constructors wire the segment and point change handlers.
 		/// </summary>
 		public SegmentSelector()
 		{
@@ -50,6 +49,7 @@ namespace com.taldaza.Wizard.Controls
 		{
 			InitializeComponent();
 			XmlElement = elem;
+			InitializeSegmentSelector();
 		}
 		#endregion
 
