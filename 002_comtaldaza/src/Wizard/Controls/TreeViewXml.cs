@@ -133,11 +133,11 @@ namespace com.taldaza.Wizard.Controls
 		}
 
 		/// <summary>
-		/// Assumes the current node is a TreeNodeXmlElement. The cast throws for any other node,
-		/// and since this path has no catch, Delete and Cut surface the exception.
+		/// Does nothing unless the current node is a TreeNodeXmlElement.
 		/// </summary>
 		public void RemoveCurrentNode()
 		{
+			if (!(CurrentNode is TreeNodeXmlElement)) return;
 			((TreeNodeXmlElement) CurrentNode).RemoveNode();
 			ContentsChanged(this, null);
 		}
@@ -234,6 +234,9 @@ namespace com.taldaza.Wizard.Controls
 				//same tree view: move node
 				if (sn.TreeView == tn.TreeView)
 				{
+					//a node cannot be moved into itself or its own subtree
+					for (TreeNode p = tn; p != null; p = p.Parent) if (p == sn) return;
+
 					//update xml
 					te.InnerXml += se.OuterXml;
 					
@@ -284,8 +287,8 @@ namespace com.taldaza.Wizard.Controls
 					try 
 					{ 
 						XmlElement xe = ((TreeNodeXmlElement) node).XmlElement;
-						// The name compared here includes a trailing colon.
-						if (xe.Name.Equals("p:event:"))	ContentsChanged.Invoke(this, new TreeViewEventArgs(node)); 
+						// The name compared here includes the prefix.
+						if (xe.Name.Equals("p:event"))	ContentsChanged.Invoke(this, new TreeViewEventArgs(node)); 
 					}
 
 					//element not available
@@ -458,6 +461,7 @@ namespace com.taldaza.Wizard.Controls
 		void OnEditCopy(object sender, System.EventArgs e) 
 		{
 			//get current element
+			if (!(CurrentNode is TreeNodeXmlElement)) return;
 			XmlElement xe = ((TreeNodeXmlElement) CurrentNode).XmlElement;
 			if (xe == null) return;
 
@@ -474,6 +478,7 @@ namespace com.taldaza.Wizard.Controls
 		/// </summary>
 		void OnEditPaste(object sender, System.EventArgs e) 
 		{
+			if (!(CurrentNode is TreeNodeXmlElement)) return;
 			//get clipboard data
 			IDataObject idat = Clipboard.GetDataObject();
 
