@@ -85,6 +85,7 @@ namespace com.taldaza.Wizard.Controls
 				alphaslider.FrameCount = actualframes;
 
 			//play the video
+			if(alphaslider.TimeLine!=null) alphaslider.TimeLine.Dispose();
 			alphaslider.TimeLine = new com.taldaza.Common.TimeLine();
 			alphaslider.TimeLine.Play(panelvideo,elem,xslt);
 
@@ -98,6 +99,7 @@ namespace com.taldaza.Wizard.Controls
 			//update cursor
 			this.Cursor = Cursors.WaitCursor;
 
+			if(alphaslider.TimeLine!=null) alphaslider.TimeLine.Dispose();
 			alphaslider.TimeLine = new com.taldaza.Common.TimeLine();
 			alphaslider.TimeLine.Play(panelvideo,xtl);
 
