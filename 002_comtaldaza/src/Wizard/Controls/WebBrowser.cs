@@ -241,10 +241,10 @@ namespace com.taldaza.Wizard.Controls
 		
 		protected override void Dispose( bool disposing )
 		{		
-			if (axWebBrowser1 != null) axWebBrowser1.Dispose();
-			this.axWebBrowser1 = null;
 			if( disposing )
 			{
+				if (axWebBrowser1 != null) axWebBrowser1.Dispose();
+				this.axWebBrowser1 = null;
 				if(components != null)
 				{
 					components.Dispose();
