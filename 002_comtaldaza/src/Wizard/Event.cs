@@ -366,6 +366,14 @@ namespace com.taldaza.Wizard
 			// An absent parameter attribute leaves the previous parameter in place.
 			if(attr != "")
 				_parameter = (ClueParameter)Clue.StringToParameter(attr);
+
+			attr = GetAttribute("source");
+			if(attr != "")
+				_source = (EventSource)Enum.Parse(typeof(EventSource),attr);
+
+			attr = GetAttribute("type");
+			if(attr != "")
+				_type = (EventType)Enum.Parse(typeof(EventType),attr);
 		}
 
 		protected override void SaveToXml()
@@ -378,6 +386,8 @@ namespace com.taldaza.Wizard
 			SetAttribute("time",Time);
 			SetAttribute("units",Units);
 			SetAttribute("value",Value);
+			SetAttribute("source",Source.ToString());
+			SetAttribute("type",Type.ToString());
 		}
 
 		public override string ToString()
