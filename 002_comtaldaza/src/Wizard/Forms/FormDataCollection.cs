@@ -343,14 +343,14 @@ namespace com.taldaza.Wizard.Forms
 				// kinematics throws.
 				xmlDortebex3d.SetAttribute("value", new FileInfo(value).Name);
 			}
-			catch(Exception ex) { Global.Trace(ex); }
-			// The check buttons depend only on the file existing, not on the kinematics having
-			// loaded.
+			catch(Exception ex) { kin = null; Global.Trace(ex); }
+			// The check buttons depend on the file existing. Display and View also need the
+			// kinematics to have loaded.
 			bool enabled  = File.Exists(value);
 			cmdChart.Enabled    = enabled;
-			cmdDisplay.Enabled  = enabled;
+			cmdDisplay.Enabled  = enabled && kin != null;
 			cmdRender.Enabled   = enabled;
-			cmdView.Enabled     = enabled;
+			cmdView.Enabled     = enabled && kin != null;
 		}
 
 		/// <summary>
