@@ -69,6 +69,7 @@ namespace com.taldaza.Wizard.Forms
 			this.Cursor		= Cursors.WaitCursor;
 			this.Text		= "Timeline - " + xmlDortebex3d.GetAttribute("id");
 
+			if (timeline != null) timeline.Dispose();
 			timeline		= new com.taldaza.Common.TimeLine();
 			timeline.Play(this, xmlDortebex3d, xsltfile);
 
@@ -84,6 +85,7 @@ namespace com.taldaza.Wizard.Forms
 		{
 			this.Cursor		= Cursors.WaitCursor;
 			
+			if (timeline != null) timeline.Dispose();
 			timeline		= new com.taldaza.Common.TimeLine();
 			timeline.Play(this, xtlfilename);
 
