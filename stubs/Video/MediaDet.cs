@@ -118,14 +118,14 @@ namespace DexterLib
 
 		#region IMediaDet
 
-		int IMediaDet.get_Filter(IntPtr pVal)
+		int IMediaDet.get_Filter(out IntPtr pVal)
 		{
+			pVal = IntPtr.Zero;
 			return E_NOTIMPL;
 		}
 
-		int IMediaDet.put_Filter(out IntPtr newVal)
+		int IMediaDet.put_Filter(IntPtr newVal)
 		{
-			newVal = IntPtr.Zero;
 			return E_NOTIMPL;
 		}
 
@@ -135,15 +135,15 @@ namespace DexterLib
 			return S_OK;
 		}
 
-		int IMediaDet.get_CurrentStream(out long pVal)
+		int IMediaDet.get_CurrentStream(out int pVal)
 		{
 			pVal = _currentStream;
 			return S_OK;
 		}
 
-		int IMediaDet.put_CurrentStream(long newVal)
+		int IMediaDet.put_CurrentStream(int newVal)
 		{
-			CurrentStream = (int)newVal;
+			CurrentStream = newVal;
 			return S_OK;
 		}
 

@@ -19,19 +19,19 @@ namespace com.taldaza.Wizard
         /// return value themselves.
         /// </summary>
         [MethodImpl(MethodImplOptions.PreserveSig)]
-        int get_Filter([Out, MarshalAs(UnmanagedType.IUnknown)] IntPtr pVal);
+        int get_Filter(out IntPtr pVal);
         [MethodImpl(MethodImplOptions.PreserveSig)]
-        int put_Filter(out IntPtr newVal);
+        int put_Filter(IntPtr newVal);
         [MethodImpl(MethodImplOptions.PreserveSig)]
         int get_OutputStreams(out int pVal);
         [MethodImpl(MethodImplOptions.PreserveSig)]
-        int get_CurrentStream(out long pVal);
+        int get_CurrentStream(out int pVal);
         /// <summary>
         /// A stream must be selected here before stream type, length or media type queries refer to
         /// it.
         /// </summary>
         [MethodImpl(MethodImplOptions.PreserveSig)]
-        int put_CurrentStream(long newVal);
+        int put_CurrentStream(int newVal);
         [MethodImpl(MethodImplOptions.PreserveSig)]
         int get_StreamType(out Guid pVal);
         [MethodImpl(MethodImplOptions.PreserveSig)]
