@@ -67,7 +67,7 @@ namespace com.taldaza.Wizard
 			string directory = Global.GetDORTEBEXInstallationPath();
 			string command = directory + @"displayw.exe";
 			ProcessStartInfo psi = new ProcessStartInfo(command);
-			psi.Arguments = @"/cf=" + filename;
+			psi.Arguments = @"/cf=" + "\"" + filename + "\"";
 			psi.WorkingDirectory = directory;
 			Process.Start(psi);
 		}
@@ -102,8 +102,8 @@ namespace com.taldaza.Wizard
 			string directory = Global.GetDORTEBEXInstallationPath();
 			string command = directory + @"apasview.exe";
 			ProcessStartInfo psi = new ProcessStartInfo(command);
-			// The path is not quoted, so a path containing spaces is split into several arguments.
-			psi.Arguments = @"/cf=" + filename;
+			// The path is quoted so that a path containing spaces remains one argument.
+			psi.Arguments = @"/cf=" + "\"" + filename + "\"";
 			psi.WorkingDirectory = directory;
 			Process.Start(psi);
 		}
