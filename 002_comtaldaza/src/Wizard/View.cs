@@ -390,10 +390,13 @@ namespace com.taldaza.Wizard
 		{
 			ResetLayer2();
 			ResetLayer3();
-			DrawEvents(Graphics2);
-			DrawSelectedPoints(Graphics2);
-			DrawSelectedSegments(Graphics2);
-			DrawSelectedClues(Graphics2);
+			using(Graphics g2 = Graphics2)
+			{
+				DrawEvents(g2);
+				DrawSelectedPoints(g2);
+				DrawSelectedSegments(g2);
+				DrawSelectedClues(g2);
+			}
 		}
 		/// <summary>
 		/// Layer3 is re-copied from the current Layer2, and only the frame's stick figure is added.
@@ -401,7 +404,8 @@ namespace com.taldaza.Wizard
 		void RefreshLayer3()
 		{
 			ResetLayer3();
-			DrawStickFigure(Graphics3);
+			using(Graphics g3 = Graphics3)
+				DrawStickFigure(g3);
 		}
 		#endregion Internal Methods
 
