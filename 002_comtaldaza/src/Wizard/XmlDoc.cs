@@ -114,7 +114,7 @@ namespace com.taldaza.Wizard
 		#region GetElementById
 		public override XmlElement GetElementById(string id)
 		{
-			string xpath= string.Format("//*[@id={0}]", id);
+			string xpath= string.Format("//*[@id={0}]", XPathLiteral(id));
 			return SelectSingleElement(xpath);
 		}
 		#endregion
