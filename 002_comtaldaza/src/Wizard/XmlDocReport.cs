@@ -666,9 +666,8 @@ namespace com.taldaza.Wizard
 				}
 				if (slEvents.Count == 0) 
 				{
-					// Stops the whole loop, so later p:dortebex3d elements are skipped too, not just
-					// this one.
-					break;
+					// Skips only this p:dortebex3d element; later ones are still processed.
+					continue;
 				}
 
 				XPathNodeIterator xpni = XmlProcessor.GetXPathNodeIterator(xe3d,"descendant::p:view");
