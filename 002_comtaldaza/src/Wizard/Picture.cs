@@ -275,7 +275,7 @@ namespace com.taldaza.Wizard
 			picture.Height = height;
 
 			FileInfo fi = Global.FileManager.GetFileInfo(view.XmlElement);
-			string filenamebitmap = fi.FullName.Replace(fi.Extension, 
+			string filenamebitmap = Path.ChangeExtension(fi.FullName, 
 				string.Format(".cam-{0}.frame-{1}.{2}x{3}.jpg", picture.Camera, picture.Frame, picture.Width, picture.Height));
 
 			picture.FileNameBitmap = filenamebitmap;

@@ -659,7 +659,7 @@ namespace com.taldaza.Wizard
 			string savedir = new FileInfo(_filename).DirectoryName;
 			// This is the clip name without its extension, used as the prefix for the intermediate
 			// image files.
-			string savename= new FileInfo(_filename).Name.Replace((new FileInfo(_filename)).Extension,string.Empty);
+			string savename= Path.GetFileNameWithoutExtension(_filename);
 
 			Bitmap strobe = null;
 			Bitmap reference = CreateTemporalMedian(_filename, _eventCollection);

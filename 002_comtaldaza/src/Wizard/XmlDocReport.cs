@@ -683,9 +683,7 @@ namespace com.taldaza.Wizard
 						e.Refresh();
 						int frame = e.Frame;
 						double time = e.Time;
-						// Replacing the extension text anywhere in the full path also hits an
-						// earlier match in a folder name.
-						string strFileJpg = fi.FullName.Replace(fi.Extension, string.Format(".frame{0}.jpg",frame));
+						string strFileJpg = Path.ChangeExtension(fi.FullName, string.Format(".frame{0}.jpg",frame));
 						
 						// Only create the frame if it doesn't already exist.
 						if(!File.Exists(strFileJpg) || RecreateImages) 
@@ -729,7 +727,7 @@ namespace com.taldaza.Wizard
 		{
 			SetStatus("Processing view...");
 			FileInfo fi = fm.GetFileInfo(xmlView);
-			string strFileJpg = fi.FullName.Replace(fi.Extension, ".strobe.jpg");
+			string strFileJpg = Path.ChangeExtension(fi.FullName, ".strobe.jpg");
 			if(!File.Exists(strFileJpg) || RecreateImages) 
 			{
 
