@@ -170,6 +170,9 @@ namespace com.taldaza.Tests
 				Assert.True(Math.Abs(lab.R - c.R) <= 1 && Math.Abs(lab.G - c.G) <= 1 && Math.Abs(lab.B - c.B) <= 1, c + " -> Lab -> " + lab);
 				Assert.True(Math.Abs(yuv.R - c.R) <= 3 && Math.Abs(yuv.G - c.G) <= 3 && Math.Abs(yuv.B - c.B) <= 3, c + " -> YUV -> " + yuv);
 			}
+			// White is the reference white: lightness 100 and no colour.
+			ColorLab white = ColorLab.FromRGB(Color.White);
+			Assert.Equal(new[] { 100.0, 0, 0 }, new[] { Math.Round(white.L, 1), Math.Round(white.A, 1), Math.Round(white.B, 1) });
 			ColorXYZ red = ColorXYZ.FromRGB(Color.Red);
 			Assert.Equal(new[] { 0.4124, 0.2127, 0.0193 }, new[] { Math.Round(red.X, 4), Math.Round(red.Y, 4), Math.Round(red.Z, 4) });
 		}

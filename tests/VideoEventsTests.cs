@@ -380,6 +380,10 @@ namespace com.taldaza.Tests
 			foreach (string mouse in new[] { "OnMouseDown", "OnMouseMove", "OnMouseUp" })
 				Call(marks, mouse, new MouseEventArgs(MouseButtons.Left, 1, (int)Call(marks, "FrameToX", mouse == "OnMouseDown" ? 10 : 12), 5, 0));
 			held(new[] { 6, 12, 18 });
+			// The slider dragged to frame 20 moves the timeline's marker with it.
+			Field<TrackBar>(timeline, "slider").Value = 20;
+			Call(timeline, "slider_Scroll", timeline, EventArgs.Empty);
+			Assert.Equal(20, marks.Value);
 			// The 3-D tools' View, opened and closed, keeps them all.
 			ClickButton(Field<ToolbarDortebex3d>(step, "tbKinematicTools"), "cmdView");
 			_program.Child<FormView>().Close();
@@ -415,6 +419,8 @@ namespace com.taldaza.Tests
 			open();
 			Assert.Equal(3, tabs.SelectedIndex);
 			held(new[] { 0, 24 });
+			// They were spread by the event source, and are so still.
+			Assert.All(System.Linq.Enumerable.Cast<Event>(timeline.EventCollection), e => Assert.Equal(EventSource.Spread, e.Source));
 			wizard.Dispose();
 		}
 
