@@ -150,6 +150,13 @@ namespace com.taldaza.Tests
 				// own, which becomes the current one; then the report of each, as FormWizard.GenerateReport makes it
 				// (its button and menu are hidden: "not implemented").
 				string[] analyses = { first, Analysis("lift") };
+				// The second's first 3-D data hold no events: the strobes and frames of the 3-D data after it are still made.
+				XmlDocument doc = new XmlDocument();
+				doc.Load(analyses[1]);
+				XmlNode run = doc.SelectSingleNode("//*[local-name()='dortebex3d']");
+				XmlElement still = (XmlElement)run.ParentNode.InsertBefore(doc.CreateElement("p", "dortebex3d", P), run);
+				still.SetAttribute("value", Path.GetFileName(Motion(Path.GetDirectoryName(analyses[1]), "still")));
+				doc.Save(analyses[1]);
 				FormWizard[] wizards = new FormWizard[2];
 				for (int i = 0; i < 2; i++)
 				{
