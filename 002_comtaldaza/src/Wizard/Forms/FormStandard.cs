@@ -62,6 +62,7 @@ namespace com.taldaza.Wizard.Forms
 				
 				myBrush = new LinearGradientBrush( ClientRectangle, System.Drawing.SystemColors.Window, System.Drawing.SystemColors.Highlight, LinearGradientMode.Horizontal );	
 				e.Graphics.FillRectangle(myBrush, ClientRectangle );			
+				myBrush.Dispose();
 			}
 
 		}
