@@ -666,9 +666,8 @@ namespace com.taldaza.Wizard
 				}
 				if (slEvents.Count == 0) 
 				{
-					// Stops the whole loop, so later p:dortebex3d elements are skipped too, not just
-					// this one.
-					break;
+					// Skips only this p:dortebex3d element; later ones are still processed.
+					continue;
 				}
 
 				XPathNodeIterator xpni = XmlProcessor.GetXPathNodeIterator(xe3d,"descendant::p:view");
@@ -684,9 +683,7 @@ namespace com.taldaza.Wizard
 						e.Refresh();
 						int frame = e.Frame;
 						double time = e.Time;
-						// Replacing the extension text anywhere in the full path also hits an
-						// earlier match in a folder name.
-						string strFileJpg = fi.FullName.Replace(fi.Extension, string.Format(".frame{0}.jpg",frame));
+						string strFileJpg = Path.ChangeExtension(fi.FullName, string.Format(".frame{0}.jpg",frame));
 						
 						// Only create the frame if it doesn't already exist.
 						if(!File.Exists(strFileJpg) || RecreateImages) 
@@ -730,7 +727,7 @@ namespace com.taldaza.Wizard
 		{
 			SetStatus("Processing view...");
 			FileInfo fi = fm.GetFileInfo(xmlView);
-			string strFileJpg = fi.FullName.Replace(fi.Extension, ".strobe.jpg");
+			string strFileJpg = Path.ChangeExtension(fi.FullName, ".strobe.jpg");
 			if(!File.Exists(strFileJpg) || RecreateImages) 
 			{
 
