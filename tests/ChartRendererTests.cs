@@ -240,7 +240,7 @@ namespace com.taldaza.Tests
 			RenderEngine engine = Field<RenderCanvas>(Field<RendererQuick>(renderer, "renderer"), "canvas").Engine;
 			Assert.True(Field<TreeView>(renderer, "treePoints").Nodes[0].Nodes[1].Checked);
 			Assert.Equal(new[] { false, true, false }, Field<StickFigurePoint[]>(engine.StickFigure, "points").Select(p => p.ShowTrace));
-			ClueRenderer overlay = (ClueRenderer)Assert.Single(Field<System.Collections.ArrayList>(engine.InfoRenderer, "srl").Cast<object>());
+			ClueRenderer overlay = (ClueRenderer)Assert.Single(Field<System.Collections.ArrayList>(engine.InfoRenderer, "clueRenderers").Cast<object>());
 			float[] line = Vertices(Field<VertexBuffer>(overlay, "vbLinePlot"));
 			Assert.Equal(new[] { 0.47f, 0.637f, 0.803f }, new[] { line[0], line[3], line[6] });
 			step.Dispose();

@@ -145,12 +145,12 @@ namespace com.taldaza.Common
 			// read marker words
 			short w1 = r.ReadInt16();
 			short w2 = r.ReadInt16();
-			int mpune=0;
+			int extendedHeaderWords=0;
 			// Marker words -2,-2 mean an extra block of pointCount*12+4 words precedes the data.
 			// With 5 points that is 64 words, so data starts at 2*(26+64) = 180 bytes instead of
 			// 52.
-			if (w1==-2 & w2==-2) { mpune=this._pointCount*12+4; }
-			int byteoffset = 2*(26+mpune);
+			if (w1==-2 & w2==-2) { extendedHeaderWords=this._pointCount*12+4; }
+			int byteoffset = 2*(26+extendedHeaderWords);
 			
 			// Each frame holds a pause word and a time word (4 bytes), then 18 bytes per point: 3
 			// floats, a residual float and a mask word. Example: 10 points and 100 frames need
@@ -194,7 +194,7 @@ namespace com.taldaza.Common
 				}
 				
 			// read extended fileformat content if present
-			byteoffset = 2*(30 + this._frameCount*(2+this._pointCount*9) + this._pointCount*6 + mpune);
+			byteoffset = 2*(30 + this._frameCount*(2+this._pointCount*9) + this._pointCount*6 + extendedHeaderWords);
 			// The extended block follows the raw frames plus 4 words and 6 words per point.
 			// Example: 10 points, 100 frames and no markers give 2*(30+9200+60) = 18580 bytes. Its
 			// records overwrite the times read above.

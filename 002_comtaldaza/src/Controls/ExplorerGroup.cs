@@ -22,7 +22,7 @@ namespace com.taldaza.Controls {
     private const int CHEVRON_X_PADDING = 22;
     private const int CHEVRON_Y_PADDING = 4;
     public event EventHandler ExpandedChanged;
-    private bool m_MosueIsOverTitle = false;
+    private bool m_MouseIsOverTitle = false;
     public ExplorerGroup() : base("EXPLORERBAR") {
       components = new System.ComponentModel.Container();
       InitializeComponent();
@@ -118,7 +118,7 @@ namespace com.taldaza.Controls {
     /// is over the title.
     /// </summary>
     private void DrawChevronEdge(Graphics graphics) {
-      if (m_MosueIsOverTitle) {
+      if (m_MouseIsOverTitle) {
         Rectangle titleBounds = TitleLabel.Bounds;
         int x = titleBounds.Right - CHEVRON_X_PADDING;
         int y = titleBounds.Top + CHEVRON_Y_PADDING;
@@ -139,7 +139,7 @@ namespace com.taldaza.Controls {
         Size UnscaledSize = part.GetSize(graphics, ThemeSize.Draw);
         Rectangle rectangle = new Rectangle(x, y - 1, UnscaledSize.Width, UnscaledSize.Height);
         // Uses the hot state while the mouse is over the title.
-        string stateName = m_MosueIsOverTitle ? "HOT": "NORMAL";
+        string stateName = m_MouseIsOverTitle ? "HOT": "NORMAL";
         ThemePartState state = part.States[stateName];
         state.DrawBackground(graphics, rectangle);
       }
@@ -187,17 +187,17 @@ namespace com.taldaza.Controls {
     /// </summary>
     private void CollapsiblePanel_MouseLeave(object sender, EventArgs e) {
       TitleLabel.Cursor = Cursors.Default;
-      m_MosueIsOverTitle = false;
+      m_MouseIsOverTitle = false;
       TitleLabel.Refresh();
     }
     private void TitleLabel_MouseLeave(object sender, EventArgs e) {
       TitleLabel.Cursor = Cursors.Default;
-      m_MosueIsOverTitle = false;
+      m_MouseIsOverTitle = false;
       TitleLabel.Refresh();
     }
     private void TitleLabel_MouseEnter(object sender, EventArgs e) {
       TitleLabel.Cursor = Cursors.Hand;
-      m_MosueIsOverTitle = true;
+      m_MouseIsOverTitle = true;
       TitleLabel.Refresh();
     }
     /// <summary>

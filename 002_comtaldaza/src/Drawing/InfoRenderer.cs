@@ -20,7 +20,7 @@ namespace com.taldaza.Drawing
 		bool visible = true;
 		XmlElement xmlElement = null;
 		TimelineRenderer tr = null;
-		ArrayList srl = new ArrayList();
+		ArrayList clueRenderers = new ArrayList();
 
 		/// <summary>
 		/// Constructor for the InfoRenderer class with a device to use.
@@ -90,7 +90,7 @@ namespace com.taldaza.Drawing
 			if (xmlElement.LocalName == "event") {
 				return;
 			}
-			srl = new ArrayList();
+			clueRenderers = new ArrayList();
 			string XPath = "descendant-or-self::p:clue";
 			XPathNodeIterator xpni;
 			xpni = com.taldaza.Common.XmlProcessor.GetXPathNodeIterator(this.XmlElement, XPath);
@@ -106,7 +106,7 @@ namespace com.taldaza.Drawing
 				// Position is set before the element, as setting Y before buffers exist only
 				// traces and fails quietly.
 				cr.XmlElement = xeClue;
-				srl.Add(cr);
+				clueRenderers.Add(cr);
 			}
 		}
 		/// <summary>
@@ -140,11 +140,11 @@ namespace com.taldaza.Drawing
 		}
 
 		private void RenderClues() {
-			if (srl == null) {
+			if (clueRenderers == null) {
 				return;
 			}
-			for (int i=0; i<srl.Count; i++) {
-				ClueRenderer cr = (ClueRenderer)srl[i];
+			for (int i=0; i<clueRenderers.Count; i++) {
+				ClueRenderer cr = (ClueRenderer)clueRenderers[i];
 				cr.Render();
 			}
 		}

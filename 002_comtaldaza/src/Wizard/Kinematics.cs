@@ -855,8 +855,8 @@ namespace com.taldaza.Wizard
 			SetMode("automatic");
 			//
 			string path = Global.GetDORTEBEXInstallationPath();
-			string psta = path + "digi4_32.exe";
-			ProcessStartInfo psi = new ProcessStartInfo(psta);
+			string exePath = path + "digi4_32.exe";
+			ProcessStartInfo psi = new ProcessStartInfo(exePath);
 			
 			psi.Arguments = CreateInstructions();
 			psi.WorkingDirectory = path;
@@ -884,8 +884,8 @@ namespace com.taldaza.Wizard
 		private void CaptureVideo()
 		{
 			string path = Global.GetDORTEBEXInstallationPath();
-			string psta = path + "capdv.exe";
-			ProcessStartInfo psi = new ProcessStartInfo(psta);
+			string exePath = path + "capdv.exe";
+			ProcessStartInfo psi = new ProcessStartInfo(exePath);
 			
 			psi.Arguments = CreateInstructions();
 			psi.WorkingDirectory = path;

@@ -246,7 +246,7 @@ namespace com.taldaza.Wizard
 			return picture;
 		}
 
-		public static Picture GetXXX(View view, Event ev)
+		public static Picture GetStored(View view, Event ev)
 		{
 			int width = 240;
 			int height = 180;

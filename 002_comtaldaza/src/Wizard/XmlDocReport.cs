@@ -423,11 +423,11 @@ namespace com.taldaza.Wizard
 		{
 			// Looks up "<ref>.min.norm" and "<ref>.max.norm"; either is drawn only if a parameter
 			// of that name was set in pass 5.
-			string[] afflictions = {"min","max"};
+			string[] extrema = {"min","max"};
 
-			for(int a=0;a<afflictions.Length;a++)
+			for(int a=0;a<extrema.Length;a++)
 			{
-				string strMinMaxNorm = xmlNorm.GetAttribute("ref") + "." + afflictions[a] + ".norm";
+				string strMinMaxNorm = xmlNorm.GetAttribute("ref") + "." + extrema[a] + ".norm";
 				Global.Trace("Processing chart norm " + strMinMaxNorm);
 				if (!hashParameters.ContainsKey(strMinMaxNorm))
 				{

@@ -356,8 +356,7 @@ namespace com.taldaza.Wizard.Controls
 		{
 			// Update progress text
 			progressBar.Value = (int) ((Elapsed/Duration)*100.0f);
-			TimeSpan elapset = TimeSpan.FromSeconds(Elapsed);
-			string elapsedtext = elapset.ToString();
+			string elapsedtext = TimeSpan.FromSeconds(Elapsed).ToString();
 			// TimeSpan text such as "00:00:02.5000000" is cut to "00:00:02.5". A whole second
 			// prints as "00:00:02", which is shorter than 10 characters and is kept as is.
 			if (elapsedtext.Length >= 10)
@@ -602,7 +601,7 @@ namespace com.taldaza.Wizard.Controls
 			this.cmdStop.TabIndex = 1;
 			this.cmdStop.Text = "Stop";
 			new System.Windows.Forms.ToolTip(this.components).SetToolTip(this.cmdStop, "Stop capturing video");
-			this.cmdStop.Click += new System.EventHandler(this.cdmStop_Click);
+			this.cmdStop.Click += new System.EventHandler(this.cmdStop_Click);
 			// 
 			// label3
 			// 
@@ -1055,7 +1054,7 @@ namespace com.taldaza.Wizard.Controls
 			Start();
 		}
 
-		private void cdmStop_Click(object sender, System.EventArgs e)
+		private void cmdStop_Click(object sender, System.EventArgs e)
 		{
 			Stop();
 		}

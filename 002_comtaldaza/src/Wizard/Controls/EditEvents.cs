@@ -190,7 +190,7 @@ namespace com.taldaza.Wizard.Controls
 			// The code is the id in lower case with ".3d" removed, so "Jump01.3D" becomes
 			// "jump01".
 			code=xmlElement.GetAttribute("id").ToLower().Replace(".3d","");
-			string fileKsl=(xmlView==null?"":Global.FileManager.GetFileInfo(xmlView).FullName);
+			string viewFileName=(xmlView==null?"":Global.FileManager.GetFileInfo(xmlView).FullName);
 
 			//
 			// refresh the events tab

@@ -50,14 +50,14 @@ namespace com.taldaza.Wizard.Controls
 			
 			// Binds each spinner's decimal Value to an int property; Format and Parse convert
 			// between the two types.
-			Binding AStepXML = new Binding("Value", this, "ValueWidth");
-			AStepXML.Format += new ConvertEventHandler(IntegerToDecimal);
-			AStepXML.Parse += new ConvertEventHandler(DecimalToInteger);
-			this.numWidth.DataBindings.Add(AStepXML);
-			Binding BStepXML = new Binding("Value", this, "ValueHeight");
-			BStepXML.Format += new ConvertEventHandler(IntegerToDecimal);
-			BStepXML.Parse += new ConvertEventHandler(DecimalToInteger);
-			this.numHeight.DataBindings.Add(BStepXML);
+			Binding widthBinding = new Binding("Value", this, "ValueWidth");
+			widthBinding.Format += new ConvertEventHandler(IntegerToDecimal);
+			widthBinding.Parse += new ConvertEventHandler(DecimalToInteger);
+			this.numWidth.DataBindings.Add(widthBinding);
+			Binding heightBinding = new Binding("Value", this, "ValueHeight");
+			heightBinding.Format += new ConvertEventHandler(IntegerToDecimal);
+			heightBinding.Parse += new ConvertEventHandler(DecimalToInteger);
+			this.numHeight.DataBindings.Add(heightBinding);
 			
 		}
 

@@ -144,11 +144,11 @@ namespace com.taldaza.Wizard.Controls
 			catch ( Exception ex )  { Global.Trace(ex); }
 
 			int tabIndex = 0;
-			string atts = XmlElement.GetAttribute( "status" );
+			string status = XmlElement.GetAttribute( "status" );
 			// The "status" attribute holds the last selected tab index as written by
 			// tabsMain_SelectedIndexChanged; a missing attribute gives an empty string and falls
 			// back to the first tab.
-			if ( atts.Equals("") == false ) tabIndex = int.Parse( atts );
+			if ( status.Equals("") == false ) tabIndex = int.Parse( status );
 			// Changing the selection here raises SelectedIndexChanged, which writes "status" back
 			// and refreshes the page; before the tab control has a handle it raises nothing, so the
 			// page is refreshed here.

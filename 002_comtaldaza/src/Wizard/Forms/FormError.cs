@@ -39,9 +39,9 @@ namespace com.taldaza.Wizard.Forms
             // Turning scrolling off stops the panel offering scroll bars to reach it.
             this.panel1.AutoScroll = false;
             string newLine = Environment.NewLine;
-            string str2 = "If you are unable to find the cause, please contact us at support@vendor.example with the following information:" + newLine + newLine;
-            str2 = str2 + e.Message;
-            this.lblMessage.Text = str2;
+            string message = "If you are unable to find the cause, please contact us at support@vendor.example with the following information:" + newLine + newLine;
+            message = message + e.Message;
+            this.lblMessage.Text = message;
             this.txtMoreInfo.AppendText(e.Message + newLine + newLine);
             this.txtMoreInfo.AppendText("Product: " + Application.ProductName + " version " + Application.ProductVersion + newLine);
             this.txtMoreInfo.AppendText("Environment: " + Environment.Version + newLine + newLine);
@@ -79,10 +79,10 @@ namespace com.taldaza.Wizard.Forms
                 // clipboard first.
                 this.txtMoreInfo.SelectAll();
                 this.txtMoreInfo.Copy();
-                string str2 = "Error Report - " + Application.ProductName + " version " + Application.ProductVersion;
-                string str3 = "Note: paste a copy of the detailed error report (Ctrl-v)...";
-                string fileName = string.Format("mailto:support@vendor.example?subject={0}&body={1}", str2, str3);
-                Process.Start(fileName);
+                string subject = "Error Report - " + Application.ProductName + " version " + Application.ProductVersion;
+                string body = "Note: paste a copy of the detailed error report (Ctrl-v)...";
+                string mailto = string.Format("mailto:support@vendor.example?subject={0}&body={1}", subject, body);
+                Process.Start(mailto);
             }
         }
 

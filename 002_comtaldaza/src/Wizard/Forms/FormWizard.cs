@@ -531,10 +531,10 @@ namespace com.taldaza.Wizard.Forms
 		/// <param name="step">Number of step</param>
 		private void GoToStep (TreeNode treeNode, int step)
 		{
-			TreeNodeXmlElement tag = (TreeNodeXmlElement) treeNode;
+			TreeNodeXmlElement stepNode = (TreeNodeXmlElement) treeNode;
 			// The search stops going down a branch on a match but keeps looking at siblings; step
 			// numbers are unique, so only one node is selected.
-			if (tag.Step == step)
+			if (stepNode.Step == step)
 			{
 				tree.SelectedNode = treeNode;
 				return;
