@@ -96,9 +96,9 @@ namespace com.taldaza.Common
 			}
 			
 			// Prevent saturation
-			r = (float)Math.Max(Math.Min(r, 1), 0);
-			g = (float)Math.Max(Math.Min(g, 1), 0);
-			b = (float)Math.Max(Math.Min(b, 1), 0);
+			r = Math.Max(Math.Min(r, 1), 0);
+			g = Math.Max(Math.Min(g, 1), 0);
+			b = Math.Max(Math.Min(b, 1), 0);
 			
 			return Color.FromArgb( (int)(r * 255), (int)(g * 255), (int)(b * 255));
 		}

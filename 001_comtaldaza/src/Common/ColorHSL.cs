@@ -25,7 +25,7 @@ namespace com.taldaza.Common
 			get { return _saturation;  }
 			set 
 			{ 
-				_saturation = (float)Math.Max(Math.Min(1, value), 0); 
+				_saturation = Math.Max(Math.Min(1, value), 0); 
 			} 
 		}
 
@@ -37,7 +37,7 @@ namespace com.taldaza.Common
 			get { return _luminance; }
 			set 
 			{ 
-				_luminance = (float)Math.Max(Math.Min(1, value), 0); 
+				_luminance = Math.Max(Math.Min(1, value), 0); 
 			} 
 		}
 

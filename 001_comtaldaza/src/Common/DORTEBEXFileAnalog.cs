@@ -242,7 +242,7 @@ namespace com.taldaza.Common
 				this.CurrentTrial.ChannelCount = channels;										// total channels
 				// Integer division drops samples that don't fill a whole set: 1001 samples over 8
 				// channels give 125.
-				this.CurrentTrial.DataLength = (int)(this.CurrentTrial.Samples/(this.CurrentTrial.ChannelCount)); 		// trial length
+				this.CurrentTrial.DataLength = this.CurrentTrial.Samples/(this.CurrentTrial.ChannelCount); 		// trial length
 				// Data starts 120 bytes into the record at 2 bytes per sample, e.g. 8*125*2 = 2000
 				// bytes.
 				if ((long)this.CurrentTrial.ChannelCount * this.CurrentTrial.DataLength * 2 > fs.Length - (this.offset+120)) {

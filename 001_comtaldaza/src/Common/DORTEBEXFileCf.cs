@@ -104,7 +104,7 @@ namespace com.taldaza.Common
 			fs.Seek(OFFSET_CONTROLPOINTS,SeekOrigin.Begin);
 			int[] dg = new int[]{1,10,100,1000,10000};
 			for (int i=0;i<this._controlPointCount;i++) {
-				short d = (short) r.ReadInt16();
+				short d = r.ReadInt16();
 				short x = r.ReadInt16();
 				short y = r.ReadInt16();
 				short z = r.ReadInt16();

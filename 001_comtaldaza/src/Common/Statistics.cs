@@ -338,8 +338,7 @@ namespace com.taldaza.Common
       }
       
       float variance = sum / dof;
-      float std = (float)Math.Sqrt((float)variance);
-      return std;
+      return (float)Math.Sqrt(variance);
     }
 
      /// <summary>

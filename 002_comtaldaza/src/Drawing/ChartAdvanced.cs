@@ -158,7 +158,7 @@ namespace com.taldaza.Drawing
 			try
 			{
 				TreeNode kinNode = new TreeNode(kin.ToString(),4,4);
-				kinNode.ImageIndex=(int)Wizard.Global.IconFactory.GetGeneralImageIndex("dortebex3d");
+				kinNode.ImageIndex=Wizard.Global.IconFactory.GetGeneralImageIndex("dortebex3d");
 				kinNode.SelectedImageIndex=kinNode.ImageIndex;
 
 				for(int i=0;i<kin.PointCount;i++)

@@ -281,7 +281,7 @@ namespace com.taldaza.Drawing
                 Global.Registry.SetValue("RendererRotationDuration",numRotationDuration.Value);
                 // The engine takes seconds as a double, so the decimal value is converted; with
                 // the range 1 to 300 a value of 30 gives 30.0.
-                canvas.Engine.RotationDurationInSeconds = (double)System.Convert.ToDouble(numRotationDuration.Value);
+                canvas.Engine.RotationDurationInSeconds = System.Convert.ToDouble(numRotationDuration.Value);
             }
             catch (Exception ex)
             {

@@ -88,7 +88,7 @@ namespace com.taldaza.Drawing
         #region PointHistoryDuration
         public float PointHistoryDuration
         {
-            get { return (float)frame.PointHistoryDuration; }
+            get { return frame.PointHistoryDuration; }
             set { frame.PointHistoryDuration = value; }
         }
         #endregion

@@ -294,7 +294,7 @@ namespace com.taldaza.Drawing
 				for(int tr = 0; tr < pointHistoryCount; tr++)
 				{
 					// start at current frame, make sure we don't go negative
-					float f = (float)frame - (tr * (pointHistoryDuration / pointHistoryCount));
+					float f = frame - (tr * (pointHistoryDuration / pointHistoryCount));
 					f = Math.Max(0.0f, f);
 
 					verts[currentVertex].X = GetPoint(kin.Joints[i], f).X * kin.ScalingFactor;

@@ -365,7 +365,7 @@ namespace com.taldaza.Wizard
 			string attr = GetAttribute("parameter");
 			// An absent parameter attribute leaves the previous parameter in place.
 			if(attr != "")
-				_parameter = (ClueParameter)Clue.StringToParameter(attr);
+				_parameter = Clue.StringToParameter(attr);
 
 			attr = GetAttribute("source");
 			if(attr != "")

@@ -61,7 +61,7 @@ namespace com.taldaza.Wizard.Controls
             // needs.
             System.IO.Stream jumpStream = assembly.GetManifestResourceStream("com.taldaza.Wizard.resources.jump.jpg");
             Bitmap jump = new Bitmap(jumpStream);
-            picturebox.Image = (Image)jump;
+            picturebox.Image = jump;
             // The box is sized to the bitmap instead of scaling it. Headings and buttons start at
             // x = 224, so an image wider than 224 px placed at x = 0 runs under them.
             picturebox.Width = jump.Width;

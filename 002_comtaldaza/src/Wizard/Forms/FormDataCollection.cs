@@ -167,7 +167,7 @@ namespace com.taldaza.Wizard.Forms
 			ProcessStartInfo startInfo = new ProcessStartInfo(programCapdv);
 			startInfo.Arguments        = CreateInstructions();
 			startInfo.WorkingDirectory = pathDORTEBEX;
-            ((Control)Global.FormMain).Refresh();
+            Global.FormMain.Refresh();
 			Process process = Process.Start(startInfo);
 			// Blocks the UI thread until the external program closes, then brings this window back
 			// to the front.
@@ -203,7 +203,7 @@ namespace com.taldaza.Wizard.Forms
 			ProcessStartInfo startInfo = new ProcessStartInfo(programDigi);
 			startInfo.Arguments        = CreateInstructions();
 			startInfo.WorkingDirectory = pathDORTEBEX;
-            ((Control)Global.FormMain).Refresh();
+            Global.FormMain.Refresh();
 			Process process      = Process.Start(startInfo);
 			process.WaitForExit();
 			SetForegroundWindow(this.Handle);
