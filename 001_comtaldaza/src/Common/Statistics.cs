@@ -28,8 +28,7 @@ namespace com.taldaza.Common
       double mid = min + (max - min) / 2;
       double halfRange = Math.Abs(0.5 * (max - min));
 
-      double deficiency = (halfRange - Math.Abs(value - mid)) / halfRange;
-      return deficiency;
+      return (halfRange - Math.Abs(value - mid)) / halfRange;
     }
 
     /// <summary>

@@ -162,8 +162,7 @@ namespace com.taldaza.Common
 			xtw.Formatting = Formatting.Indented;
 			doc.WriteTo(xtw);
 			xtw.Flush();
-			string val = sw.ToString();
-			return val;
+			return sw.ToString();
 		}
 
 		/// <summary>
@@ -198,8 +197,7 @@ namespace com.taldaza.Common
 
 			XPathNavigator nav = doc.CreateNavigator();
 			XPathExpression expr = nav.Compile(xpath);
-			XPathNodeIterator it = nav.Select(expr);
-			return it;
+			return nav.Select(expr);
 
 		}
 
@@ -244,8 +242,7 @@ namespace com.taldaza.Common
 			XPathNavigator nav = node.CreateNavigator();
 			// Binding the namespace manager lets g:, p: and r: prefixes resolve in the expression.
 			expr.SetContext(GetXmlNameSpaceManager(node));
-			XPathNodeIterator it = nav.Select(expr);
-			return it;
+			return nav.Select(expr);
 		}
 
     /// <summary>

@@ -161,8 +161,7 @@ namespace com.taldaza.Drawing
 			y = 5+line*16;
 			width = 300;
 			height = 16;
-			Rectangle rect = new Rectangle(new Point(x, y), new Size(width, height));
-			return rect;
+			return new Rectangle(new Point(x, y), new Size(width, height));
 		}
 
 		public void Dispose() {

@@ -339,9 +339,7 @@ namespace com.taldaza.Wizard
 		{
 			double percent = 100.0 * this.Value;
 			
-			string s = string.Format("Time = {0} seconds [{1}%]", this.TimeInSeconds.ToString("F2"), percent.ToString("F0"));
-			
-			return s;
+			return string.Format("Time = {0} seconds [{1}%]", this.TimeInSeconds.ToString("F2"), percent.ToString("F0"));
 		}
 
 		// Play state changed event.

@@ -278,8 +278,7 @@ namespace com.taldaza.Wizard
 		public static DialogResult ShowFormDialog(Forms.Form form)
 		{
 			SetSizeAndLocation(form);
-			DialogResult result = form.ShowDialog();
-			return result;
+			return form.ShowDialog();
 		}
 
 		/// <summary>

@@ -684,8 +684,7 @@ namespace com.taldaza.Wizard
 
 		private void SaveToXmlViews()
 		{
-			string method = "SaveToXmlViews()";
-			Global.Trace(this, method);
+			Global.Trace(this, "SaveToXmlViews()");
 
 			//
 			for (int i = 0; i < Kinematics.MAXVIEWCOUNT; i++)
@@ -757,8 +756,7 @@ namespace com.taldaza.Wizard
 
 		private void SaveToXmlClues()
 		{
-			string method = "SaveToXmlClues()";
-			Global.Trace(this, method);
+			Global.Trace(this, "SaveToXmlClues()");
 			//
 			try
 			{

@@ -248,8 +248,7 @@ namespace com.taldaza.Wizard.Controls
 
     private Bitmap GetThumbnail(View view,Event ev)
     {
-      Picture pic=Picture.Get(view,ev,ThumbnailSize);
-      return(pic.Bitmap);
+      return(Picture.Get(view,ev,ThumbnailSize).Bitmap);
     }
 
 		#endregion

@@ -153,8 +153,7 @@ namespace com.taldaza.Wizard.Controls
 				this.homeurl = url;
 			url = InternetManager.GetLocalUri(url);
 			Object obj = 0;
-			string empty = "";
-			Object empty_obj = empty; 
+			Object empty_obj = ""; 
 
 			this.axWebBrowser1.SuspendLayout();
 			this.axWebBrowser1.Navigate(url, ref obj, ref empty_obj, ref empty_obj, ref empty_obj);	

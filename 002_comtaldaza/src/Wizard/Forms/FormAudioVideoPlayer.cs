@@ -70,8 +70,7 @@ namespace com.taldaza.Wizard.Forms
 			// The events are assigned before the file is started, so they are already in place
 			// when playback begins.
 			this.audioVideoPlayer.EventCollection = kinematics.EventCollection;
-			string fileName = Global.FileManager.GetFileInfo(xmlElement).FullName;
-			Play(fileName);
+			Play(Global.FileManager.GetFileInfo(xmlElement).FullName);
 		}
 
 		protected override void OnMove(EventArgs e)
