@@ -218,7 +218,7 @@ namespace com.taldaza.Common
 				short status = reader.ReadInt16();
 				short x = reader.ReadInt16();
 				short y = reader.ReadInt16();
-				_controlPoints[i] = new Point2f((float)x / 9000, (float)y / 9000);
+				_controlPoints[i] = new Point2f((float)x / DIGITIZERWIDTH, (float)y / DIGITIZERHEIGHT);
 
 				if (x == 0 && y == 0)
 				{
@@ -283,7 +283,7 @@ namespace com.taldaza.Common
 					short x1 = reader.ReadInt16();
 					short y1 = reader.ReadInt16();
 					
-					_points[p][f] = new Point2f((float)x1/9000 , (float)y1/9000);
+					_points[p][f] = new Point2f((float)x1/DIGITIZERWIDTH , (float)y1/DIGITIZERHEIGHT);
 					if (x1 == 0 && y1 == 0)
 					{
 						_points[p][f].IsMissing = true;

@@ -371,7 +371,7 @@ namespace com.taldaza.Wizard
 			_pathLocalCf = Global.FileManager.GetFileInfo(Path.ChangeExtension(base.Key, ".cf")).FullName;
 			//
 			// download view files
-			for(int i = 0; i < 6; i++)
+			for(int i = 0; i < MAXVIEWCOUNT; i++)
 			{
 				try
 				{
