@@ -44,6 +44,8 @@ namespace com.taldaza.Tests
 			Assert.Equal(new object[] { 2.0, 15 }, new object[] { s.StudentT, s.DegreesOfFreedom });
 			Assert.Equal(0.032, s.Probability, 3);
 			Assert.Equal(1.753, s.StudentTQuantile, 3);
+			// three degrees of freedom (n 4) take the small-sample branch of the quantile: 2.353
+			Assert.Equal(2.353, Statistics.StudentT(10, 4, 4, 8, 0.95).StudentTQuantile, 3);
 			Assert.True(s.NullHypothesis);
 			Assert.False(Statistics.StudentT(10, 4, 16, 8, 0.99).NullHypothesis);
 			Assert.Equal(-1, Statistics.StudentT(10, 4, 16, 8, 1.5).StudentTQuantile);

@@ -630,7 +630,7 @@ namespace com.taldaza.Common
 	}
 	else
 	{
-	  x = ((1 / ((((dof + 6) / (dof * x) - 0.089 * d - 0.822) * (dof + 2) * 3) + 0.5 / (dof + 4)) * x - 1) * (dof + 1)) / (dof + 2) + 1 / x;
+	  x = ((1 / (((dof + 6) / (dof * x) - 0.089 * d - 0.822) * (dof + 2) * 3) + 0.5 / (dof + 4)) * x - 1) * (dof + 1) / (dof + 2) + 1 / x;
 	}
 	ret = Math.Sqrt(dof * x);
       }
