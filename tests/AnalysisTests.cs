@@ -222,13 +222,13 @@ namespace com.taldaza.Tests
 			XmlDocument doc = new XmlDocument();
 			doc.Load(awe);
 			XmlDocumentFragment f = doc.CreateDocumentFragment();
-			f.InnerXml = "<p:input-group " + P + " name='Subject'><p:input-numeric name='Weight' units='kg' minimum='0' maximum='300' increment='1' decimalplaces='0' value='70' /><p:input-checkbox name='Done' value='False' /></p:input-group>"
+			f.InnerXml = "<p:input-group " + P + " name='Subject'><p:input-numeric name='Weight' units='kg' minimum='0' maximum='300' increment='1' decimalplaces='0' value='70' /><!-- after the jump --><p:input-checkbox name='Done' value='False' /><p:input-select name='Side' value='Left'><p:option name='Left' /><!-- or --><p:option name='Right' /></p:input-select></p:input-group>"
 				+ "<p:analog " + P + " name='Forces' value='' /><p:picture " + P + " name='Picture' value='' /><p:video " + P + " name='Video' value='' />"
 				+ "<p:spreadsheet " + P + " name='Sheet'><p:row><p:cell value='2' /><p:cell expression='R0C0*3' /></p:row></p:spreadsheet>"
 				+ "<p:interpretation " + P + " name='Interpretation'><p:test id='t1' type='StudentT' alpha='0.05' subset='LocalMaxima'><p:clue ref='c1' /><p:param value='1' /></p:test></p:interpretation>";
 			doc.DocumentElement.AppendChild(f);
 			f = doc.CreateDocumentFragment();
-			f.InnerXml = "<p:clue " + P + " id='c1' name='Hip X' parameter='Position' component='X' p1='Hip' mode='Point' />";
+			f.InnerXml = "<p:clue " + P + " id='c1' name='Hip X' parameter='Position' component='X' p1='Hip' mode='Point' /><p:filter " + P + " algorithm='Cubic Spline' x='5' y='6' z='7' />";
 			doc.DocumentElement.SelectSingleNode("*[local-name()='dortebex3d']").AppendChild(f);
 			doc.Save(awe);
 			return awe;
@@ -252,6 +252,8 @@ namespace com.taldaza.Tests
 			wizard.GoToStep(1);
 			GroupBox group = Field<Control>(wizard, "panelPreview").Controls.OfType<GroupBox>().Single();
 			Control[] inputs = group.Controls.Cast<Control>().ToArray();
+			Assert.Contains(inputs, c => c is com.taldaza.Wizard.Controls.CheckBox);
+			Assert.Equal(new[] { "Left", "Right" }, inputs.OfType<DropDownList>().Single().Items.Cast<string>());
 			for (int i = 1; i < inputs.Length; i++) Assert.True(inputs[i].Top >= inputs[i - 1].Bottom, inputs[i - 1] + " overlaps " + inputs[i]);
 			Assert.True(inputs.Last().Bottom <= group.DisplayRectangle.Bottom, inputs.Last() + " is cut off");
 			TabControl tabs = Field<TabControl>(wizard, "tabControlRight");
@@ -279,6 +281,11 @@ namespace com.taldaza.Tests
 			Answer(() => Call(wizard, "mnuFileSaveAs_Click"), DialogResult.OK, "DialogForm", TypeFile(copy));
 			Assert.True(File.Exists(copy));
 			Assert.EndsWith("copy.awe", wizard.Text);
+			// An element inserted into the saved analysis marks it changed.
+			XmlElement root = Field<XmlDocAnalysis>(wizard, "xmlAnalysis").DocumentElement;
+			Assert.False(Field<Button>(wizard, "cmdSave").Enabled);
+			root.AppendChild(root.OwnerDocument.CreateElement("p", "input-memo", root.NamespaceURI));
+			Assert.True(Field<Button>(wizard, "cmdSave").Enabled);
 
 			// A changed analysis asks before closing; Cancel keeps the wizard open after one question.
 			XmlElement subject = (XmlElement)Field<XmlDocAnalysis>(wizard, "xmlAnalysis").DocumentElement.SelectSingleNode("*[local-name()='input-text']");
@@ -348,7 +355,11 @@ namespace com.taldaza.Tests
 			Application.DoEvents();
 			Button next = Field<Button>(wizard, "cmdNext");
 
-			// Each step's edits are kept when the user moves on to the wizard's buttons.
+			// Each step's edits are kept when the user moves on to the wizard's buttons. The kinematics' filter
+			// opens on its stored point; a typed coordinate is written at once.
+			EditFilter filter = All(Step<FileSelectorKinematics>(wizard)).OfType<EditFilter>().Single();
+			Assert.Equal(new[] { "Cubic Spline", "5", "6", "7" }, new[] { "algorithm", "x", "y", "z" }.Select(filter.XmlElement.GetAttribute));
+			Field<com.taldaza.Wizard.Controls.NumericUpDown>(Field<EditPoint3f>(filter, "editpoint"), "numX").Value = 8;
 			FileSelectorAnalog analog = Step<FileSelectorAnalog>(wizard);
 			Field<FileSelector>(analog, "dortebexFileSelector").FileName = ana;
 			NumericUpDown rate = Field<NumericUpDown>(analog, "numSamplingRate");
@@ -372,6 +383,8 @@ namespace com.taldaza.Tests
 
 			XmlElement forces = (XmlElement)new XmlDoc(awe).DocumentElement.SelectSingleNode("*[local-name()='analog']");
 			Assert.Equal(new[] { ana, "2000" }, new[] { forces.GetAttribute("value"), forces.GetAttribute("rate") });
+			XmlElement saved = (XmlElement)new XmlDoc(awe).DocumentElement.SelectSingleNode("//*[local-name()='filter']");
+			Assert.Equal(new[] { "Cubic Spline", "8", "6", "7" }, new[] { "algorithm", "x", "y", "z" }.Select(saved.GetAttribute));
 			wizard = new FormWizard(awe);
 			wizard.Show();
 			Assert.Equal(1, Field<ComboBox>(Step<FileSelectorAnalog>(wizard), "ddlTrials").Items.Count);
@@ -390,6 +403,11 @@ namespace com.taldaza.Tests
 			File.Copy(Global.FileManager.GetFullPathFromAppSetting("UriTemplatesCurrent"), templates);
 			FormWizard wizard = Loaded(new FormWizard(awe));
 			wizard.GoToStep(6);
+			// A description with a word in italics: only capture, sequence and view elements leave the template.
+			XmlElement analysis = Field<XmlDocAnalysis>(wizard, "xmlAnalysis").DocumentElement;
+			XmlDocumentFragment f = analysis.OwnerDocument.CreateDocumentFragment();
+			f.InnerXml = "<p:description " + P + ">Jump <i>twice</i></p:description>";
+			analysis.AppendChild(f);
 			List<string> met = Answer(() => Call(wizard, "mnuFileSaveAsTemplate_Click"), DialogResult.OK, "FormSaveAsTemplate", (Action<Form>)(d =>
 			{
 				Field<FileSelector>(d, "fileSelector").FileName = templates;
@@ -404,6 +422,7 @@ namespace com.taldaza.Tests
 			XmlElement k = (XmlElement)added.SelectSingleNode("*[local-name()='dortebex3d']");
 			Assert.Equal("", k.GetAttribute("value"));
 			Assert.Equal(new[] { "clue", "control", "filter", "point", "segment" }, k.ChildNodes.Cast<XmlNode>().Select(n => n.LocalName).Distinct().OrderBy(n => n));
+			Assert.Equal("Jump twice", added.SelectSingleNode("*[local-name()='description'][last()]").InnerText);
 		}
 
 		[Fact]

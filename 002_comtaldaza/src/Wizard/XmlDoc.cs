@@ -123,9 +123,10 @@ namespace com.taldaza.Wizard
 		public void RefreshDocument()
 		{
 			RefreshDocumentDelegate del= new RefreshDocumentDelegate(RefreshDocumentSlow);
-			// Runs on a thread-pool thread; the callback only traces, so the caller is not told
-			// when the refresh ends.
-			del.BeginInvoke(new AsyncCallback(RefreshDocumentCallback), del);
+			// Runs on the caller's thread, so the document is refreshed before the caller reads or
+			// edits it, and never by two threads at once.
+			del();
+			RefreshDocumentCallback(null);
 		}
 
 		private void RefreshDocumentSlow()

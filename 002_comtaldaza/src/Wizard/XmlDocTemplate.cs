@@ -35,9 +35,8 @@ namespace com.taldaza.Wizard
 			string unstate = "capture|sequence|view";
 			foreach(XmlElement xei in elements)
 			{
-				// Substring match against "capture|sequence|view", so names like "view" but also
-				// "seq" or "ture" match.
-				if (unstate.IndexOf(xei.LocalName) >= 0)
+				// Only the names themselves match, not a part of one such as "i" or "que".
+				if (Array.IndexOf(unstate.Split('|'), xei.LocalName) >= 0)
 				{
 					xei.ParentNode.RemoveChild(xei);
 				}

@@ -84,10 +84,10 @@ namespace com.taldaza.Wizard.Controls
 		{
 			if (XmlElement == null)
 				return;
-			// Every child node must be an element; a text or comment child makes the cast throw.
+			// Only element children are items; a text or comment child is passed over.
 			foreach(XmlNode node in XmlElement.ChildNodes)
 			{
-				Items.Add(((XmlElement)node).GetAttribute("name"));
+				if (node is XmlElement) Items.Add(((XmlElement)node).GetAttribute("name"));
 			}
 			// Set after the items are added so the value can match a list entry.
 			Text = XmlElement.GetAttribute("value");

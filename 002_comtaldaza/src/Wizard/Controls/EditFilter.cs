@@ -45,12 +45,12 @@ public class EditFilter : BaseControl, IControlXml
         if (XmlElement.LocalName != "filter")
             return;
 
-        // read variables
-        ddlAlgorithm.SelectedItem = XmlElement.GetAttribute("algorithm");
-
+        // read variables: the point first, as selecting the algorithm writes the shown point back
         float x = Parser.ToFloat(XmlElement.GetAttribute("x"));
         float y = Parser.ToFloat(XmlElement.GetAttribute("y"));
         float z = Parser.ToFloat(XmlElement.GetAttribute("z"));
+
+        ddlAlgorithm.SelectedItem = XmlElement.GetAttribute("algorithm");
 
         editpoint.Value = new Point3f(x, y, z);
     }
@@ -64,7 +64,7 @@ public class EditFilter : BaseControl, IControlXml
             return;
 
         // store variables
-        XmlElement.SetAttribute("algorithm", ddlAlgorithm.SelectedItem.ToString());
+        XmlElement.SetAttribute("algorithm", ddlAlgorithm.Text);
 
         XmlElement.SetAttribute("x", editpoint.Value.X.ToString());
         XmlElement.SetAttribute("y", editpoint.Value.Y.ToString());
@@ -126,6 +126,7 @@ public class EditFilter : BaseControl, IControlXml
         ddlAlgorithm.Items.Add("Digital Filter");
         ddlAlgorithm.Items.Add("Cubic Spline");
         ddlAlgorithm.Items.Add("Quintic Spline");
+        editpoint.PropertyChanged += new PropertyChangedEventHandler(editpoint_PointChanged);
     }
 
     #endregion

@@ -66,8 +66,8 @@ namespace com.taldaza.Wizard.Controls
 						Label lbl = new Label(((System.Xml.XmlElement)node).GetAttribute("name"));
 						// Zero spacing keeps each name label directly above its field.
 						this.AddControl(lbl, 0);
+						this.AddControl((System.Xml.XmlElement)node, "wizard-data");
 					}
-					this.AddControl((System.Xml.XmlElement)node, "wizard-data");
 				}
 			}
 			catch (Exception ex)

@@ -149,8 +149,8 @@ namespace com.taldaza.Wizard.Forms
 		protected override void Dispose( bool disposing )
 		{
             // The browser is disposed once, before the designer components are; Mono disposes a
-            // closed MDI child twice.
-            if (browser != null)
+            // closed MDI child twice. A finalizer leaves it alone.
+            if (disposing && browser != null)
             {
                 browser.Dispose();
                 browser = null;
@@ -171,8 +171,9 @@ namespace com.taldaza.Wizard.Forms
 		{
 			// Load document
 			xmlAnalysis = new XmlDocAnalysis(filename);
-			// Both changes and removals of nodes mark the analysis as modified.
+			// Changes, insertions and removals of nodes mark the analysis as modified.
 			xmlAnalysis.NodeChanged += new System.Xml.XmlNodeChangedEventHandler(xmlAnalysis_NodeChanged);
+			xmlAnalysis.NodeInserted += new System.Xml.XmlNodeChangedEventHandler(xmlAnalysis_NodeChanged);
 			xmlAnalysis.NodeRemoved += new System.Xml.XmlNodeChangedEventHandler(xmlAnalysis_NodeChanged);
 
 			UpdateTreeView();
