@@ -131,6 +131,10 @@ namespace com.taldaza.Tests
 			{
 				form.Close();
 			}
+			// Closed, the viewer no longer runs on the program's idle time (Mono keeps Application.Idle in its driver).
+			Assert.True(viewer.IsDisposed);
+			Delegate idle = Field<Delegate>(typeof(System.Windows.Forms.Form).Assembly.GetType("System.Windows.Forms.XplatUI").GetField("driver", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null), "Idle");
+			Assert.True(idle == null || idle.GetInvocationList().All(d => d.Target != viewer));
 		}
 
 		static void Click(DrawingCanvas canvas, int x, int y)
@@ -508,8 +512,11 @@ namespace com.taldaza.Tests
 					Load(wizard);
 					wizard.GoToStep(3);								// the 3D element
 					CaptureCalibration capture = All(wizard).OfType<CaptureCalibration>().Single();
+					// A calibration of 0.4 s keeps its tenths.
+					Field<System.Windows.Forms.NumericUpDown>(capture, "numDuration").Value = 0.4m;
 					Assert.Equal(new[] { "capdv.exe xml=" + instructions }, Companions(() => Call(capture, "cmdCaptureCalibration_Click", null, EventArgs.Empty), "capdv.exe"));
 					xml.Load(instructions);
+					Assert.Equal(0.4f, Field<Kinematics>(capture, "kin").DurationCalibration);
 					Assert.Equal(new[] { "1", "2" }, xml.SelectNodes("//p:view/@camera", ns).Cast<System.Xml.XmlNode>().Select(n => n.Value));
 					Assert.EndsWith("jump.cal.cam2.avi", Global.GetAppSetting("LastCalibrationVideo2"));
 				}

@@ -238,9 +238,8 @@ namespace com.taldaza.Wizard.Controls
 		}
 		private void numDuration_ValueChanged(object sender, System.EventArgs e)
 		{
-			// Convert.ToInt32 rounds to the nearest whole number, so a duration of 0.4 stores 0
-			// and 0.6 stores 1, although the control allows tenths from 0.1 to 1.0.
-			kin.DurationCalibration = System.Convert.ToInt32(this.numDuration.Value);
+			// The duration keeps its tenths, as the control allows from 0.1 to 1.0.
+			kin.DurationCalibration = System.Convert.ToSingle(this.numDuration.Value);
 		}
 
 		#endregion

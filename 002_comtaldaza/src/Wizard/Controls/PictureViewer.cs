@@ -158,7 +158,7 @@ namespace com.taldaza.Wizard.Controls
 			drawingCanvas.MouseUp += new MouseEventHandler(OnDrawingCanvasMouseUp);
 			ddlPart.SelectedIndexChanged += new EventHandler(OnAspectRatioChanged);
 			// Application.Idle is a static event, so this handler keeps the control reachable
-			// until it is removed.
+			// until Dispose removes it.
 			Application.Idle += new EventHandler(OnIdle);
 		}
 
@@ -341,6 +341,7 @@ namespace com.taldaza.Wizard.Controls
 		{
 			if(disposing)
 			{
+				Application.Idle -= new EventHandler(OnIdle);
 				if (components != null) 
 				{
 					components.Dispose();
