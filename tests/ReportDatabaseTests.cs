@@ -57,6 +57,22 @@ namespace com.taldaza.Tests
 			return d3;
 		}
 
+		/// <summary>Runs an action that shows modal windows and answers each with `result`; returns their types' names.</summary>
+		static string[] Answer(Action open, DialogResult result)
+		{
+			System.Collections.Generic.List<string> met = new System.Collections.Generic.List<string>();
+			Timer timer = new Timer();
+			timer.Interval = 200;
+			timer.Tick += delegate
+			{
+				foreach (System.Windows.Forms.Form d in Application.OpenForms.Cast<System.Windows.Forms.Form>().ToArray())
+					if (d.Modal && d.Visible && d.DialogResult == DialogResult.None) { met.Add(d.GetType().Name); d.DialogResult = result; }
+			};
+			timer.Start();
+			try { open(); } finally { timer.Stop(); timer.Dispose(); }
+			return met.ToArray();
+		}
+
 		static void Video(string path)
 		{
 			Process p = Process.Start(new ProcessStartInfo("ffmpeg", "-loglevel error -y -f lavfi -i testsrc=duration=2:size=160x120:rate=25 \"" + path + "\"") { UseShellExecute = false });
@@ -316,7 +332,20 @@ namespace com.taldaza.Tests
 				_program.WithDialog<FormReportGenerator>(() => Call(form, "cmdReport_Click", form, EventArgs.Empty),
 					f => Assert.Equal(1, ((System.Windows.Forms.ListView)Field(Field(f, "editReport"), "lvTemplates")).Items.Count));
 				db.IsDirty = false;
-				form.Close();
+
+				// Cancelling the custom database's file dialog goes back to the online database, its button and its file.
+				ToolBarButton[] buttons = new[] { "cmdOnline", "cmdLocal", "cmdCustom" }.Select(b => (ToolBarButton)Field(form, b)).ToArray();
+				Answer(() => Call(form, "toolbar_ButtonClick", toolbar, new ToolBarButtonClickEventArgs(buttons[2])), DialogResult.Cancel);
+				XmlDocDatabase online = (XmlDocDatabase)Field(form, "xmldatabase");
+				Assert.Equal(Global.FileManager.GetFullPathFromAppSetting("UriDatabaseOnline"), online.FileName);
+				Assert.Equal(new[] { true, false, false }, buttons.Select(b => b.Pushed));
+				// A missing local database is not switched to: the user is told, and the online one stays.
+				Global.SetAppSetting("UriDatabaseLocal", Path.Combine(dir, "missing.xml"));
+				Assert.Equal(new[] { "MessageBoxForm" }, Answer(() => Call(form, "toolbar_ButtonClick", toolbar, new ToolBarButtonClickEventArgs(buttons[1])), DialogResult.OK));
+				Assert.Same(online, Field(form, "xmldatabase"));
+				Assert.Equal(new[] { true, false, false }, buttons.Select(b => b.Pushed));
+				// Closed unsaved (its quick editor writes its box back into the entry it shows as it closes).
+				Answer(form.Close, DialogResult.No);
 			}
 			finally
 			{

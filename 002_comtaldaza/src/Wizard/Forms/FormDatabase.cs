@@ -127,11 +127,10 @@ namespace com.taldaza.Wizard.Forms
 					}
 					else
 					{
-						// Cancelling the file dialog falls back to the online database, but only
-						// the enum changes; the loaded document stays the previous one and the
-						// buttons keep the Custom state set above.
+						// Cancelling the file dialog falls back to the online database: its
+						// button and its document.
 						this.database = Database.Online;
-						this.LoadDatabase();
+						this.SwitchDatabase();
 					}
 					break;
 				default:
@@ -141,8 +140,8 @@ namespace com.taldaza.Wizard.Forms
 
 		private void SwitchDatabase(string filename)
 		{
-			// A missing file throws here. The button handlers call this without a catch, so the
-			// current tree and document stay as they were.
+			// A missing file throws here, so the current tree and document stay as they were; the
+			// button handler tells the user and keeps the database that is loaded.
 			if (!System.IO.File.Exists(filename))
 			{
 				throw new System.IO.FileNotFoundException("Database cannot be found.", filename);
@@ -753,20 +752,33 @@ namespace com.taldaza.Wizard.Forms
 
 		private void toolbar_ButtonClick(object sender, System.Windows.Forms.ToolBarButtonClickEventArgs e)
 		{
-			if (e.Button == this.cmdOnline)
+			Database loaded = this.database;
+			try
 			{
-				this.database = Database.Online;
-				this.SwitchDatabase();
+				if (e.Button == this.cmdOnline)
+				{
+					this.database = Database.Online;
+					this.SwitchDatabase();
+				}
+				if (e.Button == this.cmdLocal)
+				{
+					this.database = Database.Local;
+					this.SwitchDatabase();
+				}
+				if (e.Button == this.cmdCustom)
+				{
+					this.database = Database.Custom;
+					this.SwitchDatabase();
+				}
 			}
-			if (e.Button == this.cmdLocal)
+			catch (System.IO.FileNotFoundException ex)
 			{
-				this.database = Database.Local;
-				this.SwitchDatabase();
-			}
-			if (e.Button == this.cmdCustom)
-			{
-				this.database = Database.Custom;
-				this.SwitchDatabase();
+				// The database that is loaded stays, and so do its buttons.
+				this.database = loaded;
+				cmdOnline.Pushed = (this.database == Database.Online);
+				cmdLocal.Pushed  = (this.database == Database.Local);
+				cmdCustom.Pushed = (this.database == Database.Custom);
+				Global.ShowMessage(ex.Message + " " + ex.FileName);
 			}
 			// Refresh does something only for the local database; for online or custom files the
 			// click is ignored.
