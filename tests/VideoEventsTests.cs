@@ -178,7 +178,7 @@ namespace com.taldaza.Tests
 			System.Windows.Forms.ListView list = Field<ListViewIcons>(edit, "lviEvents").ListView;
 			Field<MenuItem>(edit, "mnuEventAdd").PerformClick();
 			Assert.Equal(2, list.Items.Count);
-			// Editing the added event moves it to frame 2, the last of the 3: 0.027 s.
+			// Editing the added event moves it to frame 2, the last of the 3: 0.027 s, and names it.
 			list.Items[1].Selected = true;
 			decimal last = 0;
 			_program.WithDialog<FormEdit>(() => Field<MenuItem>(edit, "mnuEventEdit").PerformClick(), dialog =>
@@ -186,10 +186,12 @@ namespace com.taldaza.Tests
 				com.taldaza.Wizard.Controls.NumericUpDown frame = Field<com.taldaza.Wizard.Controls.NumericUpDown>(Find<EditEvent>(dialog), "numFrame");
 				last = frame.Maximum;
 				frame.Value = 2;
+				Field<EditText>(Find<EditEvent>(dialog), "eName").txtValue.Text = "Landing";
 			}, DialogResult.OK);
 			Assert.Equal(2, last);
 			System.Xml.XmlElement saved = (System.Xml.XmlElement)k.SelectNodes("*[local-name()='event']")[1];
 			Assert.Equal(new[] { 2, 0.0267 }, new[] { Parser.ToDouble(saved.GetAttribute("frame")), Math.Round(Parser.ToDouble(saved.GetAttribute("time")), 4) });
+			Assert.Equal("Landing", saved.GetAttribute("name"));
 			Assert.Equal(new[] { 0.01.ToString("F2"), "1", 0.03.ToString("F2"), "2" }, new[] { list.Items[0].SubItems[5].Text, list.Items[0].SubItems[6].Text, list.Items[1].SubItems[5].Text, list.Items[1].SubItems[6].Text });
 			list.Items[1].Selected = true;
 			Field<MenuItem>(edit, "mnuEventRemove").PerformClick();
@@ -472,6 +474,10 @@ namespace com.taldaza.Tests
 			processor.Deinterlace = VideoDeinterlace.None;
 			Assert.NotNull(processor.CreateStrobeV2());
 			Assert.Equal(new[] { "Extracting frame 0 0.2", "Extracting frame 12 0.3", "Extracting frame 24 0.4", "Determining background... 0.5" }, steps.GetRange(1, 4));
+			// A stop while the background is worked out from the frames ends the strobe with nothing.
+			processor.StrobeBackgroundMode = StrobeBackgroundMode.Automatic;
+			processor.StatusChanged = (sender, e) => { if (e.Message.StartsWith("Determining reference image")) e.State = ProcessingState.Canceled; };
+			Assert.Null(processor.CreateStrobeV2());
 		}
 	}
 }

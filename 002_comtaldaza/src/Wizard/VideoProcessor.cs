@@ -804,6 +804,10 @@ namespace com.taldaza.Wizard
             // The background is worked out in Lab from the stored pixels. This is why all frames
             // are gathered before it.
             com.taldaza.Common.ColorLab[,] labReference = GetLabReference();
+			if(_state==com.taldaza.Common.ProcessingState.Canceled)
+			{
+				return null;
+			}
             Bitmap bLabReference = null;
 
 			bLabReference = BitmapProcessor.ConvertLabToBitmap(labReference);

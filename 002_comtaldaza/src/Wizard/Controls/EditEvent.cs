@@ -89,6 +89,7 @@ namespace com.taldaza.Wizard.Controls
 		{
 			// UpdateEvent runs first so the control is marked dirty before the event is saved.
 			UpdateEvent();
+			ev.Description=eName.txtValue.Text;
 			ev.Save();		
 			// The kinematics' events are put in frame order again, and the lists and timelines
 			// that show them are told.

@@ -95,9 +95,8 @@ namespace com.taldaza.Wizard.Controls
 
 		private void ProcessSlow()
 		{
-			// Runs on the worker thread, so the settings are read from the controls off the UI
-			// thread.
-			editStrobeControls.SaveValuesToBo();
+			// Runs on the worker thread; the settings were read from the controls on the UI
+			// thread before it started.
 			VideoProcessor vp = editStrobeControls.VideoProcessor;
 			vp.FileName			= FileName;
 			vp.EventCollection	= EventCollection;
@@ -110,6 +109,7 @@ namespace com.taldaza.Wizard.Controls
 			{
 				case ProcessingState.Idle:
 					SetState(ProcessingState.Running);
+					editStrobeControls.SaveValuesToBo();
 					DelegateGeneral d = new DelegateGeneral(ProcessSlow);
 					// The delegate is passed as state so the callback can call EndInvoke on it and
 					// surface any exception.

@@ -333,6 +333,8 @@ namespace com.taldaza.Wizard.Controls
             switch (_state)
             {
                 case ProcessingState.Idle:  SetState(ProcessingState.Running);
+                    if (pictureviewer.Image != null) pictureviewer.Image.Dispose(); 
+                    pictureviewer.Image = null;
                     DelegateGeneral del = new DelegateGeneral(CreateBackgroundSlow);
                     del.BeginInvoke(new AsyncCallback(CreateBackgroundFinishedCallback), del);
                     break;
@@ -374,13 +376,11 @@ namespace com.taldaza.Wizard.Controls
         }
 
         /// <summary>
-        /// Runs on a thread-pool thread through BeginInvoke. The old image is disposed and cleared
-        /// before the slow layer build so the viewer never keeps a disposed bitmap.
+        /// Runs on a thread-pool thread through BeginInvoke. The old image was disposed and cleared
+        /// on the UI thread before the slow layer build, so the viewer never keeps a disposed bitmap.
         /// </summary>
         private void CreateBackgroundSlow()
         {
-            if (pictureviewer.Image != null) pictureviewer.Image.Dispose(); 
-            pictureviewer.Image = null;
             currentView.GetLayer1();
         }
 
