@@ -810,7 +810,7 @@ namespace com.taldaza.Common
         #endregion
 
         #region CreateOverlay
-        public static void CreateOverlay(Bitmap bitmap, ArrayList list)
+        public static Bitmap CreateOverlay(Bitmap bitmap, ArrayList list)
         {
             Bitmap bm = bitmap;
 
@@ -824,6 +824,7 @@ namespace com.taldaza.Common
 				overlay.Dispose();
 				overlay = null;
             }
+            return bm;
         }
         #endregion
 

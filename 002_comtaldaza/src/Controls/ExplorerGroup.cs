@@ -42,8 +42,9 @@ namespace com.taldaza.Controls {
       get {
         return m_Expanded;
       }
-      // ExpandedChanged is raised and the panel is resized even when the value is unchanged.
+      // An unchanged value leaves the panel and its saved height as they are.
       set {
+        if (m_Expanded == value) return;
         m_Expanded = value;
         OnExpandedChanged();
       }

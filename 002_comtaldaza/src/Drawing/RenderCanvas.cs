@@ -13,7 +13,8 @@ namespace com.taldaza.Drawing
 	{
 		private RenderEngine engine;
 		private XmlElement xmlElement;
-		private bool running = false;
+		private volatile bool running = false;
+		private IAsyncResult loop;
 
 		public RenderCanvas()
 		{
@@ -88,7 +89,7 @@ namespace com.taldaza.Drawing
 			RunRenderLoopDelegate d =  new RunRenderLoopDelegate(RunRenderLoop);
 			// The loop runs on a thread pool thread through BeginInvoke, so it never blocks the
 			// caller.
-			d.BeginInvoke(null, d);
+			loop = d.BeginInvoke(null, d);
 		}
 
 		private void RunRenderLoop() {
@@ -142,9 +143,10 @@ namespace com.taldaza.Drawing
 		protected override void OnResize(System.EventArgs e)
 		{
 			// Rendering is stopped around the base resize and then started again, so the loop
-			// restarts after the size changes.
+			// restarts after the size changes; the old loop ends first, so only one renders.
 			if (IsRendering) {
 				StopRendering();
+				loop.AsyncWaitHandle.WaitOne();
 				base.OnResize(e);
 				StartRendering();
 			} else {
