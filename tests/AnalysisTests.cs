@@ -297,6 +297,16 @@ namespace com.taldaza.Tests
 			Assert.Equal(new[] { "MessageBoxForm" }, met);
 			Assert.True(wizard.IsDisposed);
 			Assert.Contains("value=\"Ann\"", File.ReadAllText(copy));
+
+			// An analysis without steps has no node selected: its tabs still switch, and it still saves.
+			File.WriteAllText(copy, "<p:protocol " + P + " id='analysis' name='Empty' />");
+			wizard = new FormWizard(copy);
+			wizard.Show();
+			Application.DoEvents();
+			Assert.Null(Field<TreeViewXml>(wizard, "tree").CurrentNode);
+			Field<TabControl>(wizard, "tabControlRight").SelectedIndex = 1;
+			Call(wizard, "mnuFileSave_Click");
+			wizard.Dispose();
 		}
 
 		/// <summary>Goes to the first step after the overview whose editor is a T.</summary>

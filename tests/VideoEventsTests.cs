@@ -114,6 +114,16 @@ namespace com.taldaza.Tests
 			EditStrobeSimple simple = Find<EditStrobeSimple>(edit);
 			WaitFor(() => simple.Bitmap != null);
 			Bitmap strobe = simple.Bitmap;
+			// A run that fails shows its error; the next run that succeeds shows its image, and the error goes.
+			Control error = Field<Control>(simple, "_errorviewer");
+			simple.FileName = video + ".moved";
+			Click(Field<Control>(simple, "cmdProcess"));
+			WaitFor(() => Field<ProcessingState>(simple, "_state") == ProcessingState.Idle);
+			Assert.True(Field<bool>(error, "is_visible"));
+			simple.FileName = video;
+			Click(Field<Control>(simple, "cmdProcess"));
+			WaitFor(() => Field<ProcessingState>(simple, "_state") == ProcessingState.Idle);
+			Assert.False(Field<bool>(error, "is_visible"));
 			form.Close();
 			// The block shows white where it was at frames 12 and 24 (x 58-78, 106-126); elsewhere, up to the
 			// image's edges, the blue background stays.
@@ -181,14 +191,17 @@ namespace com.taldaza.Tests
 			// Editing the added event moves it to frame 2, the last of the 3: 0.027 s, and names it.
 			list.Items[1].Selected = true;
 			decimal last = 0;
+			string type = null;
 			_program.WithDialog<FormEdit>(() => Field<MenuItem>(edit, "mnuEventEdit").PerformClick(), dialog =>
 			{
 				com.taldaza.Wizard.Controls.NumericUpDown frame = Field<com.taldaza.Wizard.Controls.NumericUpDown>(Find<EditEvent>(dialog), "numFrame");
 				last = frame.Maximum;
+				type = Field<EditDropDownList>(Find<EditEvent>(dialog), "eType").Value;
 				frame.Value = 2;
 				Field<EditText>(Find<EditEvent>(dialog), "eName").txtValue.Text = "Landing";
 			}, DialogResult.OK);
 			Assert.Equal(2, last);
+			Assert.Equal("manual", type);
 			System.Xml.XmlElement saved = (System.Xml.XmlElement)k.SelectNodes("*[local-name()='event']")[1];
 			Assert.Equal(new[] { 2, 0.0267 }, new[] { Parser.ToDouble(saved.GetAttribute("frame")), Math.Round(Parser.ToDouble(saved.GetAttribute("time")), 4) });
 			Assert.Equal("Landing", saved.GetAttribute("name"));
@@ -270,7 +283,12 @@ namespace com.taldaza.Tests
 				slider.Value = f;
 				ClickButton(slider, "cmdAddEvent");
 			}
-			// Process builds the view's image from them.
+			// A cancelled build keeps Clear locked until it has ended; then Process builds the view's image from them.
+			Click(process);
+			Click(process);
+			Assert.False(Field<Control>(edit, "cmdClear").Enabled);
+			WaitFor(() => Field<ProcessingState>(edit, "_state") == ProcessingState.Idle);
+			Assert.True(Field<Control>(edit, "cmdClear").Enabled);
 			Click(process);
 			PictureViewer viewer = Field<PictureViewer>(edit, "pictureviewer");
 			WaitFor(() => Field<ProcessingState>(edit, "_state") == ProcessingState.Idle);
@@ -457,6 +475,41 @@ namespace com.taldaza.Tests
 			int[] frames = new int[events.Count];
 			for (int i = 0; i < frames.Length; i++) frames[i] = events[i].Frame;
 			return frames;
+		}
+
+		[Fact]
+		public void BackgroundBlendsAndAlphaOfFramesOnDisk()
+		{
+			// The median background of a video needs no status handler: the moving block leaves the blue.
+			string video = WriteVideo();
+			VideoProcessor processor = new VideoProcessor();
+			processor.FileName = video;
+			Color c = processor.CreateTemporalMedian(video, 3).GetPixel(20, 60);
+			Assert.True(Math.Abs(c.R - 0x20) < 12 && Math.Abs(c.B - 0xa0) < 12, c.ToString());
+			// Frames wider than the median's size: each row is read from its own row (red above green).
+			string dir = Path.GetDirectoryName(video);
+			System.Collections.ArrayList frames = new System.Collections.ArrayList();
+			for (int i = 0; i < 3; i++)
+			{
+				Bitmap frame = new Bitmap(3, 2, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+				for (int x = 0; x < 3; x++) { frame.SetPixel(x, 0, Color.Red); frame.SetPixel(x, 1, Color.Lime); }
+				frames.Add(Path.Combine(dir, "frame" + i + ".bmp"));
+				frame.Save((string)frames[i], System.Drawing.Imaging.ImageFormat.Bmp);
+			}
+			BitmapProcessor.Size = new Size(2, 2);
+			Assert.Equal(0x00ff00, BitmapProcessor.CreateTemporalMedian(frames).GetPixel(0, 1).ToArgb() & 0xffffff);
+			// JPEG pictures (24 bpp) blend: the brighter of the two.
+			System.Collections.ArrayList pictures = new System.Collections.ArrayList();
+			foreach (int grey in new[] { 50, 200 })
+			{
+				Bitmap picture = new Bitmap(8, 8, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
+				using (Graphics g = Graphics.FromImage(picture)) g.Clear(Color.FromArgb(grey, grey, grey));
+				pictures.Add(Path.Combine(dir, "grey" + grey + ".jpg"));
+				picture.Save((string)pictures[pictures.Count - 1], System.Drawing.Imaging.ImageFormat.Jpeg);
+			}
+			Assert.InRange(BitmapProcessor.Blend(pictures, BlendMode.Maximum).GetPixel(4, 4).G, 195, 205);
+			// The alpha of a difference ramps between its thresholds.
+			Assert.Equal(127, BitmapProcessor.FractionToAlpha(0.4f));
 		}
 
 		[Fact]

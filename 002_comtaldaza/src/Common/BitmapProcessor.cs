@@ -25,8 +25,8 @@ namespace com.taldaza.Common
         /// </summary>
         private static Size _size;
         private static int _threshold;
-        private static float t1;
-        private static float t2;
+        private static float t1 = 0.2f;
+        private static float t2 = 0.6f;
         
         public static Size Size
         {
@@ -66,11 +66,11 @@ namespace com.taldaza.Common
                 VideoProcessor vp = new VideoProcessor();
                 bitmap = vp.GetFrame(filename);
             }
-            // 32bppRgb frames are converted so that the blend methods, which require 32bppArgb,
+            // Frames and pictures are converted so that the blend methods, which require 32bppArgb,
             // can use them.
-            if ((null != bitmap) && bitmap.PixelFormat.Equals(PixelFormat.Format32bppRgb))
+            if (null != bitmap)
             {
-                bitmap = RecoverAlphaChannel(bitmap);
+                bitmap = ConvertPixelFormat(bitmap, PixelFormat.Format32bppArgb);
             }
             return bitmap;
         }
@@ -278,8 +278,8 @@ namespace com.taldaza.Common
             if (difference <= t1) return (Byte) (0);
             if (difference >= t2) return (Byte) (255);
 
-            // Linear ramp between the two thresholds. With t1=0.2, t2=0.6 and a difference of 0.4,
-            // the result is 0.5*255, which truncates to 127.
+            // Linear ramp between the two thresholds, 0.2 and 0.6: a difference of 0.4 gives
+            // 0.5*255, which truncates to 127.
             return (Byte) ((difference - t1)/(t2-t1)*255);
         }
         #endregion
@@ -528,10 +528,13 @@ namespace com.taldaza.Common
 			for (int i = 1; i < list.Count; i++)
 			{
                 Bitmap overlay = FromFile((string) list[i]);
+                Bitmap previous = result;
                 
                 // Blends are folded in order, so each new file is combined with the result of all
                 // the earlier ones.
                 result = Blend(result, overlay, mode);
+                Destroy(overlay);
+                Destroy(previous);
 			}
 			return result;
         }
@@ -741,7 +744,7 @@ namespace com.taldaza.Common
                 pf = bm.PixelFormat;
                 bd = bm.LockBits(rm, ImageLockMode.ReadOnly, pf);
                 IntPtr p = bd.Scan0;
-                int strideDiff = bd.Stride - bm.Width * bytesperpixel;
+                int strideDiff = bd.Stride - _size.Width * bytesperpixel;
                 byte* dP = (byte*)p.ToPointer();
                 // Every file must be at least Size in both directions and stored with 4 bytes per
                 // pixel.
@@ -757,6 +760,7 @@ namespace com.taldaza.Common
                     dP += strideDiff;
                 }
                 bm.UnlockBits(bd);
+                bm.Dispose();
                 bm = null;
             }
             
@@ -819,8 +823,10 @@ namespace com.taldaza.Common
 				string filename = (string) list[i];
                 Bitmap overlay = BitmapProcessor.FromFile(filename);
                 // The blend returns a new bitmap each time, and the passed-in bitmap is never
-                // modified.
+                // modified; the earlier blends are released.
+                Bitmap previous = bm;
                 bm = Blend(bm, overlay, BlendMode.Normal);
+                if (previous != bitmap) previous.Dispose();
 				overlay.Dispose();
 				overlay = null;
             }

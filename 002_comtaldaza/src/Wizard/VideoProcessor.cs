@@ -1206,9 +1206,9 @@ namespace com.taldaza.Wizard
             com.taldaza.Common.StatusArgs args = new com.taldaza.Common.StatusArgs();
 			args.Message=message;
 			args.Progress=progress;
-			// A handler must be attached before any processing method runs. The handler can set
-			// args.State, and the value copied back here is what each Canceled check reads.
-			StatusChanged(this, args);
+			// A handler, where one is attached, can set args.State, and the value copied back here
+			// is what each Canceled check reads.
+			if(StatusChanged != null) StatusChanged(this, args);
 			// Every processing loop checks this state after reporting progress, so a stop request
 			// takes effect at the next status update.
 			_state = args.State;

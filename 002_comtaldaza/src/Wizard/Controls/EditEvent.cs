@@ -78,6 +78,7 @@ namespace com.taldaza.Wizard.Controls
 			lblTimeValue.Text=ev.Time.ToString("F2")+" s";
 			lblValueValue.Text=ev.Value.ToString("F2")+" "+ev.Units;
 			eName.txtValue.Text=ev.Description;
+			eType.Value=ev.IsManual ? "manual" : ev.Type==EventType.Start ? "start" : ev.Type==EventType.End ? "finish" : "automatic";
 
 			// Only manual events can be edited here. Automatic, start and finish events are shown
 			// read-only.

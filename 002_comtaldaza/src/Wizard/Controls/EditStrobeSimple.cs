@@ -146,6 +146,7 @@ namespace com.taldaza.Wizard.Controls
 				// A cancelled run does not show its image.
 				if(_state==ProcessingState.Running)
 				{
+					_errorviewer.Visible = false;
 					pictureviewer.Visible = true;
 					pictureviewer.Image	= Bitmap;
 					pictureviewer.Refresh();

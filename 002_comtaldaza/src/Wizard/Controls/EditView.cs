@@ -387,7 +387,8 @@ namespace com.taldaza.Wizard.Controls
         /// <summary>
         /// Sole place that changes _state; it also keeps the cursor, button caption and enabled
         /// flags in step. Process is disabled only while cancelling, so one cancel request is
-        /// accepted per run; Clear and the strobe tab are locked while working.
+        /// accepted per run; the strobe tab is locked while working, and Clear until the build has
+        /// ended, a cancelled one too.
         /// </summary>
         private void SetState(ProcessingState state)
         {
@@ -397,7 +398,7 @@ namespace com.taldaza.Wizard.Controls
             cmdProcess.Text = (_state == ProcessingState.Idle) ? "Process" : "Cancel";
 
             cmdProcess.Enabled = (_state != ProcessingState.Canceled);
-            cmdClear.Enabled = (_state != ProcessingState.Running);
+            cmdClear.Enabled = (_state == ProcessingState.Idle);
             tabStrobe.Enabled = (_state != ProcessingState.Running);
         }
 

@@ -272,11 +272,12 @@ namespace com.taldaza.Wizard.Forms
 
 			XmlNode xmlCurrentTreeNode = null;
 
-			// Index 0 is the tree tab and index 1 the list tab; the list may have no selection,
+			// Index 0 is the tree tab and index 1 the list tab; either may have no selection,
 			// which leaves the node null.
 			if (tabControlLeft.SelectedIndex == 0)
 			{
-				xmlCurrentTreeNode = ((TreeNodeXmlElement)tree.CurrentNode).XmlElement;
+				if (tree.CurrentNode != null)
+					xmlCurrentTreeNode = ((TreeNodeXmlElement)tree.CurrentNode).XmlElement;
 			}
 			else
 			{
@@ -413,9 +414,12 @@ namespace com.taldaza.Wizard.Forms
 		/// </summary>
 		private void Save ()
 		{
-			// Save current step
-			int step = ((TreeNodeXmlElement)tree.CurrentNode).Step;
-			xmlAnalysis.DocumentElement.SetAttribute("step", step.ToString());
+			// Save current step, where one is selected
+			if (tree.CurrentNode != null)
+			{
+				int step = ((TreeNodeXmlElement)tree.CurrentNode).Step;
+				xmlAnalysis.DocumentElement.SetAttribute("step", step.ToString());
+			}
 
 			xmlAnalysis.Save(filename);
 			// Runs only after Save returned; if saving throws, the document stays marked as
