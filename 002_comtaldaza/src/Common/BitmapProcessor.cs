@@ -67,12 +67,8 @@ namespace com.taldaza.Common
                 bitmap = vp.GetFrame(filename);
             }
             // Frames and pictures are converted so that the blend methods, which require 32bppArgb,
-            // can use them.
-            if (null != bitmap)
-            {
-                bitmap = ConvertPixelFormat(bitmap, PixelFormat.Format32bppArgb);
-            }
-            return bitmap;
+            // can use them; a file that is neither stays null.
+            return ConvertPixelFormat(bitmap, PixelFormat.Format32bppArgb);
         }
 
         #region Create
